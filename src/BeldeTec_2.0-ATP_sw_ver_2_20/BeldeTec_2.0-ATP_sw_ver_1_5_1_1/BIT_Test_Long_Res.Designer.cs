@@ -1,0 +1,52 @@
+#pragma warning disable 1591
+
+namespace ATP.Tests
+{
+    partial class BIT_Test_Long_Res
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.groupBoxTestResult.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // BIT_Test_Long_Res
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
+            this.Name = "BIT_Test_Long_Res";
+            this.groupBoxTestResult.ResumeLayout(false);
+            this.groupBoxTestResult.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+    }
+}
+
+#pragma warning restore 1591

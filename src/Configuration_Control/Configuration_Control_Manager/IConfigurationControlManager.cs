@@ -1,0 +1,8 @@
+namespace Configuration_Control_NS
+{
+    interface IConfigurationControlManager
+    {
+        void SaveConfigControlFile();
+        bool LoadConfigControlFile();
+    }
+}

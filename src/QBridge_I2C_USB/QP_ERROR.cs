@@ -1,0 +1,32 @@
+namespace QBridge_I2C_USB
+{
+    public enum QP_ERROR
+    {
+        SUCCESS,
+        LOAD_DLL_ERROR,
+        OPEN_DATA_PIPE_ERROR,
+        MORE_THAN_ONE_INSTANCE,
+        NO_DEVICE,
+        LOAD_DLL_PROCEDURES_ERROR,
+        INVALID_HANDLE,
+        USB_WRITE_ERROR,
+        USB_READ_ERROR,
+        INVALID_USB_DATA_PIPE,
+        CHKSUM_ERR_RECV_CMD,
+        I2C_NO_RD_DATA,
+        I2C_WRITE_COLLISION,
+        I2C_BUS_COLLISION,
+        I2C_SALVE_NO_ACK,
+        I2C_ACK_TIMEOUT,
+        I2C_WRITE_TIMEOUT,
+        I2C_START_BIT_ERROR,
+        I2C_STOP_BIT_ERROR,
+        I2C_RPTSTART_BIT_ERROR,
+        I2C_INVALID_CMD,
+        NO_CMD_IDENTIFIER,
+        I2C_TX_TIMEOUT,
+        RESERVED3,
+        CHKSUM_ERR_SENT_CMD,
+        LAST_ERROR
+    }
+}
