@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Threading;
 
-using Communications;
 using BcomProtocol;
 
 

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Threading;
 using System.Xml;
 
-using Communications;
 using BcomProtocol;
 
 

@@ -46,7 +46,6 @@ namespace ATP
         NA                      // Not applict because amplifier no supported or acticated
     }
 
-    public enum ATP_Resolution { XGA, SXGA };
 
     [Flags]
     public enum ParameterComparison

@@ -1,5 +1,4 @@
 using Configuration_Control_NS;
-using LogNS;
 using SerialCommunication;
 using System;
 using System.Collections.Generic;

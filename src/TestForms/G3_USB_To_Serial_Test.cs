@@ -1,4 +1,3 @@
-using LogNS;
 using SerialCommunication;
 using System;
 using System.Drawing;

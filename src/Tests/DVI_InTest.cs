@@ -4,7 +4,6 @@ using System.Windows.Forms ;
 using System.Threading ;
 using System.IO.Ports ;
 
-using INIFileParser ;
 
 namespace ATP.Tests
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 
-using ContinuityOperator ;
 
 namespace ATP.Tests
 {

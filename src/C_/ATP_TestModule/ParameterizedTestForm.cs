@@ -1,11 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ExtendedControls.WindowsControls;
-using INIFileParser;
 using System.Collections.Generic;
-using ATP.StringResourceTool;
-using ATP.SourcesTools;
 
 namespace ATP.Tests
 {

@@ -2,8 +2,6 @@ using System;
 using FenroRex;
 using System.Threading;
 using System.Windows.Forms;
-using ATP.StringResourceTool;
-using ATP.SourcesTools;
 
 
 namespace ATP.Tests

@@ -71,6 +71,8 @@ namespace SerialCommunication {
 				m_SerialPort.StopBits = stopBits;
 				m_SerialPort.Open();
 				m_bSerialComOpen = true;
+				if (Type.GetType("Mono.Runtime") != null)	// Mono never raises DataReceived: poll the port for it
+					new Thread(() => { while (m_bSerialComOpen && m_SerialPort.IsOpen) { try { if (m_SerialPort.BytesToRead > 0) m_SerialPort_DataReceived(m_SerialPort, null); } catch { } Thread.Sleep(1); } }) { IsBackground = true }.Start();
 			}
 			catch (Exception ex) {
 				throw ex;

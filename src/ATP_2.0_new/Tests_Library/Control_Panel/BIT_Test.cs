@@ -3,8 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
-using ATP.Log;
-using ATP.SerialCommunication;
+using SerialCommunication;
 using BcomProtocol;
 
 namespace ATP.Tests

@@ -2,8 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
-using ATP.Log;
-using ATP.SerialCommunication;
+using SerialCommunication;
 using BcomProtocol;
 
 namespace ATP.Tests

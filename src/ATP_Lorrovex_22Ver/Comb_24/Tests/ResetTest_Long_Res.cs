@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using ATP.BcomProtocol;
+using BcomProtocol;
 
 namespace ATP.Tests
 {
