@@ -61,6 +61,8 @@ namespace LambdaPowerSupply
 
 
                 m_bComOpen = true;
+                if (Type.GetType("Mono.Runtime") != null)    // Mono never raises DataReceived: poll the port for it
+                    new System.Threading.Thread(() => { while (m_bComOpen && m_SerialPort.IsOpen) { try { if (m_SerialPort.BytesToRead > 0) m_SerialPort_PS_DataReceived(m_SerialPort, null); } catch { } System.Threading.Thread.Sleep(1); } }) { IsBackground = true }.Start();
                 return true;
 
             }
