@@ -80,6 +80,12 @@ namespace FenroRex
         S11_Spare
         }
 
+        public enum Video_Input_Output
+        {
+            Video_Input = 1,        // 1-bit signal exist flags and SDI equalizer nibbles: video at the input
+            Video_Output = 2        // SDI cable driver nibble: video at the output
+        }
+
         public byte _cpu_Startup_Mode;
         public byte _Touch_init_OK;
         public byte _IO_EXP_i2c_OK;

@@ -643,7 +643,7 @@ namespace ATP.Tests
                 UpdateTesting(parameterIndex);
 
                 ETN_Send_Receive_Data_STRUCT eTN_Send_Receive_Data_STRUCT =
-                                         new ETN_Send_Receive_Data_STRUCT(m_nNumberOfMessages, SEND_RECEIVE_BUFFER_SIZE);
+                                         new ETN_Send_Receive_Data_STRUCT(SEND_RECEIVE_BUFFER_SIZE, m_nNumberOfMessages);
 
                 message = eTN_Send_Receive_Data_STRUCT.To_Bytes_Array();
                 SendBcomMessage(message, true, out error);
