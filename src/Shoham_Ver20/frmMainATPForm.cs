@@ -1808,8 +1808,8 @@ namespace ATP
                 }
 
                 String fILE_PATH = Application.StartupPath;
-                if (!fILE_PATH.EndsWith("\\"))
-                    fILE_PATH += "\\";
+                if (!fILE_PATH.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                    fILE_PATH += Path.DirectorySeparatorChar.ToString();
                 if (!File.Exists(fILE_PATH + "config_control.ini"))
                     throw new Exception("Can't find the file 'config_control.ini'.");
 
