@@ -2220,7 +2220,7 @@ namespace ATP
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
             // RS-422
-            RS422_Test_Shoham rs422Test = new RS422_Test_Shoham(true, false);
+            RS422_Test_Lorrovex rs422Test = new RS422_Test_Lorrovex(true, false);
             rs422Test.AddStartUpCommand(GeneralTestForm.COM_IMX_GRADIENT_ON);
             rs422Test.m_bForceSerialConnection = true;
             rs422Test.SetTestName("RS-422 Communication Test");

@@ -37,6 +37,7 @@ namespace ATP.Tests
 
         public Final_Version_Test(string generalTestName) : base(generalTestName)
         {
+            InitializeComponent();
             GeneralTestName = generalTestName;
         }
 
@@ -48,7 +49,7 @@ namespace ATP.Tests
             SetConfigurationControlManager(configuration_Control_Manager);
             m_arTestsList = testsList;
             m_testsListIndex = testsListIndex;
-            VERSION_DESCRIPTION = "Shoham - Final Versions";
+            VersionDescription = "Shoham - Final Versions";
             m_strTestName = generalTestName + " - Undefined";
             // Init Display Type Selector ComboBox
             displaySelectorComboBox.Items.Clear();
@@ -121,7 +122,7 @@ namespace ATP.Tests
             }
         }
 
-        protected bool Init_Parameters(string[] versionsDescriptions, string[] VersionsNames)
+        protected override bool Init_Parameters(string[] versionsDescriptions, string[] VersionsNames)
         {
             bool bRes = false;
             try

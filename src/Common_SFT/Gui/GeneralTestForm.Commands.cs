@@ -10,6 +10,7 @@ namespace ATP
         public static readonly byte[] COM_GET_UNIT_SERIAL_NUMBER = { 0x11, 0x04 };
         public static readonly byte[] COM_SET_TO_UNBURNED_MODE = { 0x11, 0x05 };
         public static readonly byte[] COM_RTC_FORMAT = { 0x11, 0x06 };
+        public static readonly byte[] COM_GET_VERSION = { 0x11, 0x41, 0x00 };     // byte 2: the version's index
         public static readonly byte[] COM_GET_SLAVE_ATP_VER = { 0x11, 0x07, 0x00 };
         public static readonly byte[] COM_GET_SLAVE_CF_VER = { 0x11, 0x07, 0x01 };
         public static readonly byte[] COM_GET_ETHERNET_DETAILS = { 0x11, 0x08 };
