@@ -16,7 +16,7 @@ pids=$!
 trap 'kill $pids 2>/dev/null' EXIT
 while [ ! -e "$PORT" ] || [ ! -e "$SIM_END" ]; do sleep 0.1; done
 if [ -f src/bin/Debug/net48/ATP.exe ]; then
-	LD_PRELOAD=$PWD/stubs/pty_shim/pty_shim.so mono src/bin/Debug/net48/ATP.exe >/tmp/atp.log 2>&1 &
+	LD_PRELOAD=$PWD/stubs/pty_shim/pty_shim.so mono src/bin/Debug/net48/ATP.exe >"${ATP_LOG:-/tmp/atp.log}" 2>&1 &
 	pids="$pids $!"
 	export UUT_TCP=${UUT_TCP-127.0.0.1:8005}
 else
