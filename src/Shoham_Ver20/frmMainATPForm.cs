@@ -2328,6 +2328,7 @@ namespace ATP
             toggleCmd.AddMultiCommand(GeneralTestForm.COM_DSP_A_OSD_CLR_SCR);
             toggleCmd.AddMultiCommand(GeneralTestForm.COM_DSP_A_COLOR_BAR);
             paramTest.AddToggleCommand(toggleCmd);
+            paramTest.AddPassFailParameter("DSP-A BAR / COLOR BAR OK");
             m_arTestsList.Add(paramTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
@@ -2351,6 +2352,7 @@ namespace ATP
             toggleCmd.AddMultiCommand(GeneralTestForm.COM_SHOW_DSP_B);
             toggleCmd.AddMultiCommand(GeneralTestForm.COM_DSP_B_COLOR_BAR);
             paramTest.AddToggleCommand(toggleCmd);
+            paramTest.AddPassFailParameter("DSP-B BAR / COLOR BAR OK");
             m_arTestsList.Add(paramTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
@@ -2374,6 +2376,7 @@ namespace ATP
             toggleCmd.AddMultiCommand(GeneralTestForm.COM_SHOW_DSP_D__IMX);
             toggleCmd.AddMultiCommand(GeneralTestForm.COM_DSP_D_COLOR_BAR);
             paramTest.AddToggleCommand(toggleCmd);
+            paramTest.AddPassFailParameter("DSP-D BAR / COLOR BAR OK");
             m_arTestsList.Add(paramTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
@@ -2480,6 +2483,7 @@ namespace ATP
             toggleCmd.AddMultiCommand(GeneralTestForm.COM_IMX_GRADIENT_ON);
             paramTest.AddToggleCommand(toggleCmd);
             paramTest.AddCommand("IMX Gradient OFF", GeneralTestForm.COM_IMX_GRADIENT_OFF);
+            paramTest.AddPassFailParameter("IMX Gradient ON/OFF OK");
             m_arTestsList.Add(paramTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
         }

@@ -14,7 +14,12 @@ namespace UUT_Simulator
         {
             // 8 bytes BIT word (little-endian UInt64) + 3 bytes SDI nibbles (FenroRex_Response layout)
             Simulator.Reply(GeneralTestForm.COM_GET_BIT, p => BitConverter.GetBytes(State.Bit).Concat(State.Sdi).ToArray());
-            Simulator.Reply(GeneralTestForm.COM_GET_DISCRETE_IN_RD_CS3, p => new[] { (byte)(State.Discretes >> 8), (byte)State.Discretes });
+            // big-endian u16; bit 5 is the 12 V output's short sense: low while the output drives 12 V into a short
+            Simulator.Reply(GeneralTestForm.COM_GET_DISCRETE_IN_RD_CS3, p =>
+            {
+                int d = State.Short && State.Out12V == 1 ? State.Discretes & ~0x20 : State.Discretes | 0x20;
+                return new[] { (byte)(d >> 8), (byte)d };
+            });
             Simulator.Reply(MONITOR_GET_TEMPERATURES, p => new[] { (byte)State.GxTemp, (byte)State.PcbTemp });
 
             Simulator.Command("bit", "bit set|clear <0-63>   BIT word bit (1 = pass)", a =>

@@ -9,6 +9,8 @@ namespace UUT_Simulator
         public static ushort Discretes = 0;                   // discrete inputs 1..16 = bits 0..15
         public static sbyte GxTemp = 41, PcbTemp = 37;        // °C, polled by the UUT monitor
         public static bool Loopback = true;                   // serial loopback plugs fitted
+        public static bool Short;                             // 12 V output shorted (load box switch at SHORT)
+        public static byte Out12V = 1;                        // 12 V output level: 1 = 12 V, 0 = 7.5 V (COM_12V_LOAD_*)
         public static int CanChannel = 0;                     // 0 = A, 1 = B (COM_CAN_A_TEST / COM_CAN_B_TEST)
         public static bool[] CanOk = { true, true };          // a broken channel echoes nothing
         public static bool CanEcho;                           // between COM_START_CAN_ECHO and COM_STOP_CAN_ECHO

@@ -550,6 +550,7 @@ namespace ATP
 			// 
 			// btnStartTest
 			// 
+			this.btnStartTest.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
 			this.btnStartTest.Location = new System.Drawing.Point(20, 574);
 			this.btnStartTest.Name = "btnStartTest";
 			this.btnStartTest.Size = new System.Drawing.Size(150, 35);
@@ -560,9 +561,10 @@ namespace ATP
 			// groupBoxTestResult
 			// 
 			this.groupBoxTestResult.Controls.Add(this.lblTestResult);
-			this.groupBoxTestResult.Location = new System.Drawing.Point(580, 555);
+			this.groupBoxTestResult.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+			this.groupBoxTestResult.Location = new System.Drawing.Point(580, 565);
 			this.groupBoxTestResult.Name = "groupBoxTestResult";
-			this.groupBoxTestResult.Size = new System.Drawing.Size(210, 64);
+			this.groupBoxTestResult.Size = new System.Drawing.Size(210, 60);
 			this.groupBoxTestResult.TabIndex = 1;
 			this.groupBoxTestResult.TabStop = false;
 			this.groupBoxTestResult.Text = "Test result";
@@ -593,11 +595,13 @@ namespace ATP
 			// 
 			// lblTestNote
 			// 
-			this.lblTestNote.AutoSize = true;
+			this.lblTestNote.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.lblTestNote.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold);
 			this.lblTestNote.ForeColor = System.Drawing.Color.Red;
-			this.lblTestNote.Location = new System.Drawing.Point(190, 583);
+			this.lblTestNote.Location = new System.Drawing.Point(220, 565);
 			this.lblTestNote.Name = "lblTestNote";
+			this.lblTestNote.Size = new System.Drawing.Size(350, 60);
+			this.lblTestNote.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.lblTestNote.TabIndex = 3;
 			this.lblTestNote.Text = "";
 			// 

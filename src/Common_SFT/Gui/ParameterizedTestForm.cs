@@ -1735,6 +1735,7 @@ namespace ATP
 			// 
 			// passAll_button
 			// 
+			this.passAll_button.AutoSize = true;
 			this.passAll_button.Location = new System.Drawing.Point(236, 562);
 			this.passAll_button.Name = "passAll_button";
 			this.passAll_button.Size = new System.Drawing.Size(200, 23);
