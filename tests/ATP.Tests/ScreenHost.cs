@@ -20,6 +20,7 @@ namespace ATP.Tests
         readonly Form m_Window = new Form { Width = 1100, Height = 800 };
         readonly System.Windows.Forms.Timer m_Answer = new System.Windows.Forms.Timer { Interval = 200 };
         public DialogResult MessageBoxAnswer = DialogResult.OK;
+        public Action OnMessageBox;      // what the operator does before answering a message box (a switch on the bench)
         public string LastMessage;
 
         public ScreenHost(GeneralTestForm test, string port)
@@ -33,6 +34,7 @@ namespace ATP.Tests
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f != m_Window).ToArray())
                 {
                     LastMessage = string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text));
+                    OnMessageBox?.Invoke();
                     f.DialogResult = MessageBoxAnswer;
                 }
             };
