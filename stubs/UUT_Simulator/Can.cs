@@ -25,7 +25,7 @@ namespace UUT_Simulator
             {
                 var listener = new TcpListener(IPAddress.Loopback, port);
                 listener.Start();
-                Simulator.Start(() => { while (true) { TcpClient c = listener.AcceptTcpClient(); Simulator.Start(() => Echo(c)); } });
+                Simulator.Start(() => { while (true) { TcpClient c = listener.AcceptTcpClient(); c.NoDelay = true; Simulator.Start(() => Echo(c)); } });
             }
             catch (Exception ex)
             {
