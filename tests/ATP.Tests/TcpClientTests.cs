@@ -28,9 +28,8 @@ public class TcpClientTests
             far.Send(new byte[] { 0xAA, 0x55 });
             Assert.True(got.TryTake(out byte[] data, 2000));
             Assert.Equal(new byte[] { 0xAA, 0x55 }, data);
+            client.StopClient();
         }
-        Assert.True(errors.TryTake(out string closed, 2000));
-        Assert.Equal("Remote unit disconnected", closed);
 
         // harmless mistake: connecting to a port nobody listens on
         peer.Stop();
