@@ -32,7 +32,9 @@ namespace ATP.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f != m_Window).ToArray())
                 {
-                    LastMessage = string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text));
+                    // Mono's MessageBox paints its text (private msgbox_text) instead of holding it in a control
+                    LastMessage = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f) as string
+                        ?? string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text));
                     f.DialogResult = MessageBoxAnswer;
                 }
             };
