@@ -13,7 +13,15 @@ namespace ATP
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new frmMainATPForm());
+            frmMainATPForm mainForm = new frmMainATPForm();
+            try
+            {
+                Application.Run(mainForm);
+            }
+            catch (ObjectDisposedException) when (mainForm.IsDisposed)
+            {
+                // Mono: the window closed itself in Load (Cancel, Abort), then Run shows it maximized
+            }
         }
     }
 }
