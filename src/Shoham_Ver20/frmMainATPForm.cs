@@ -1807,7 +1807,7 @@ namespace ATP
 
                 }
 
-                String fILE_PATH = Application.StartupPath;
+                String fILE_PATH = AppDomain.CurrentDomain.BaseDirectory;
                 if (!fILE_PATH.EndsWith(Path.DirectorySeparatorChar.ToString()))
                     fILE_PATH += Path.DirectorySeparatorChar.ToString();
                 if (!File.Exists(fILE_PATH + "config_control.ini"))

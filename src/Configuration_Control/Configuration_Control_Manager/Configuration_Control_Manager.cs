@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Windows.Forms;
 using ATP.Configuration_Control;
 
 namespace Configuration_Control_NS
@@ -17,7 +16,7 @@ namespace Configuration_Control_NS
 
         public Configuration_Control_Manager(string fileName)
         {
-            m_strFilePath = Path.Combine(Application.StartupPath, fileName);
+            m_strFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
         }
 
         /// <summary>
