@@ -19,11 +19,10 @@ namespace ATP.Tests
             var test = new RS422_Test_Lorrovex(true, false);
             test.AddStartUpCommand(GeneralTestForm.COM_IMX_GRADIENT_ON);
             test.m_bForceSerialConnection = true;
-            int prompts = 0;
             using (var host = new ScreenHost(test, m_Uut.Port))
             {
                 if (operatorFlipsSwitch)
-                    host.OnMessageBox = () => m_Uut.Send(prompts++ % 2 == 0 ? "loopback on" : "loopback off");
+                    host.OnMessageBox = text => m_Uut.Send(text.StartsWith("הרם") ? "loopback on" : "loopback off");   // raise / lower the switch
                 host.Click("Start Test");
                 Assert.Equal(result, host.WaitForResult());
                 Assert.True(m_Uut.WaitFor("rx COM_UART_422_2__TST_407_UART5_TO_422_B"));

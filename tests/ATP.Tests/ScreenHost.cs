@@ -20,7 +20,7 @@ namespace ATP.Tests
         readonly Form m_Window = new Form { Width = 1100, Height = 800 };
         readonly System.Windows.Forms.Timer m_Answer = new System.Windows.Forms.Timer { Interval = 200 };
         public DialogResult MessageBoxAnswer = DialogResult.OK;
-        public Action OnMessageBox;      // what the operator does before answering a message box (a switch on the bench)
+        public Action<string> OnMessageBox;  // what the operator does on reading a message box, before answering it
         public string LastMessage;
 
         public ScreenHost(GeneralTestForm test, string port)
@@ -33,8 +33,10 @@ namespace ATP.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f != m_Window).ToArray())
                 {
-                    LastMessage = string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text));
-                    OnMessageBox?.Invoke();
+                    // Mono's MessageBox paints its text (private msgbox_text) instead of holding it in a control
+                    LastMessage = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f) as string
+                        ?? string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text));
+                    OnMessageBox?.Invoke(LastMessage);
                     f.DialogResult = MessageBoxAnswer;
                 }
             };
