@@ -8,6 +8,8 @@ set -e
 cd "$(dirname "$0")/.."
 PORT=${UUT_PORT:-/dev/ttyUSB0}
 SIM_END=${UUT_SIM_END:-/tmp/uut-sim}
+# The unit's Ethernet address (the UUT simulator's: this machine) and this PC's own address on the unit's link
+export UUT_IP=${UUT_IP:-127.0.0.1} ATP_PC_IP=${ATP_PC_IP:-$(hostname -I | cut -d' ' -f1)}
 stubs/build.sh
 [ -f src/bin/Debug/net48/ATP.exe ] || dotnet build src -v q -nologo >/dev/null || true
 rm -f "$PORT" "$SIM_END"

@@ -2482,6 +2482,52 @@ namespace ATP
             paramTest.AddCommand("IMX Gradient OFF", GeneralTestForm.COM_IMX_GRADIENT_OFF);
             m_arTestsList.Add(paramTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            // ---- Ethernet and video equipment tests (issue 10) ----
+            // The unit's Ethernet address and this PC's address on the unit's link are settings (environment), not fixed here
+            string strUUT_IP = Environment.GetEnvironmentVariable("UUT_IP");
+            string strATP_PC_IP = Environment.GetEnvironmentVariable("ATP_PC_IP");
+
+            // Ethernet (ping)
+            Ethernet_Test ethernetTest = new Ethernet_Test(strUUT_IP, false);
+            ethernetTest.m_bForceSerialConnection = true;
+            m_arTestsList.Add(ethernetTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            // Ethernet G3 burst
+            Ethernet_G3_Test ethernetG3Test = new Ethernet_G3_Test(strUUT_IP, false);
+            ethernetG3Test.SetTestName("Ethernet G3 Burst Test");
+            ethernetG3Test.m_bForceSerialConnection = true;
+            m_arTestsList.Add(ethernetG3Test);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            // Ethernet burst
+            Ethernet_Burst_Test ethernetBurstTest = new Ethernet_Burst_Test(strATP_PC_IP, strUUT_IP, Ethernet_Burst_Test.Ethernet_Channel_Speed.SPEED_1Gbps, false, m_Unit_Type != Unit_Type.Shoham_With_I7);
+            ethernetBurstTest.m_bForceSerialConnection = true;
+            m_arTestsList.Add(ethernetBurstTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            // DVI IN (Kramer 840Hxl pattern generator); creates the Kramer port the Kramer EDID test uses
+            DVI_In_Test dviInTest = new DVI_In_Test();
+            dviInTest.m_bForceSerialConnection = true;
+            m_arTestsList.Add(dviInTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            // EDID through the Kramer 840Hxl
+            EDID_Verify_Test_Kramer edidKramerTest = new EDID_Verify_Test_Kramer("GHD10_DVI3.bin");
+            edidKramerTest.SetTestName("EDID Verify Test (Kramer)");
+            edidKramerTest.m_bForceSerialConnection = true;
+            m_arTestsList.Add(edidKramerTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            // EDID EEPROM through the QBridge USB-I2C adapter
+            EDID_Verify_Test edidTest = new EDID_Verify_Test(null);
+            edidTest.SetTestText("1.  Connect the QBridge USB-I2C adapter to a USB port of the PC and to the DVI IN EDID EEPROM (I2C) of the UUT." + Environment.NewLine +
+                                 "2.  Press on the \"Verify EDID\" button in the ATP software and verify the \"Pass!\" message.");
+            edidTest.m_bForceSerialConnection = true;
+            m_arTestsList.Add(edidTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+            // ---- end of the Ethernet and video equipment tests (issue 10) ----
         }
         #endregion
 

@@ -300,7 +300,7 @@ namespace ATP.Tests
         {
             try
             {
-                string[] comPorts = SerialPort.GetPortNames ();
+                string[] comPorts = Environment.GetEnvironmentVariable ("KRAMER_PORT") != null ? new string[] { Environment.GetEnvironmentVariable ("KRAMER_PORT") } : SerialPort.GetPortNames ();
                 string comPort ;
                 string ver = null ;        // Return null if the Kramer com port is already open...
 
@@ -318,10 +318,10 @@ namespace ATP.Tests
   
                 for (int i = 0; i < comPorts.Length; i++)
                 {
-                    comPort = comPorts [i].ToLower ().Trim ();
+                    comPort = comPorts [i].Trim ();
 
                     // Ignore the ATP program com port:
-                    if (comPort == frmMainATPForm.m_strComPort.ToLower ().Trim ())
+                    if (comPort.ToLower () == frmMainATPForm.m_strComPort.ToLower ().Trim ())
                         continue ;
 
                     try

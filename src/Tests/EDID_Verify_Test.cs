@@ -105,7 +105,7 @@ namespace ATP.Tests
 
                 // Load EDID file:
                 string path = Application.StartupPath ;
-                if (!path.EndsWith ("\\")) path += "\\" ;
+                if (!path.EndsWith ("\\")) path += System.IO.Path.DirectorySeparatorChar ;
 
                 if (!System.IO.File.Exists (path + EDID_FILE_NAME)) throw new Exception ("Can't find the EDID file: '" + EDID_FILE_NAME + "'.");
 

@@ -12,6 +12,8 @@ namespace UUT_Simulator
         public static int CanChannel = 0;                     // 0 = A, 1 = B (COM_CAN_A_TEST / COM_CAN_B_TEST)
         public static bool[] CanOk = { true, true };          // a broken channel echoes nothing
         public static bool CanEcho;                           // between COM_START_CAN_ECHO and COM_STOP_CAN_ECHO
+        public static int EtnNicSpeed = 1000, G3LinkSpeed = 100; // Mbps: the unit's Ethernet NIC and its G3 board's link
+        public static bool EtnCorrupt;                        // fault: the first Ethernet echo of a link comes back with a byte changed
         public static bool Nack, BadCs, Silent;               // faults: ACT byte 0x00, wrong checksum, no reply
     }
 }

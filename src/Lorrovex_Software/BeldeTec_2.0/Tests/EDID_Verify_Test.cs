@@ -67,7 +67,7 @@ namespace ATP.Tests
                 #region Read data from file
                 string app_Folder = Application.StartupPath;
                 if (!app_Folder.EndsWith("\\"))
-                    app_Folder += "\\";
+                    app_Folder += Path.DirectorySeparatorChar;
 
                 if (!File.Exists(app_Folder + EDID_FILE_NAME))
                     throw new Exception("Can't find the EDID file: '" + EDID_FILE_NAME + "'.");
