@@ -9,4 +9,6 @@ if [ -z "$DISPLAY" ]; then
 	trap "kill $!" EXIT
 	export DISPLAY=:${XVFB_DISPLAY:-99}
 fi
+# The unit's Ethernet address (the UUT simulator's: this machine) and this PC's own address on the unit's link
+export UUT_IP=${UUT_IP:-127.0.0.1} ATP_PC_IP=${ATP_PC_IP:-$(hostname -I | cut -d' ' -f1)}
 LD_PRELOAD=$PWD/stubs/pty_shim/pty_shim.so dotnet test tests/ATP.Tests "$@"
