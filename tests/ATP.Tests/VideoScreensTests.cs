@@ -30,7 +30,12 @@ namespace ATP.Tests
         {
             foreach (Process p in new[] { m_Kramer, m_Socat })
                 if (!p.HasExited)
+                {
                     p.Kill();
+                    p.WaitForExit(2000);
+                }
+            File.Delete(m_Port);
+            File.Delete(m_Port + "-dev");
         }
     }
 
