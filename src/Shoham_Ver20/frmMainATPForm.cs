@@ -1637,6 +1637,7 @@ namespace ATP
                 treeViewTestsList.Nodes.Clear();
                 splitContainerTests.Panel1.Controls.Clear();
                 m_Version_Test_Index.Clear();
+                m_Final_Version_Test_Index.Clear();
                
                 m_ptTestsLocation = new Point(0, 0);
 
@@ -2481,6 +2482,68 @@ namespace ATP
             paramTest.AddToggleCommand(toggleCmd);
             paramTest.AddCommand("IMX Gradient OFF", GeneralTestForm.COM_IMX_GRADIENT_OFF);
             m_arTestsList.Add(paramTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            // Issue 9: the test screens joined in part 2
+            BrightnessUniformity brightnessTest = new BrightnessUniformity();
+            brightnessTest.m_bForceSerialConnection = true;
+            m_arTestsList.Add(brightnessTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            Internall_Pattern_Test internalPatternTest = new Internall_Pattern_Test();
+            internalPatternTest.SetTestName("Internal PC DVI Test");
+            internalPatternTest.SetTestText("1.\tלחץ על לחצן \"Internal DVI\" בתוכנת הבדיקה להצגת תמונת המחשב הפנימי על צג היחידה." + Environment.NewLine +
+                                            "2.\tוודא שהינך רואה על המסך את תמונת המחשב הפנימי, נקיה מרעשים וללא שיבושים." + Environment.NewLine +
+                                            "3.\tבסיום לחץ PASS / FAIL בהתאמה.");
+            toggleCmd = new ToggleCommand(2, true, true, 100);
+            toggleCmd.AddCommand("Internal DVI", GeneralTestForm.COM_OSD_BAR_OFF);
+            toggleCmd.AddMultiCommand(GeneralTestForm.COM_DVI_IN_PC);
+            internalPatternTest.AddToggleCommand(toggleCmd);
+            internalPatternTest.AddPassFailParameter("Internal PC DVI");
+            m_arTestsList.Add(internalPatternTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            m_arTestsList.Add(new PC_Internal_RS422_Test());
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            m_arTestsList.Add(new G3_USB_To_Serial_Test());
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            VersionTest versionTest = new VersionTest("Versions Test");
+            versionTest.VersionDescription = "VERSIONS_LIST.ATP_VERSIONS";
+            versionTest.SetConfigurationControlManager(m_configuration_Control_Manager);
+            versionTest.m_Unit_Type = Unit_Type.Shoham_Without_I7;
+            versionTest.m_bForceSerialConnection = true;
+            versionTest.Init_Versions_Parameters(null, null);
+            versionTest.SetTestText("1.\tלחץ על לחצן \"Get Versions\" בתוכנת הבדיקה וודא שכל הגירסאות תקינות והודעת PASS.");
+            m_Version_Test_Index.Add(m_arTestsList.Count);
+            m_arTestsList.Add(versionTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            Final_Version_Test finalVersionTest = new Final_Version_Test(m_configuration_Control_Manager, TESTS_CHAPTER, "Final Versions Test", m_arTestsList, m_arTestsList.Count);
+            finalVersionTest.m_Unit_Type = Unit_Type.Operational;
+            finalVersionTest.m_bForceSerialConnection = true;
+            finalVersionTest.Init_Versions_Parameters(null, null);
+            finalVersionTest.SetTestText("1.\tבחר את סוג הצג של היחידה." + Environment.NewLine +
+                                         "2.\tלחץ על לחצן \"קרא גירסאות\" בתוכנת הבדיקה וודא שכל הגירסאות תקינות והודעת PASS.");
+            m_Version_Test_Index.Add(m_arTestsList.Count);
+            m_Final_Version_Test_Index.Add(m_arTestsList.Count);
+            m_arTestsList.Add(finalVersionTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            IMX8_Debug_COM_Test imx8DebugComTest = new IMX8_Debug_COM_Test();
+            imx8DebugComTest.m_bForceSerialConnection = true;
+            m_arTestsList.Add(imx8DebugComTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            Touch_Test touchTest = new Touch_Test();
+            touchTest.m_bForceSerialConnection = true;
+            m_arTestsList.Add(touchTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            Unit_Serial_Number_Test unitSerialNumberTest = new Unit_Serial_Number_Test();
+            unitSerialNumberTest.m_bForceSerialConnection = true;
+            m_arTestsList.Add(unitSerialNumberTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
         }
         #endregion

@@ -8,9 +8,9 @@ namespace ATP.Tests
 	public class VersionTest : NewVersionTest_Base
 	{
 		#region Members
-		// The default versions names of each unit type
-		static readonly string[] ATP_VERSIONS_NAMES = { "CPU SW ver", "IMX8 SW ver", "DSP-A SW ver", "DSP-B SW ver", "DSP-D SW ver", "FPGA ver" };
-		static readonly string[] OPERATIONAL_VERSIONS_NAMES = { "CPU SW ver", "IMX8 SW ver", "Display SW ver" };
+		// The default versions names of each unit type; a name's index is the one COM_GET_VERSION reads it by
+		static readonly string[] ATP_VERSIONS_NAMES = { "CPU SW ver", "IMX8 SW ver", "FPGA ver", "DSP-A SW ver", "DSP-B SW ver", "DSP-D SW ver" };
+		static readonly string[] OPERATIONAL_VERSIONS_NAMES = { "CPU SW ver", "IMX8 SW ver", "FPGA ver" };
 		#endregion
 
 		#region C'tor

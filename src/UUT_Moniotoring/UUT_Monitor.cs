@@ -67,7 +67,8 @@ namespace ATP.UUT_Monitoring
         /// <returns>The answer's payload, or null when the port is closed or there is no valid answer</returns>
         private byte[] Read_Temperatures()
         {
-            if (m_SerialCom == null || !m_SerialCom.ComIsOpen)
+            // not while a test has the line in another protocol (its BCOM frames would go into that test's line)
+            if (m_SerialCom == null || !m_SerialCom.ComIsOpen || m_SerialCom.m_bReceiveProtocol != Communication_Protocol.BCOM)
                 return null;
             try
             {

@@ -30,17 +30,21 @@ namespace UUT_Simulator
 {
     static class Simulator
     {
-        static readonly Action[] Areas = { General.Register, Can.Register };
+        static readonly Action[] Areas = { General.Register, Can.Register, Part2.Register };
 
         static readonly List<KeyValuePair<byte[], Func<byte[], byte[]>>> s_Replies = new List<KeyValuePair<byte[], Func<byte[], byte[]>>>();
         static readonly SortedDictionary<string, KeyValuePair<string, Action<string[]>>> s_Commands = new SortedDictionary<string, KeyValuePair<string, Action<string[]>>>();
         static readonly FieldInfo[] s_ComFields = typeof(GeneralTestForm).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(byte[])).ToArray();
         public static readonly object Lock = new object();
+        // A console that has taken the serial line over (not BCOM): gets each byte, false = a BCOM frame starts
+        public static Func<byte, bool> Raw;
+        static Stream s_Line;
 
         public static void Reply(byte[] command, Func<byte[], byte[]> reply) { s_Replies.Add(new KeyValuePair<byte[], Func<byte[], byte[]>>(command, reply)); }
         public static void Command(string word, string help, Action<string[]> action) { s_Commands[word] = new KeyValuePair<string, Action<string[]>>(help, action); }
         public static void Log(string line) { Console.WriteLine(line); }
         public static void Start(ThreadStart loop) { new Thread(loop) { IsBackground = true }.Start(); }
+        public static void Write(byte[] data) { lock (s_Line) { s_Line.Write(data, 0, data.Length); s_Line.Flush(); } }
         public static bool OnOff(string word) { return word == "on" ? true : word == "off" ? false : throw new ArgumentException(word); }
 
         static int Main(string[] args)
@@ -56,7 +60,7 @@ namespace UUT_Simulator
             string tcp = i > 0 && i + 1 < args.Length ? args[i + 1] : Environment.GetEnvironmentVariable("UUT_TCP");
             // Two streams: Mono's FileStream writes back read-buffered bytes when one stream reads and writes a pty
             var pty = new FileStream(args[0], FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
-            var ptyOut = new FileStream(args[0], FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
+            var ptyOut = s_Line = new FileStream(args[0], FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
             Start(() => { try { Serve(pty, ptyOut, ""); } catch (IOException) { } Log("pty closed"); Environment.Exit(1); });
             if (!string.IsNullOrEmpty(tcp))
                 Start(() => Connect(tcp));
@@ -97,14 +101,20 @@ namespace UUT_Simulator
         static void Serve(Stream link, Stream output, string tag)
         {
             var frame = new byte[256];
-            while (Read(link, frame, 0, 2) && Read(link, frame, 2, Math.Max(frame[1], (byte)3) - 2))
+            while (Read(link, frame, 0, 1))
             {
+                Func<byte, bool> raw = Raw;
+                if (tag == "" && raw != null && raw(frame[0]))
+                    continue;
+                if (!Read(link, frame, 1, 1) || !Read(link, frame, 2, Math.Max(frame[1], (byte)3) - 2))
+                    break;
                 byte[] reply = Answer(frame.Take(Math.Max(frame[1], (byte)3)).ToArray(), tag);
                 if (reply != null)
-                {
-                    output.Write(reply, 0, reply.Length);
-                    output.Flush();
-                }
+                    lock (output)
+                    {
+                        output.Write(reply, 0, reply.Length);
+                        output.Flush();
+                    }
             }
         }
 

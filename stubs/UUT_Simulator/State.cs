@@ -13,5 +13,17 @@ namespace UUT_Simulator
         public static bool[] CanOk = { true, true };          // a broken channel echoes nothing
         public static bool CanEcho;                           // between COM_START_CAN_ECHO and COM_STOP_CAN_ECHO
         public static bool Nack, BadCs, Silent;               // faults: ACT byte 0x00, wrong checksum, no reply
+        // Part 2 (Part2.cs)
+        public static string[] Versions = { "1.2.0", "2.0.3", "1.0.7", "3.1.0", "3.1.2", "3.1.4" };   // COM_GET_VERSION by index (VersionTest's names)
+        public static uint SerialNumber = 1717001;            // burned serial number (COM_GET_UNIT_SERIAL_NUMBER)
+        public static bool Touched;                           // finger on the touch screen at TouchX, TouchY (1920x1080 pixels)
+        public static ushort TouchX, TouchY;
+        public static int[] Luminance = { 310, 305, 300, 298, 302 };   // photometer readings (cd/m²) of the 5 brightness squares
+        public static bool PcDvi = true;                      // the internal PC's DVI output reaches the screen
+        public static bool Exar = true;                       // the internal PC sees its 4 Exar RS-422 UARTs
+        public static bool[] Rs422 = { true, true, true, true };          // RS-422 port loopback seen (knob up)
+        public static string[] Rs422Com = { "COM3", "COM4", "COM5", "COM6" };   // the internal PC's COM name of each port
+        public static bool I7Usb = true, I7Uart = true, I7ComOpen;        // I7's USB-to-serial port found, CPU C UART5 line to it, port opened
+        public static bool Imx8Uart = true;                   // the IMX8 debug UART talks (imx8 boot)
     }
 }

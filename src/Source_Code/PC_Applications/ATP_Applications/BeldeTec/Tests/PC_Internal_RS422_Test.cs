@@ -146,7 +146,7 @@ namespace ATP.Tests
                         if (i == j) continue;
                         if (m_arPorts[i] == m_arPorts[j])
                         {
-                            ShowErrorMessageBox(m_arParameters[i].paramName + " and " + m_arParameters[j].paramName + "Detected on the same PC COM port - " + m_arPorts[i]);
+                            ShowErrorMessageBox(m_arParameters[i].paramName + " and " + m_arParameters[j].paramName + " Detected on the same PC COM port - " + m_arPorts[i]);
                             SetFail(true);
                             return;
                         }
