@@ -1,6 +1,7 @@
 using System;
 using System.IO.Ports;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -21,6 +22,7 @@ namespace ATP.Tests
         readonly System.Windows.Forms.Timer m_Answer = new System.Windows.Forms.Timer { Interval = 200 };
         public DialogResult MessageBoxAnswer = DialogResult.OK;
         public string LastMessage;
+        public Action<string> OnMessage;     // the operator's act on reading a message box, before answering it
 
         public ScreenHost(GeneralTestForm test, string port)
         {
@@ -32,7 +34,9 @@ namespace ATP.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f != m_Window).ToArray())
                 {
-                    LastMessage = string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text));
+                    // Mono's message box draws its text (private field msgbox_text) instead of holding it in a control
+                    LastMessage = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) + " " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text));
+                    OnMessage?.Invoke(LastMessage);
                     f.DialogResult = MessageBoxAnswer;
                 }
             };
