@@ -2482,6 +2482,92 @@ namespace ATP
             paramTest.AddCommand("IMX Gradient OFF", GeneralTestForm.COM_IMX_GRADIENT_OFF);
             m_arTestsList.Add(paramTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            // Test screens joined by issue 8 (part 1)
+            BIT_Test controlPanelBitTest = new BIT_Test();
+            controlPanelBitTest.SetTestName("Control Panel BIT Test");
+            controlPanelBitTest.m_bForceSerialConnection = true;
+            m_arTestsList.Add(controlPanelBitTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            m_arTestsList.Add(new USB_Keyboard_Sim_Test());
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            MAC_Address_Test macAddressTest = new MAC_Address_Test();
+            macAddressTest.m_bForceSerialConnection = true;
+            m_arTestsList.Add(macAddressTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            ResetTest_Long_Res watchdogTest = new ResetTest_Long_Res();
+            watchdogTest.m_bForceSerialConnection = true;
+            m_arTestsList.Add(watchdogTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            m_arTestsList.Add(new Slave_VersionTest());
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            RTC_Format rtcFormatTest = new RTC_Format();
+            rtcFormatTest.m_bForceSerialConnection = true;
+            m_arTestsList.Add(rtcFormatTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            SDI_Out_Test sdiOutTest = new SDI_Out_Test(new FenroRex.FenroRex_Response.BIT_NAME[] { FenroRex.FenroRex_Response.BIT_NAME.CD_SDI_Exist_U15 });
+            sdiOutTest.m_bForceSerialConnection = true;
+            sdiOutTest.m_bDetectionLedUsed = true;
+            sdiOutTest.SetTestName("SDI Out Test");
+            sdiOutTest.SetTestText("1.חבר צג SDI ליציאת וידאו SDI OUT בצמת הESS." + Environment.NewLine +
+                                   "2.לחץ על לחצן SDI OUT בתוכנת ה - ATP." + Environment.NewLine +
+                                   "3.וודא שהינך רואה בצג בר רמות אפור נקי מרעשים ושנורית SDI OUT ירוקה.");
+            toggleCmd = new ToggleCommand(3, true, true, 100);
+            toggleCmd.AddCommand("SDI OUT", GeneralTestForm.COM_SHOW_DSP_A);
+            toggleCmd.AddMultiCommand(GeneralTestForm.COM_DSP_A_OSD_CLR_SCR);
+            toggleCmd.AddMultiCommand(GeneralTestForm.COM_DSP_A_BAR);
+            sdiOutTest.AddToggleCommand(toggleCmd);
+            sdiOutTest.AddDetectionLedParameter("SDI OUT");
+            m_arTestsList.Add(sdiOutTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            SDI_PAL_Inputs_Test sdiInTest = new SDI_PAL_Inputs_Test(true, false, new FenroRex.FenroRex_Response.BIT_NAME[] { FenroRex.FenroRex_Response.BIT_NAME.EQ_SDI1_Exist_U13 }, Video_Type.SDI);
+            sdiInTest.m_bForceSerialConnection = true;
+            sdiInTest.m_bDetectionLedUsed = true;
+            sdiInTest.SetTestName("SDI IN1 Detection Test");
+            sdiInTest.SetTestText("1.חבר בר SDI ברזולוציה של  1080P 30Hz לכניסת וידאו  SDI 1 IN בצמת הESS." + Environment.NewLine +
+                                  "2.לחץ על לחצן DSP-A SDI IN1 בתוכנת ה - ATP." + Environment.NewLine +
+                                  "3.וודא שנורית SDI IN1 ירוקה ושהינך רואה בצג את תמונת הוידאו.");
+            toggleCmd = new ToggleCommand(4, true, true, 100);
+            toggleCmd.AddCommand("DSP-A SDI IN1", GeneralTestForm.COM_SHOW_DSP_A);
+            toggleCmd.AddMultiCommand(GeneralTestForm.COM_DSP_A_OSD_CLR_SCR);
+            toggleCmd.AddMultiCommand(GeneralTestForm.COM_DSP_A_BAR_CLR_SCR);
+            toggleCmd.AddMultiCommand(GeneralTestForm.COM_DSP_A_SDI_IN1);
+            sdiInTest.AddToggleCommand(toggleCmd);
+            sdiInTest.AddDetectionLedParameter("SDI IN1");
+            m_arTestsList.Add(sdiInTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            selectConnectionTest.SetTestName("USB Switch Test");
+            selectConnectionTest.SetTestText("1.לחץ על לחצן USB TO I7 בתוכנת ה - ATP וודא שהמקלדת והעכבר המחוברים ליחידה עובדים במחשב ה - I7 הפנימי." + Environment.NewLine +
+                                             "2.לחץ על לחצן USB TO IMX בתוכנת ה - ATP וודא שהמקלדת והעכבר עובדים במעבד ה - IMX." + Environment.NewLine +
+                                             "3.בסיום לחץ PASS / FAIL בהתאמה.");
+            toggleCmd = new ToggleCommand(2, true, true, 100);
+            toggleCmd.AddCommand("USB TO I7", GeneralTestForm.COM_SET_USB_TO_I7[0]);
+            toggleCmd.AddMultiCommand(GeneralTestForm.COM_SET_USB_TO_I7[1]);
+            selectConnectionTest.AddToggleCommand(toggleCmd, true);
+            toggleCmd = new ToggleCommand(2, true, true, 100);
+            toggleCmd.AddCommand("USB TO IMX", GeneralTestForm.COM_SET_USB_TO_IMX[0]);
+            toggleCmd.AddMultiCommand(GeneralTestForm.COM_SET_USB_TO_IMX[1]);
+            selectConnectionTest.AddToggleCommand(toggleCmd, true);
+            selectConnectionTest.AddPassFailParameter("USB to I7 OK");
+            selectConnectionTest.AddPassFailParameter("USB to IMX OK");
+            m_arTestsList.Add(selectConnectionTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
+
+            DSPs_Test dspsTest = new DSPs_Test(false, true, false);
+            dspsTest.m_bForceSerialConnection = true;
+            dspsTest.SetTestName("DSPs Tables Test");
+            dspsTest.SetTestText("1.לחץ על לחצן Start בתוכנת ה - ATP." + Environment.NewLine +
+                                 "2.המתן לסיום הספירה לאחור וודא שכל טבלאות ה - DSP תקינות והודעת PASS.");
+            m_arTestsList.Add(dspsTest);
+            AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
         }
         #endregion
 

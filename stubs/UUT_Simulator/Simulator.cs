@@ -30,7 +30,7 @@ namespace UUT_Simulator
 {
     static class Simulator
     {
-        static readonly Action[] Areas = { General.Register, Can.Register };
+        static readonly Action[] Areas = { General.Register, Can.Register, Part1.Register };
 
         static readonly List<KeyValuePair<byte[], Func<byte[], byte[]>>> s_Replies = new List<KeyValuePair<byte[], Func<byte[], byte[]>>>();
         static readonly SortedDictionary<string, KeyValuePair<string, Action<string[]>>> s_Commands = new SortedDictionary<string, KeyValuePair<string, Action<string[]>>>();

@@ -28,7 +28,7 @@ namespace ATP.Tests
         }
         private bool CheckVideoInputExistance(FenroRex_Response response)
         {
-            return (response.Get_BIT_Value(m_bitNames[0]) == (uint)FenroRex_Response.Video_Input_Output.Video_Output);
+            return (response.Get_BIT_Value(m_bitNames[0]) == (uint)FenroRex_Response.Video_Input_Output.Video_Input);
         }
 
         private void Delay()

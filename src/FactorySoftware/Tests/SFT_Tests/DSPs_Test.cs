@@ -325,7 +325,7 @@ namespace ATP.Tests
                 {
                     if (!m_bThreadRun)
                     {
-                        uI_Timer1.StartTimer();
+                        uI_Timer1.StopTimer();
                         return;
                     }                        
                     Get_DSP_Status();
@@ -341,8 +341,17 @@ namespace ATP.Tests
                 if (uI_Timer1.IsTerminatedAfterTimeElapsed)
                     UpdateTestStatus();
                 else
-                    SetFail();
+                    SetFail(true);
             }
+        }
+
+        // A run stopped before the time elapsed fails, whatever the DSPs read until then
+        protected override void UpdateTestStatus()
+        {
+            if (uI_Timer1.IsTerminatedAfterTimeElapsed)
+                base.UpdateTestStatus();
+            else
+                SetFail(true);
         }
 
         void StartDspTest()
@@ -461,6 +470,7 @@ namespace ATP.Tests
             uI_Timer1.Left = panel1.Left;
             m_arbtnCommands[STOP_BUTTON_INDEX].Top = uI_Timer1.Bottom + 10;
             btnStartTest.Top = m_arbtnCommands[STOP_BUTTON_INDEX].Bottom - 300;
+            btnStartTest.BringToFront();
             m_arbtnCommands[STOP_BUTTON_INDEX].Left = btnStartTest.Left;
             btnStartTest.Width = m_arbtnCommands[STOP_BUTTON_INDEX].Width;
             btnStartTest.Height = m_arbtnCommands[STOP_BUTTON_INDEX].Height;
