@@ -17,9 +17,6 @@ namespace ATP.Tests
 
         public Part2ScreensTests(UutSimulatorFixture uut) { m_Uut = uut; }
 
-        // The shipped config_control.ini beside the tests, named from the program's folder (under the test host: the SDK's)
-        static readonly string Ini = Uri.UnescapeDataString(new Uri(Application.StartupPath + "/").MakeRelativeUri(new Uri(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config_control.ini"))).ToString());
-
         static string[] Statuses(ScreenHost host) =>
             host.Test.SaveToXml(new XmlDocument()).SelectNodes("Parameters/Parameter").Cast<XmlElement>().Select(e => e.GetAttribute("Status")).ToArray();
 
@@ -94,7 +91,7 @@ namespace ATP.Tests
         {
             var versionTest = new VersionTest("Versions Test");
             versionTest.VersionDescription = "VERSIONS_LIST.ATP_VERSIONS";
-            versionTest.SetConfigurationControlManager(new Configuration_Control_Manager(Ini));
+            versionTest.SetConfigurationControlManager(new Configuration_Control_Manager("config_control.ini"));
             versionTest.m_Unit_Type = Unit_Type.Shoham_Without_I7;
             versionTest.m_bForceSerialConnection = true;
             versionTest.Init_Versions_Parameters(null, null);
@@ -109,8 +106,7 @@ namespace ATP.Tests
         public void FinalVersionsReloadForTheChosenDisplay()
         {
             var list = new List<GeneralTestForm>();
-            var test = new Final_Version_Test(new Configuration_Control_Manager(Ini), "5", "Final Versions Test", list, list.Count);
-            VersionTest_Base.VERSIONS_FILE_NAME = Ini;
+            var test = new Final_Version_Test(new Configuration_Control_Manager("config_control.ini"), "5", "Final Versions Test", list, list.Count);
             test.m_Unit_Type = Unit_Type.Operational;
             test.m_bForceSerialConnection = true;
             test.Init_Versions_Parameters(null, null);
@@ -125,7 +121,6 @@ namespace ATP.Tests
                 Assert.Equal("Fail", host.WaitForResult());
                 Assert.Equal(new[] { "Pass", "Pass", "Fail" }, Statuses(host));
             }
-            VersionTest_Base.VERSIONS_FILE_NAME = "config_control.ini";
         }
 
         [Fact]
