@@ -38,13 +38,13 @@ namespace ATP
         #endregion
 
         /// <summary>
-        /// Sets the link choices: Ethernet is offered only if allowed (with the serial port too, if allowEthernetAndSerial)
+        /// Sets the link choices: Ethernet alone (allowEthernet) or Ethernet beside the serial port (allowEthernetAndSerial)
         /// </summary>
         public void Set_Ethernet_Details(bool allowEthernet, bool allowEthernetAndSerial, bool ethernetSelectedAsDefault)
         {
             rbEthernet.Text = allowEthernetAndSerial ? "Ethernet and serial" : "Ethernet";
-            rbEthernet.Enabled = allowEthernet;
-            rbEthernet.Checked = allowEthernet && ethernetSelectedAsDefault;
+            rbEthernet.Enabled = allowEthernet || allowEthernetAndSerial;
+            rbEthernet.Checked = rbEthernet.Enabled && ethernetSelectedAsDefault;
             rbSerial.Checked = !rbEthernet.Checked;
         }
 

@@ -1758,8 +1758,8 @@ namespace ATP
             try
             {
                 String path = Application.StartupPath;
-                if (!path.EndsWith("\\"))
-                    path += "\\";
+                if (!path.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                    path += Path.DirectorySeparatorChar.ToString();
                 String strTitle = PROJECT_NAME;
                 path += strTitle + " Tests text.txt";
                 StreamWriter fileStr = new StreamWriter(path, false, Encoding.Unicode);
@@ -1818,7 +1818,7 @@ namespace ATP
                 if (MULTI_UNIT_ATP) 
                     strTitle = MULTI_UNIT_ATP_PROJECT_NAME;
                 if (m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ProjectName") != strTitle)
-                    throw new Exception("The file '" + VersionTest_Base.VERSIONS_FILE_NAME + "' is not a '" + strTitle + "' {Configuration_Control_Data.FILENAME} file!");
+                    throw new Exception("The file '" + VersionTest_Base.VERSIONS_FILE_NAME + "' is not a '" + strTitle + $"' {Configuration_Control.Configuration_Control_Data.FILENAME} file!");
 
                 string m_strATL_Revision = m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ATL_Revision");
                 if (m_strATL_Revision.ToLower() == "Not Set Yet!".ToLower())
@@ -1829,7 +1829,7 @@ namespace ATP
                     string tmpStr = m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ATL_Doc_No");
                     if (tmpStr.ToLower() == "Not Set Yet!".ToLower())
                     {
-                        throw new Exception("ATP software version is not set!");
+                        throw new Exception("ATL document number is not set!");
                     }
                     ATL_DOCUMENT_NUMBER = tmpStr;
                     m_strFull_ATL_Revision = ATL_DOCUMENT_NUMBER;

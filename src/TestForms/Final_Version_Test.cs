@@ -97,7 +97,7 @@ namespace ATP.Tests
                 m_configuration_Control_Manager.LoadConfigControlFile();
                 string project_Name = frmMainATPForm.PROJECT_NAME;
                 if (frmMainATPForm.MULTI_UNIT_ATP) project_Name = "SHOHAM";
-                if (m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", VERSIONS_PROJECT_NAME) != project_Name) throw new Exception("The file '" + VersionTest_Base.VERSIONS_FILE_NAME + "' is not a '" + project_Name + "' {Configuration_Control_Data.FILENAME} file!");
+                if (m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", VERSIONS_PROJECT_NAME) != project_Name) throw new Exception("The file '" + VersionTest_Base.VERSIONS_FILE_NAME + "' is not a '" + project_Name + $"' {Configuration_Control.Configuration_Control_Data.FILENAME} file!");
                 string strVersionsSection = "";
                 if (m_displayType == Display_Type.EITAN) strVersionsSection = "VERSIONS_LIST.EITAN";
                 else strVersionsSection = "VERSIONS_LIST.NAMER";
