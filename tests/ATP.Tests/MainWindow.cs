@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using System.Xml;
+
+namespace ATP.Tests
+{
+    // The main window (frmMainATPForm) as Program.Main shows it, on the UUT simulator's pty. The test answers its dialogs:
+    // the general-information dialog (Serial, unit type "Shoham with I7", Port, Ethernet), message boxes (Answer; their
+    // texts go to Messages), file dialogs (FileName typed in, then Save/Open). Click("newToolStripMenuItem") clicks a
+    // menu item or toolbar button of the window by its designer name.
+    public sealed class MainWindow : IDisposable
+    {
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+        public readonly frmMainATPForm Form = new frmMainATPForm();
+        public readonly List<string> Messages = new List<string>();
+        public DialogResult Answer = DialogResult.Yes;
+        public string Serial = "SN-1", Port, FileName;
+        public bool Ethernet;
+        public int InformationDialogs;
+        readonly Timer m_Answer = new Timer { Interval = 100 };
+
+        // Application.StartupPath is the folder of the process's argv[0], the test host's: point it at the program copied
+        // beside the tests (its config_control.ini there), as when ATP.exe is started
+        [DllImport("__Internal")]
+        static extern int mono_runtime_set_main_args(int argc, string[] argv);
+        static MainWindow() { mono_runtime_set_main_args(1, new[] { Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ATP.exe") }); }
+
+        public MainWindow(string port, bool ethernet = false)
+        {
+            Port = port;
+            Ethernet = ethernet;
+            m_Answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray()) AnswerDialog(f); };
+            m_Answer.Start();
+            Form.Show();
+            ScreenHost.Pump(() => false, 200);
+        }
+
+        void AnswerDialog(Form f)
+        {
+            if (f is frmGeneralInformation)
+            {
+                InformationDialogs++;
+                f.Controls.Find("txtSerialNumber", true)[0].Text = Serial;
+                ((ComboBox)f.Controls.Find("cmbUnitType", true)[0]).SelectedIndex = 1;
+                f.Controls.Find("cmbComPort", true)[0].Text = Port;
+                RadioButton link = (RadioButton)f.Controls.Find(Ethernet ? "rbEthernet" : "rbSerial", true)[0];
+                link.Checked = link.Enabled;
+                ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick();
+                return;
+            }
+            ComboBox fileName = ScreenHost.Find<ComboBox>(f, c => c.DropDownStyle == ComboBoxStyle.DropDown);
+            Button saveOpen = ScreenHost.Find<Button>(f, b => b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Open");
+            if (fileName != null && saveOpen != null)
+            {
+                fileName.Text = FileName;
+                saveOpen.PerformClick();
+                return;
+            }
+            // Mono's MessageBox draws its text itself
+            FieldInfo text = f.GetType().GetField("msgbox_text", Private);
+            Messages.Add(text != null ? (string)text.GetValue(f) : string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
+            f.DialogResult = Answer;
+        }
+
+        public T Get<T>(string field) { return (T)typeof(frmMainATPForm).GetField(field, Private).GetValue(Form); }
+
+        public List<GeneralTestForm> Tests => Get<List<GeneralTestForm>>("m_arTestsList");
+
+        public static string Status(GeneralTestForm test) { return test.SaveToXml(new XmlDocument()).GetAttribute("Status"); }
+
+        public void Click(string item)
+        {
+            Get<ToolStripItem>(item).PerformClick();
+            ScreenHost.Pump(() => false, 300);
+        }
+
+        public static void Raise(object target, string onEvent, EventArgs args)
+        {
+            target.GetType().GetMethod(onEvent, Private, null, new[] { args.GetType() }, null).Invoke(target, new object[] { args });
+        }
+
+        // Double-click on the test's node in the tree
+        public void Goto(int test)
+        {
+            TreeView tree = Get<TreeView>("treeViewTestsList");
+            tree.SelectedNode = Tests[test].Tree_Node;
+            Raise(tree, "OnDoubleClick", EventArgs.Empty);
+            ScreenHost.Pump(() => false, 100);
+        }
+
+        public void Dispose()
+        {
+            m_Answer.Stop();
+            typeof(frmMainATPForm).GetMethod("StopUutMonitor", Private).Invoke(Form, null);
+            GeneralTestForm.m_Server.StopServer();
+            GeneralTestForm.m_bEthernetConnection = false;
+            GeneralTestForm.m_SerialCom.CloseCom();
+            Form.Close();
+            Form.Dispose();
+            ScreenHost.Pump(() => false, 100);
+        }
+    }
+}
