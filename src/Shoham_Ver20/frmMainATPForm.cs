@@ -1759,8 +1759,8 @@ namespace ATP
             try
             {
                 String path = Application.StartupPath;
-                if (!path.EndsWith("\\"))
-                    path += "\\";
+                if (!path.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                    path += Path.DirectorySeparatorChar.ToString();
                 String strTitle = PROJECT_NAME;
                 path += strTitle + " Tests text.txt";
                 StreamWriter fileStr = new StreamWriter(path, false, Encoding.Unicode);
