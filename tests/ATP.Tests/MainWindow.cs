@@ -95,6 +95,12 @@ namespace ATP.Tests
 
         public void Dispose()
         {
+            // the screens' worker threads end first: they still report to their screens after a result is shown
+            foreach (GeneralTestForm test in Tests)
+            {
+                var worker = (System.Threading.Thread)typeof(GeneralTestForm).GetField("m_Thread", Private).GetValue(test);
+                ScreenHost.Pump(() => worker == null || !worker.IsAlive, 10000);
+            }
             m_Answer.Stop();
             typeof(frmMainATPForm).GetMethod("StopUutMonitor", Private).Invoke(Form, null);
             GeneralTestForm.m_Server.StopServer();

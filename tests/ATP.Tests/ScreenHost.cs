@@ -95,6 +95,9 @@ namespace ATP.Tests
 
         public void Dispose()
         {
+            // the screen's worker thread ends first: it still reports to the screen (Invoke) after its result is shown
+            var worker = (Thread)typeof(GeneralTestForm).GetField("m_Thread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Test);
+            Pump(() => worker == null || !worker.IsAlive, 10000);
             m_Answer.Stop();
             Test.TestUnLoad();
             m_Window.Close();
