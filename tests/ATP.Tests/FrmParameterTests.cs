@@ -44,7 +44,7 @@ namespace ATP.Tests
                     () => Operator(ClickOn(ok)),
                     () =>
                     {
-                        Form messageBox = Application.OpenForms.Cast<Form>().Single(f => f != dialog);
+                        Form messageBox = Application.OpenForms.Cast<Form>().Last(f => f != dialog && f.Modal);
                         message = (string)messageBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(messageBox);
                         Operator(ClickOn(messageBox.Controls.OfType<Button>().Single()));
                     },
@@ -53,7 +53,7 @@ namespace ATP.Tests
                     () => Operator(ClickOn(ok)),
                 });
                 var timer = new Timer { Interval = 300 };
-                timer.Tick += (s, e) => { if (steps.Count > 0) steps.Dequeue()(); else dialog.DialogResult = DialogResult.Abort; };
+                timer.Tick += (s, e) => { try { if (steps.Count > 0) steps.Dequeue()(); else dialog.DialogResult = DialogResult.Abort; } catch { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).Reverse().ToArray()) f.DialogResult = DialogResult.Abort; } };
                 timer.Start();
                 DialogResult result = dialog.ShowDialog();
                 timer.Dispose();
