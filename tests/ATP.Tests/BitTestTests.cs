@@ -1,4 +1,3 @@
-using System.Xml;
 using Xunit;
 
 namespace ATP.Tests
@@ -22,8 +21,7 @@ namespace ATP.Tests
             {
                 host.Click("Get BIT");
                 Assert.Equal(result, host.WaitForResult());
-                XmlNode item = test.SaveToXml(new XmlDocument()).SelectSingleNode("Parameters/Parameter[@Name='C_to_D_com_ok']/@Status");
-                Assert.Equal(withI7 ? "Fail" : null, item?.Value);
+                Assert.Equal(withI7 ? "Fail" : null, ScreenHost.ParameterResult(test, "C_to_D_com_ok"));
             }
         }
     }

@@ -1,4 +1,3 @@
-using System.Xml;
 using Xunit;
 
 namespace ATP.Tests
@@ -24,7 +23,7 @@ namespace ATP.Tests
                 for (int n = 1; n <= flipped; n++)
                 {
                     m_Uut.Send("dis " + n + " on");
-                    Assert.True(ScreenHost.Pump(() => test.SaveToXml(new XmlDocument()).SelectSingleNode("Parameters/Parameter[@Name='DISC_" + n + "']/@Status").Value == "Pass", 3000));
+                    Assert.True(ScreenHost.Pump(() => ScreenHost.ParameterResult(test, "DISC_" + n) == "Pass", 3000));
                     m_Uut.Send("dis " + n + " off");
                 }
                 if (flipped < 4)

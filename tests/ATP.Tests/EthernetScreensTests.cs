@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using System.Xml;
 using Xunit;
 
 namespace ATP.Tests
@@ -14,9 +13,6 @@ namespace ATP.Tests
         static readonly string UUT_IP = Environment.GetEnvironmentVariable("UUT_IP"), ATP_PC_IP = Environment.GetEnvironmentVariable("ATP_PC_IP");
 
         public EthernetScreensTests(UutSimulatorFixture uut) { m_Uut = uut; }
-
-        static string Item(ScreenHost host, string name) =>
-            host.Test.SaveToXml(new XmlDocument()).SelectNodes("Parameters/Parameter").Cast<XmlElement>().First(p => p.GetAttribute("Name") == name).GetAttribute("Status");
 
         // Mono's Ping reads at most 100 bytes of a reply (72 data bytes), so every 1000-byte echo comes back short:
         // each one counts as a failed ping and the test stops after ten
@@ -62,10 +58,10 @@ namespace ATP.Tests
                 {
                     host.Click("Start Test");
                     Assert.Equal("Fail", host.WaitForResult(60000));
-                    Assert.Equal("Pass", Item(host, "Received Data OK"));
-                    Assert.Equal("Pass", Item(host, "Send Data OK"));
-                    Assert.Equal("Fail", Item(host, "Send \\ Receive Data OK"));
-                    Assert.Equal("Fail", Item(host, "Local PC Ethernet NIC Speed at start"));
+                    Assert.Equal("Pass", ScreenHost.ParameterResult(host.Test, "Received Data OK"));
+                    Assert.Equal("Pass", ScreenHost.ParameterResult(host.Test, "Send Data OK"));
+                    Assert.Equal("Fail", ScreenHost.ParameterResult(host.Test, "Send \\ Receive Data OK"));
+                    Assert.Equal("Fail", ScreenHost.ParameterResult(host.Test, "Local PC Ethernet NIC Speed at start"));
                 }
             }
             finally { m_Uut.Send("etn corrupt off"); }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -45,7 +44,7 @@ namespace ATP.Tests
                     () =>
                     {
                         Form messageBox = Application.OpenForms.Cast<Form>().Last(f => f != dialog && f.Modal);
-                        message = (string)messageBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(messageBox);
+                        message = ScreenHost.MessageText(messageBox);
                         Operator(ClickOn(messageBox.Controls.OfType<Button>().Single()));
                     },
                     () => Operator(ClickOn(box2)),

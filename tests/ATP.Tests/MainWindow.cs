@@ -5,7 +5,6 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using System.Xml;
 
 namespace ATP.Tests
 {
@@ -61,17 +60,13 @@ namespace ATP.Tests
                 saveOpen.PerformClick();
                 return;
             }
-            // Mono's MessageBox draws its text itself
-            FieldInfo text = f.GetType().GetField("msgbox_text", Private);
-            Messages.Add(text != null ? (string)text.GetValue(f) : string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
+            Messages.Add(ScreenHost.MessageText(f));
             f.DialogResult = Answer;
         }
 
         public T Get<T>(string field) { return (T)typeof(frmMainATPForm).GetField(field, Private).GetValue(Form); }
 
         public List<GeneralTestForm> Tests => Get<List<GeneralTestForm>>("m_arTestsList");
-
-        public static string Status(GeneralTestForm test) { return test.SaveToXml(new XmlDocument()).GetAttribute("Status"); }
 
         public void Click(string item)
         {
@@ -95,12 +90,7 @@ namespace ATP.Tests
 
         public void Dispose()
         {
-            // the screens' worker threads end first: they still report to their screens after a result is shown
-            foreach (GeneralTestForm test in Tests)
-            {
-                var worker = (System.Threading.Thread)typeof(GeneralTestForm).GetField("m_Thread", Private).GetValue(test);
-                ScreenHost.Pump(() => worker == null || !worker.IsAlive, 10000);
-            }
+            Tests.ForEach(ScreenHost.WaitForWorker);
             m_Answer.Stop();
             typeof(frmMainATPForm).GetMethod("StopUutMonitor", Private).Invoke(Form, null);
             GeneralTestForm.m_Server.StopServer();

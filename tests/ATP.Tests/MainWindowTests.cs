@@ -31,11 +31,11 @@ namespace ATP.Tests
         void RunThreeTests(MainWindow w)
         {
             Press(w.Tests[0], "Get BIT");
-            ScreenHost.Pump(() => MainWindow.Status(w.Tests[0]) == "Pass", 5000);
+            ScreenHost.Pump(() => ScreenHost.Result(w.Tests[0]) == "Pass", 5000);
             m_Uut.Send("bit clear 34");
             w.Goto(11);
             Press(w.Tests[11], "Start Test");
-            ScreenHost.Pump(() => MainWindow.Status(w.Tests[11]) == "Fail", 10000);
+            ScreenHost.Pump(() => ScreenHost.Result(w.Tests[11]) == "Fail", 10000);
             m_Uut.Send("bit set 34");
             w.Goto(5);
             foreach (string mark in new[] { "POWER key Ilum Off", "POWER key Green", "Keys Illumination" })
@@ -78,7 +78,7 @@ namespace ATP.Tests
                 Assert.False(w.Get<ToolStripMenuItem>("nextToolStripMenuItem").Enabled);
                 w.Goto(0);
                 Assert.True(w.Tests[11].Visible);
-                ScreenHost.Pump(() => MainWindow.Status(w.Tests[11]) == "Pass", 10000);
+                ScreenHost.Pump(() => ScreenHost.Result(w.Tests[11]) == "Pass", 10000);
                 ScreenHost.Pump(() => false, 200);
                 Assert.True(w.Get<ToolStripMenuItem>("nextToolStripMenuItem").Enabled);
             }
@@ -119,9 +119,9 @@ namespace ATP.Tests
 
                     w.Serial = "SN-2";
                     w.Click("newToolStripMenuItem");
-                    Assert.All(w.Tests, t => Assert.Equal("Unexecuted", MainWindow.Status(t)));
+                    Assert.All(w.Tests, t => Assert.Equal("Unexecuted", ScreenHost.Result(t)));
                     w.Click("openToolStripMenuItem");
-                    Assert.Equal(new[] { "Pass", "Fail", "Fail" }, new[] { 0, 11, 5 }.Select(i => MainWindow.Status(w.Tests[i])));
+                    Assert.Equal(new[] { "Pass", "Fail", "Fail" }, new[] { 0, 11, 5 }.Select(i => ScreenHost.Result(w.Tests[i])));
                     Assert.EndsWith("SN-1", w.Get<ToolStripStatusLabel>("lblUUTSerialNumber").Text);
                 }
             }
@@ -290,12 +290,12 @@ namespace ATP.Tests
             using (var w = new MainWindow(uut.Port))
             {
                 Press(w.Tests[0], "Get BIT");
-                Assert.True(ScreenHost.Pump(() => MainWindow.Status(w.Tests[0]) == "Pass", 5000));
+                Assert.True(ScreenHost.Pump(() => ScreenHost.Result(w.Tests[0]) == "Pass", 5000));
                 w.Ethernet = true;
                 w.Click("newToolStripMenuItem");
                 Assert.Contains(w.Messages, m => m.StartsWith("Are you sure you want to start a new ATP?"));
                 Assert.Equal(2, w.InformationDialogs);
-                Assert.Equal("Unexecuted", MainWindow.Status(w.Tests[0]));
+                Assert.Equal("Unexecuted", ScreenHost.Result(w.Tests[0]));
 
                 ToolStripStatusLabel status = w.Get<ToolStripStatusLabel>("lblEthernetServerStatus");
                 Assert.True(ScreenHost.Pump(() => status.Text.Contains("Unit connected from 127.0.0.1"), 5000), status.Text);

@@ -34,9 +34,7 @@ namespace ATP.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f != m_Window).ToArray())
                 {
-                    // Mono's MessageBox paints its text (private msgbox_text) instead of holding it in a control
-                    LastMessage = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f) as string
-                        ?? string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text));
+                    LastMessage = MessageText(f);
                     OnMessageBox?.Invoke(LastMessage);
                     f.DialogResult = MessageBoxAnswer;
                 }
@@ -85,7 +83,17 @@ namespace ATP.Tests
             Pump(() => false, 50);
         }
 
-        public string Status => Test.SaveToXml(new XmlDocument()).GetAttribute("Status");
+        // Mono's MessageBox paints its text (private msgbox_text) instead of holding it in a control
+        public static string MessageText(Form f) =>
+            f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string ?? string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text));
+
+        // Results as the main window saves them: the test's status, a parameter's (null when the test has none of that name)
+        public static string Result(GeneralTestForm test) => test.SaveToXml(new XmlDocument()).GetAttribute("Status");
+
+        public static string ParameterResult(GeneralTestForm test, string name) =>
+            test.SaveToXml(new XmlDocument()).SelectSingleNode("Parameters/Parameter[@Name='" + name + "']/@Status")?.Value;
+
+        public string Status => Result(Test);
 
         public string WaitForResult(int timeoutMs = 15000)
         {
@@ -93,11 +101,16 @@ namespace ATP.Tests
             return Status;
         }
 
+        // A screen's worker thread ends before its window goes: it still reports to the screen (Invoke) after its result
+        public static void WaitForWorker(GeneralTestForm test)
+        {
+            var worker = (Thread)typeof(GeneralTestForm).GetField("m_Thread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(test);
+            Pump(() => worker == null || !worker.IsAlive, 10000);
+        }
+
         public void Dispose()
         {
-            // the screen's worker thread ends first: it still reports to the screen (Invoke) after its result is shown
-            var worker = (Thread)typeof(GeneralTestForm).GetField("m_Thread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Test);
-            Pump(() => worker == null || !worker.IsAlive, 10000);
+            WaitForWorker(Test);
             m_Answer.Stop();
             Test.TestUnLoad();
             m_Window.Close();
