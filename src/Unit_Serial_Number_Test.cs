@@ -60,7 +60,7 @@ namespace ATP.Tests
             SetTestName("בדיקת מס\"ד ליחידה");
 
             // Set test text
-            this.m_strTestText = "1.  וודא שהיחידה מופעלת." + Environment.NewLine +
+            this.m_strTestText = "1.  הרם מפסק RCWS בתיבת הפריסה." + Environment.NewLine +
                 "2.  הזן בתוכנת הבדיקה את המס\"ד של היחידה." + Environment.NewLine +
                 "3.  לחץ בתוכנת הבדיקה על כפתור \"התחל בדיקה\"." + Environment.NewLine +
                 "4.  ודא שהבדיקה עברה בהצלחה." + Environment.NewLine +

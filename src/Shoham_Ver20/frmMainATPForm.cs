@@ -2488,34 +2488,40 @@ namespace ATP
             m_arTestsList.Add(paramTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
-            // Test screens joined by issue 8 (part 1)
+            // Control Panel BIT
             BIT_Test controlPanelBitTest = new BIT_Test();
             controlPanelBitTest.SetTestName("Control Panel BIT Test");
             controlPanelBitTest.m_bForceSerialConnection = true;
             m_arTestsList.Add(controlPanelBitTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // USB keyboard
             m_arTestsList.Add(new USB_Keyboard_Sim_Test());
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // MAC address
             MAC_Address_Test macAddressTest = new MAC_Address_Test();
             macAddressTest.m_bForceSerialConnection = true;
             m_arTestsList.Add(macAddressTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // Watchdog
             ResetTest_Long_Res watchdogTest = new ResetTest_Long_Res();
             watchdogTest.m_bForceSerialConnection = true;
             m_arTestsList.Add(watchdogTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // Slave versions
             m_arTestsList.Add(new Slave_VersionTest());
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // RTC format
             RTC_Format rtcFormatTest = new RTC_Format();
             rtcFormatTest.m_bForceSerialConnection = true;
             m_arTestsList.Add(rtcFormatTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // SDI OUT
             SDI_Out_Test sdiOutTest = new SDI_Out_Test(new FenroRex.FenroRex_Response.BIT_NAME[] { FenroRex.FenroRex_Response.BIT_NAME.CD_SDI_Exist_U15 });
             sdiOutTest.m_bForceSerialConnection = true;
             sdiOutTest.m_bDetectionLedUsed = true;
@@ -2532,6 +2538,7 @@ namespace ATP
             m_arTestsList.Add(sdiOutTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // SDI IN1
             SDI_PAL_Inputs_Test sdiInTest = new SDI_PAL_Inputs_Test(true, false, new FenroRex.FenroRex_Response.BIT_NAME[] { FenroRex.FenroRex_Response.BIT_NAME.EQ_SDI1_Exist_U13 }, Video_Type.SDI);
             sdiInTest.m_bForceSerialConnection = true;
             sdiInTest.m_bDetectionLedUsed = true;
@@ -2549,6 +2556,7 @@ namespace ATP
             m_arTestsList.Add(sdiInTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // USB switch
             selectConnectionTest.SetTestName("USB Switch Test");
             selectConnectionTest.SetTestText("1.לחץ על לחצן USB TO I7 בתוכנת ה - ATP וודא שהמקלדת והעכבר המחוברים ליחידה עובדים במחשב ה - I7 הפנימי." + Environment.NewLine +
                                              "2.לחץ על לחצן USB TO IMX בתוכנת ה - ATP וודא שהמקלדת והעכבר עובדים במעבד ה - IMX." + Environment.NewLine +
@@ -2566,6 +2574,7 @@ namespace ATP
             m_arTestsList.Add(selectConnectionTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // DSPs tables
             DSPs_Test dspsTest = new DSPs_Test(false, true, false);
             dspsTest.m_bForceSerialConnection = true;
             dspsTest.SetTestName("DSPs Tables Test");
@@ -2574,12 +2583,13 @@ namespace ATP
             m_arTestsList.Add(dspsTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
-            // Issue 9: the test screens joined in part 2
+            // Brightness uniformity
             BrightnessUniformity brightnessTest = new BrightnessUniformity();
             brightnessTest.m_bForceSerialConnection = true;
             m_arTestsList.Add(brightnessTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // Internal PC DVI
             Internall_Pattern_Test internalPatternTest = new Internall_Pattern_Test();
             internalPatternTest.SetTestName("Internal PC DVI Test");
             internalPatternTest.SetTestText("1.\tלחץ על לחצן \"Internal DVI\" בתוכנת הבדיקה להצגת תמונת המחשב הפנימי על צג היחידה." + Environment.NewLine +
@@ -2593,12 +2603,15 @@ namespace ATP
             m_arTestsList.Add(internalPatternTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // Internal PC RS-422
             m_arTestsList.Add(new PC_Internal_RS422_Test());
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // G3 USB to serial
             m_arTestsList.Add(new G3_USB_To_Serial_Test());
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // Versions
             VersionTest versionTest = new VersionTest("Versions Test");
             versionTest.VersionDescription = "VERSIONS_LIST.ATP_VERSIONS";
             versionTest.SetConfigurationControlManager(m_configuration_Control_Manager);
@@ -2610,6 +2623,7 @@ namespace ATP
             m_arTestsList.Add(versionTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // Final versions
             Final_Version_Test finalVersionTest = new Final_Version_Test(m_configuration_Control_Manager, TESTS_CHAPTER, "Final Versions Test", m_arTestsList, m_arTestsList.Count);
             finalVersionTest.m_Unit_Type = Unit_Type.Operational;
             finalVersionTest.m_bForceSerialConnection = true;
@@ -2621,23 +2635,25 @@ namespace ATP
             m_arTestsList.Add(finalVersionTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // IMX8 debug console
             IMX8_Debug_COM_Test imx8DebugComTest = new IMX8_Debug_COM_Test();
             imx8DebugComTest.m_bForceSerialConnection = true;
             m_arTestsList.Add(imx8DebugComTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // Touch
             Touch_Test touchTest = new Touch_Test();
             touchTest.m_bForceSerialConnection = true;
             m_arTestsList.Add(touchTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
+            // Unit serial number
             Unit_Serial_Number_Test unitSerialNumberTest = new Unit_Serial_Number_Test();
             unitSerialNumberTest.m_bForceSerialConnection = true;
             m_arTestsList.Add(unitSerialNumberTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
 
-            // ---- Ethernet and video equipment tests (issue 10) ----
-            // The unit's Ethernet address and this PC's address on the unit's link are settings (environment), not fixed here
+            // UUT and ATP PC addresses (settings)
             string strUUT_IP = Environment.GetEnvironmentVariable("UUT_IP");
             string strATP_PC_IP = Environment.GetEnvironmentVariable("ATP_PC_IP");
 
@@ -2680,7 +2696,6 @@ namespace ATP
             edidTest.m_bForceSerialConnection = true;
             m_arTestsList.Add(edidTest);
             AddTreeNode(m_arTestsList.Count - 1, m_TreeNodeTests);
-            // ---- end of the Ethernet and video equipment tests (issue 10) ----
         }
         #endregion
 
