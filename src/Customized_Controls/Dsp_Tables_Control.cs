@@ -35,6 +35,13 @@ namespace ATP.Customized_Controls
             }
         }
 
+        // AutoSize: the tables' own size, whatever size the caller sets
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            Size size = AutoSize ? GetPreferredSize(Size.Empty) : new Size(width, height);
+            base.SetBoundsCore(x, y, size.Width, size.Height, specified);
+        }
+
         private Label AddLabel(string text, int column, int row)
         {
             Label lbl = new Label();
