@@ -1808,7 +1808,7 @@ namespace ATP
 
                 }
 
-                String fILE_PATH = AppDomain.CurrentDomain.BaseDirectory;
+                String fILE_PATH = Application.StartupPath;
                 if (!fILE_PATH.EndsWith(Path.DirectorySeparatorChar.ToString()))
                     fILE_PATH += Path.DirectorySeparatorChar.ToString();
                 if (!File.Exists(fILE_PATH + "config_control.ini"))

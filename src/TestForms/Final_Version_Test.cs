@@ -91,7 +91,7 @@ namespace ATP.Tests
                 // clear test name re display type
                 m_strTestName = GeneralTestName + " - Undefined";
                 // load the configuration control file
-                string strVersionsFileName = AppDomain.CurrentDomain.BaseDirectory;
+                string strVersionsFileName = Application.StartupPath;
                 if (!strVersionsFileName.EndsWith(Path.DirectorySeparatorChar.ToString())) strVersionsFileName += Path.DirectorySeparatorChar.ToString();
                 if (!File.Exists(strVersionsFileName + VersionTest_Base.VERSIONS_FILE_NAME)) throw new Exception("Can't find the file '" + VersionTest_Base.VERSIONS_FILE_NAME + "'.");
                 m_configuration_Control_Manager.LoadConfigControlFile();

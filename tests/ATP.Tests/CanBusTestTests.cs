@@ -3,12 +3,17 @@ using Xunit;
 
 namespace ATP.Tests
 {
-    // CAN-BUS Communication Test (CanBus_Test, as Tests_Definition builds it): 100 frames echoed on CAN-A, then CAN-B
-    public sealed class CanBusTestTests : IClassFixture<UutSimulatorFixture>
+    // 5.3 CAN-BUS Communication Test (CanBus_Test): 100 frames echoed on CAN-A, then CAN-B
+    public sealed class CanBusTestTests : IClassFixture<MainWindowFixture>
     {
         readonly UutSimulatorFixture m_Uut;
+        readonly MainWindow m_Window;
 
-        public CanBusTestTests(UutSimulatorFixture uut) { m_Uut = uut; }
+        public CanBusTestTests(MainWindowFixture main)
+        {
+            m_Uut = main.Uut;
+            m_Window = main.Window;
+        }
 
         [Theory]
         [InlineData("on", "Pass")]
@@ -17,15 +22,11 @@ namespace ATP.Tests
         {
             Environment.SetEnvironmentVariable("UUT_CAN_PORT", m_Uut.CanPort.ToString());
             m_Uut.Send("can b " + channelB);
-            var test = new CanBus_Test();
-            test.AddStartUpCommand(GeneralTestForm.COM_IMX_GRADIENT_ON);
-            test.m_bForceSerialConnection = true;
-            using (var host = new ScreenHost(test, m_Uut.Port))
-            {
-                host.Click("Start Test");
-                Assert.Equal(result, host.WaitForResult());
-                Assert.True(m_Uut.WaitFor("can B rx id 0x201 " + (channelB == "on" ? "echoed" : "not echoed")));
-            }
+            var host = new ScreenHost(m_Window, 2);
+            Assert.True(m_Uut.WaitFor("rx COM_IMX_GRADIENT_ON"));     // its start-up command
+            host.Click("Start Test");
+            Assert.Equal(result, host.WaitForResult());
+            Assert.True(m_Uut.WaitFor("can B rx id 0x201 " + (channelB == "on" ? "echoed" : "not echoed")));
         }
     }
 }

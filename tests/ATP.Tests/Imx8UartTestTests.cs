@@ -2,12 +2,17 @@ using Xunit;
 
 namespace ATP.Tests
 {
-    // IMX8 UART Test (IMX8_COM_OK_Test, as Tests_Definition builds it): bit 34 of the unit's BIT word
-    public sealed class Imx8UartTestTests : IClassFixture<UutSimulatorFixture>
+    // 5.12 IMX8 UART Test (IMX8_COM_OK_Test): bit 34 of the unit's BIT word
+    public sealed class Imx8UartTestTests : IClassFixture<MainWindowFixture>
     {
         readonly UutSimulatorFixture m_Uut;
+        readonly MainWindow m_Window;
 
-        public Imx8UartTestTests(UutSimulatorFixture uut) { m_Uut = uut; }
+        public Imx8UartTestTests(MainWindowFixture main)
+        {
+            m_Uut = main.Uut;
+            m_Window = main.Window;
+        }
 
         [Theory]
         [InlineData("set", "Pass")]
@@ -15,14 +20,10 @@ namespace ATP.Tests
         public void BitWord34DecidesTheResult(string bit, string result)
         {
             m_Uut.Send("bit " + bit + " 34");
-            var test = new IMX8_COM_OK_Test();
-            test.m_bForceSerialConnection = true;
-            using (var host = new ScreenHost(test, m_Uut.Port))
-            {
-                host.Click("Start Test");
-                Assert.Equal(result, host.WaitForResult());
-                Assert.True(m_Uut.WaitFor("rx COM_GET_BIT"));
-            }
+            var host = new ScreenHost(m_Window, 11);
+            host.Click("Start Test");
+            Assert.Equal(result, host.WaitForResult());
+            Assert.True(m_Uut.WaitFor("rx COM_GET_BIT"));
         }
     }
 }

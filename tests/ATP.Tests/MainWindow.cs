@@ -9,17 +9,19 @@ using System.Windows.Forms;
 namespace ATP.Tests
 {
     // The main window (frmMainATPForm) as Program.Main shows it, on the UUT simulator's pty. The test answers its dialogs:
-    // the general-information dialog (Serial, unit type "Shoham with I7", Port, Ethernet), message boxes (Answer; their
-    // texts go to Messages), file dialogs (FileName typed in, then Save/Open). Click("newToolStripMenuItem") clicks a
-    // menu item or toolbar button of the window by its designer name.
+    // the general-information dialog (Serial, the unit type, Port, Ethernet), message boxes (their texts go to Messages,
+    // OnMessageBox acts on them as the operator would, then Answer), file dialogs (FileName typed in, then Save/Open).
+    // Click("newToolStripMenuItem") clicks a menu item or toolbar button of the window by its designer name.
     public sealed class MainWindow : IDisposable
     {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         public readonly frmMainATPForm Form = new frmMainATPForm();
         public readonly List<string> Messages = new List<string>();
         public DialogResult Answer = DialogResult.Yes;
+        public Action<string> OnMessageBox;
         public string Serial = "SN-1", Port, FileName;
         public bool Ethernet;
+        readonly Unit_Type m_UnitType;
         public int InformationDialogs;
         readonly Timer m_Answer = new Timer { Interval = 100 };
 
@@ -29,10 +31,11 @@ namespace ATP.Tests
         static extern int mono_runtime_set_main_args(int argc, string[] argv);
         static MainWindow() { mono_runtime_set_main_args(1, new[] { Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ATP.exe") }); }
 
-        public MainWindow(string port, bool ethernet = false)
+        public MainWindow(string port, bool ethernet = false, Unit_Type unitType = Unit_Type.Shoham_With_I7)
         {
             Port = port;
             Ethernet = ethernet;
+            m_UnitType = unitType;
             m_Answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray()) AnswerDialog(f); };
             m_Answer.Start();
             Form.Show();
@@ -45,7 +48,7 @@ namespace ATP.Tests
             {
                 InformationDialogs++;
                 f.Controls.Find("txtSerialNumber", true)[0].Text = Serial;
-                ((ComboBox)f.Controls.Find("cmbUnitType", true)[0]).SelectedIndex = 1;
+                ((ComboBox)f.Controls.Find("cmbUnitType", true)[0]).SelectedIndex = (int)m_UnitType - 1;
                 f.Controls.Find("cmbComPort", true)[0].Text = Port;
                 RadioButton link = (RadioButton)f.Controls.Find(Ethernet ? "rbEthernet" : "rbSerial", true)[0];
                 link.Checked = link.Enabled;
@@ -61,6 +64,7 @@ namespace ATP.Tests
                 return;
             }
             Messages.Add(ScreenHost.MessageText(f));
+            OnMessageBox?.Invoke(Messages[Messages.Count - 1]);
             f.DialogResult = Answer;
         }
 
@@ -99,6 +103,26 @@ namespace ATP.Tests
             Form.Close();
             Form.Dispose();
             ScreenHost.Pump(() => false, 100);
+            // The window's fonts are finalized now, not while the next window creates its own: libgdiplus (fontconfig)
+            // aborts on a double free when the two meet
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+    }
+
+    // The main window for a test class (IClassFixture<MainWindowFixture>): the UUT simulator (Uut) and the window on its pty
+    // ("Shoham with I7") serve all the class's tests, as the operator goes from screen to screen
+    public sealed class MainWindowFixture : IDisposable
+    {
+        public readonly UutSimulatorFixture Uut = new UutSimulatorFixture();
+        public readonly MainWindow Window;
+
+        public MainWindowFixture() { Window = new MainWindow(Uut.Port); }
+
+        public void Dispose()
+        {
+            Window.Dispose();
+            Uut.Dispose();
         }
     }
 }

@@ -200,7 +200,7 @@ namespace ATP.Tests
         [Fact]
         public void ExportAtpTextWritesEveryTestsTextBesideTheProgram()
         {
-            string file = Path.Combine(Application.StartupPath, "SHOHAM Tests text.txt");
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SHOHAM Tests text.txt");
             try
             {
                 using (var w = new MainWindow(m_Uut.Port))
@@ -226,7 +226,7 @@ namespace ATP.Tests
         [InlineData("ATL_Revision=A", null, "No configuration control file was loaded!")]
         public void ConfigControlFileNotSetLocksTheAtpWithItsMessage(string setting, string changed, string message)
         {
-            string ini = Path.Combine(Application.StartupPath, "config_control.ini");
+            string ini = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config_control.ini");
             string shipped = File.ReadAllText(ini);
             try
             {
@@ -278,8 +278,8 @@ namespace ATP.Tests
         }
 
         // New asks again and clears every result; choosing "Ethernet and serial" starts the server on port 8005, the unit
-        // (the simulator, UUT_TCP) connects and a screen that does not force the serial link talks over it; back to serial
-        // stops the server
+        // (the simulator, UUT_TCP) connects and a screen that does not force the serial link (Slave Versions) talks over
+        // it; back to serial stops the server
         [Fact]
         public void NewClearsTheResultsAndSwitchesToTheEthernetLinkAndBack()
         {
@@ -299,13 +299,10 @@ namespace ATP.Tests
 
                 ToolStripStatusLabel status = w.Get<ToolStripStatusLabel>("lblEthernetServerStatus");
                 Assert.True(ScreenHost.Pump(() => status.Text.Contains("Unit connected from 127.0.0.1"), 5000), status.Text);
-                var screen = new ParameterizedTestForm(false, false);
-                screen.AddCommand("ILLUM ON", GeneralTestForm.COM_ILLUM_ON);
-                using (var host = new ScreenHost(screen, uut.Port))
-                {
-                    host.Click("ILLUM ON");
-                    Assert.True(uut.WaitFor("tcp rx COM_ILLUM_ON"));
-                }
+                var slaveVersions = new ScreenHost(w, 17);
+                slaveVersions.Click("Get Versions");
+                Assert.Equal("Pass", slaveVersions.WaitForResult());
+                Assert.True(uut.WaitFor("tcp rx COM_GET_SLAVE_ATP_VER"));
 
                 w.Ethernet = false;
                 w.Click("newToolStripMenuItem");

@@ -3,13 +3,18 @@ using Xunit;
 
 namespace ATP.Tests
 {
-    // Power Output 12V Test (as Tests_Definition builds it): 12V_SHORT drives the output high and reads the short sense
+    // 5.5 Power Output 12V Test: 12V_SHORT drives the output high and reads the short sense
     // (discrete-in bit 5); the operator's currents are checked against 1.8-2.4 A (HIGH) and 1.25-1.85 A (LOW)
-    public sealed class PowerOutput12VTestTests : IClassFixture<UutSimulatorFixture>
+    public sealed class PowerOutput12VTestTests : IClassFixture<MainWindowFixture>
     {
         readonly UutSimulatorFixture m_Uut;
+        readonly MainWindow m_Window;
 
-        public PowerOutput12VTestTests(UutSimulatorFixture uut) { m_Uut = uut; }
+        public PowerOutput12VTestTests(MainWindowFixture main)
+        {
+            m_Uut = main.Uut;
+            m_Window = main.Window;
+        }
 
         [Theory]
         [InlineData("on", "2.1", "Pass")]
@@ -18,20 +23,17 @@ namespace ATP.Tests
         public void TheShortAndTheCurrentsDecide(string shorted, string highCurrent, string result)
         {
             m_Uut.Send("short " + shorted);
-            var test = new Power_Output_12V_Test();
-            test.m_bForceSerialConnection = true;
-            using (var host = new ScreenHost(test, m_Uut.Port))
-            {
-                host.Click("12V_SHORT");
-                Button low = ScreenHost.Find<Button>(test, b => b.Text == "12V_LOAD_Low");
-                Assert.True(ScreenHost.Pump(() => low.Enabled && ScreenHost.Find<PassFailParameter>(test, p => p.Visible).ParameterStatus != TestStatus.Unexecuted, 5000));
-                host.Click("12V_LOAD_Low");
-                Assert.True(m_Uut.WaitFor("rx COM_12V_LOAD_LOW_7_5_VOLT"));
-                ScreenHost.Find<TextBox>(test, t => t.Name == "txtParameter1Name").Text = highCurrent;
-                ScreenHost.Find<TextBox>(test, t => t.Name == "txtParameter2Name").Text = "1.55";
-                host.Click("בדוק תוצאות");
-                Assert.Equal(result, host.WaitForResult());
-            }
+            var host = new ScreenHost(m_Window, 4);
+            GeneralTestForm test = host.Test;
+            host.Click("12V_SHORT");
+            Button low = ScreenHost.Find<Button>(test, b => b.Text == "12V_LOAD_Low");
+            Assert.True(ScreenHost.Pump(() => low.Enabled && ScreenHost.Find<PassFailParameter>(test, p => p.Visible).ParameterStatus != TestStatus.Unexecuted, 5000));
+            host.Click("12V_LOAD_Low");
+            Assert.True(m_Uut.WaitFor("rx COM_12V_LOAD_LOW_7_5_VOLT"));
+            ScreenHost.Find<TextBox>(test, t => t.Name == "txtParameter1Name").Text = highCurrent;
+            ScreenHost.Find<TextBox>(test, t => t.Name == "txtParameter2Name").Text = "1.55";
+            host.Click("בדוק תוצאות");
+            Assert.Equal(result, host.WaitForResult());
         }
     }
 }

@@ -2,13 +2,18 @@ using Xunit;
 
 namespace ATP.Tests
 {
-    // RS-422 Communication Test (RS422_Test_Lorrovex, as Tests_Definition builds it): each channel group asks the operator
+    // 5.2 RS-422 Communication Test (RS422_Test_Lorrovex): each channel group asks the operator
     // to raise the loopback switch, then to lower it; a channel passes when the loopback is seen, then gone
-    public sealed class Rs422TestTests : IClassFixture<UutSimulatorFixture>
+    public sealed class Rs422TestTests : IClassFixture<MainWindowFixture>
     {
         readonly UutSimulatorFixture m_Uut;
+        readonly MainWindow m_Window;
 
-        public Rs422TestTests(UutSimulatorFixture uut) { m_Uut = uut; }
+        public Rs422TestTests(MainWindowFixture main)
+        {
+            m_Uut = main.Uut;
+            m_Window = main.Window;
+        }
 
         [Theory]
         [InlineData(true, "Pass")]
@@ -16,17 +21,12 @@ namespace ATP.Tests
         public void TheLoopbackMustComeAndGoWithTheSwitch(bool operatorFlipsSwitch, string result)
         {
             m_Uut.Send("loopback on");
-            var test = new RS422_Test_Lorrovex(true, false);
-            test.AddStartUpCommand(GeneralTestForm.COM_IMX_GRADIENT_ON);
-            test.m_bForceSerialConnection = true;
-            using (var host = new ScreenHost(test, m_Uut.Port))
-            {
-                if (operatorFlipsSwitch)
-                    host.OnMessageBox = text => m_Uut.Send(text.StartsWith("הרם") ? "loopback on" : "loopback off");   // raise / lower the switch
-                host.Click("Start Test");
-                Assert.Equal(result, host.WaitForResult());
-                Assert.True(m_Uut.WaitFor("rx COM_UART_422_2__TST_407_UART5_TO_422_B"));
-            }
+            var host = new ScreenHost(m_Window, 1);
+            if (operatorFlipsSwitch)
+                host.OnMessageBox = text => m_Uut.Send(text.StartsWith("הרם") ? "loopback on" : "loopback off");   // raise / lower the switch
+            host.Click("Start Test");
+            Assert.Equal(result, host.WaitForResult());
+            Assert.True(m_Uut.WaitFor("rx COM_UART_422_2__TST_407_UART5_TO_422_B"));
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO.Ports;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -7,47 +6,32 @@ using System.Windows.Forms;
 using System.Xml;
 using Xunit;
 
-// The screens share the program's one serial link (GeneralTestForm.m_SerialCom): test classes run one after another
+// The screens share the program's one serial link (GeneralTestForm.m_SerialCom): test classes run one after another, on
+// one thread (xunit.runner.json: maxParallelThreads 1), the thread of the windows a class fixture keeps for its tests
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ATP.Tests
 {
-    // Hosts a test screen as the main window does (Controls.Add, Dock = Fill, InitializeTest, TestLoad) on the shared
-    // serial link opened to the UUT simulator's pty, and drives it as the operator does: clicks its buttons, answers its
-    // message boxes, waits for its result (the "Status" the screen saves, as the main window saves it).
-    public sealed class ScreenHost : IDisposable
+    // A test screen of the main window (MainWindow.Tests, in the tree's order), shown as the operator shows it (double-click
+    // on its node) and driven as the operator does: clicks its buttons, acts on its message boxes (the window answers
+    // them), waits for its result (the "Status" the screen saves, as the main window saves it).
+    public sealed class ScreenHost
     {
+        public readonly MainWindow Window;
         public readonly GeneralTestForm Test;
-        readonly Form m_Window = new Form { Width = 1100, Height = 800 };
-        readonly System.Windows.Forms.Timer m_Answer = new System.Windows.Forms.Timer { Interval = 200 };
-        public DialogResult MessageBoxAnswer = DialogResult.OK;
-        public Action<string> OnMessageBox;  // what the operator does on reading a message box, before answering it
-        public string LastMessage;
 
-        public ScreenHost(GeneralTestForm test, string port)
+        public ScreenHost(MainWindow window, int test)
         {
-            if (!GeneralTestForm.m_SerialCom.ComIsOpen)
-                GeneralTestForm.m_SerialCom.OpenCom(port, 115200, 8, Parity.None, StopBits.One);
-            GeneralTestForm.m_SerialCom.MESSAGE_TIMEOUT = 3000;
-            Test = test;
-            m_Answer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f != m_Window).ToArray())
-                {
-                    LastMessage = MessageText(f);
-                    OnMessageBox?.Invoke(LastMessage);
-                    f.DialogResult = MessageBoxAnswer;
-                }
-            };
-            m_Answer.Start();
-            m_Window.Controls.Add(test);
-            test.Dock = DockStyle.Fill;
-            test.Visible = true;
-            m_Window.Show();
-            test.InitializeTest();
-            test.TestLoad();
-            Pump(() => false, 100);
+            Window = window;
+            window.Tests.ForEach(WaitForWorker);     // the screen shown before is done
+            window.OnMessageBox = null;
+            window.Goto(test);
+            Test = window.Tests[test];
+            Assert.True(Test.Visible, "test " + test + " not shown");
         }
+
+        public Action<string> OnMessageBox { set { Window.OnMessageBox = value; } }   // what the operator does on reading a message box
+        public string LastMessage => Window.Messages.LastOrDefault();
 
         public static bool Pump(Func<bool> until, int timeoutMs)
         {
@@ -93,6 +77,9 @@ namespace ATP.Tests
         public static string ParameterResult(GeneralTestForm test, string name) =>
             test.SaveToXml(new XmlDocument()).SelectSingleNode("Parameters/Parameter[@Name='" + name + "']/@Status")?.Value;
 
+        public static string[] ParameterResults(GeneralTestForm test) =>
+            test.SaveToXml(new XmlDocument()).SelectNodes("Parameters/Parameter").Cast<XmlElement>().Select(e => e.GetAttribute("Status")).ToArray();
+
         public string Status => Result(Test);
 
         public string WaitForResult(int timeoutMs = 15000)
@@ -106,17 +93,6 @@ namespace ATP.Tests
         {
             var worker = (Thread)typeof(GeneralTestForm).GetField("m_Thread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(test);
             Pump(() => worker == null || !worker.IsAlive, 10000);
-        }
-
-        public void Dispose()
-        {
-            WaitForWorker(Test);
-            m_Answer.Stop();
-            Test.TestUnLoad();
-            m_Window.Close();
-            m_Window.Dispose();
-            GeneralTestForm.m_SerialCom.CloseCom();
-            Pump(() => false, 50);
         }
     }
 }
