@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
@@ -102,11 +103,14 @@ namespace ATP.Tests
             GeneralTestForm.m_SerialCom.CloseCom();
             Form.Close();
             Form.Dispose();
+            // What Mono still holds keeps the whole window alive: the screens dropped when the tests were defined again stay
+            // open forms, the screens' tool tip windows and the menus' drop-downs stay in its handle table
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                f.Dispose();
+            Type hwnd = typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd");
+            foreach (object h in ((Hashtable)hwnd.GetField("windows", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Values.Cast<object>().ToArray())
+                Control.FromHandle((IntPtr)hwnd.GetProperty("Handle").GetValue(h))?.Dispose();
             ScreenHost.Pump(() => false, 100);
-            // The window's fonts are finalized now, not while the next window creates its own: libgdiplus (fontconfig)
-            // aborts on a double free when the two meet
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
         }
     }
 
