@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using System.Xml;
 using Xunit;
 
 namespace ATP.Tests
@@ -61,7 +60,7 @@ namespace ATP.Tests
                     var host = new ScreenHost(w, 34);
                     host.Click("Start Test");
                     host.WaitForResult(60000);
-                    var items = host.Test.SaveToXml(new XmlDocument()).SelectNodes("Parameters/Parameter").Cast<XmlElement>().Where(p => !p.GetAttribute("Name").StartsWith("Local PC"));
+                    var items = ScreenHost.Parameters(host.Test).Where(p => !p.GetAttribute("Name").StartsWith("Local PC"));
                     Assert.Equal(9, items.Count());
                     Assert.All(items, p => Assert.Equal(p.GetAttribute("Name") == "Send \\ Receive Data OK" ? "Fail" : "Pass", p.GetAttribute("Status")));
                 }

@@ -77,8 +77,10 @@ namespace ATP.Tests
         public static string ParameterResult(GeneralTestForm test, string name) =>
             test.SaveToXml(new XmlDocument()).SelectSingleNode("Parameters/Parameter[@Name='" + name + "']/@Status")?.Value;
 
-        public static string[] ParameterResults(GeneralTestForm test) =>
-            test.SaveToXml(new XmlDocument()).SelectNodes("Parameters/Parameter").Cast<XmlElement>().Select(e => e.GetAttribute("Status")).ToArray();
+        public static XmlElement[] Parameters(GeneralTestForm test) =>
+            test.SaveToXml(new XmlDocument()).SelectNodes("Parameters/Parameter").Cast<XmlElement>().ToArray();
+
+        public static string[] ParameterResults(GeneralTestForm test) => Parameters(test).Select(e => e.GetAttribute("Status")).ToArray();
 
         public string Status => Result(Test);
 
