@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the program with its stand-ins: socat's raw pty pair (the program's end: $UUT_PORT, default /dev/ttyUSB0),
-# the program (src/bin/Debug/net48/ATP.exe, once it is built as an exe) under mono in the background with the pty
+# the program (src/bin/Debug/net48/ATP.exe, built first if it is missing) under mono in the background with the pty
 # shim preloaded (its output in /tmp/atp.log), and the UUT simulator in the foreground: type its bench commands here
 # ("help"); Ctrl-D ends all. With the program running the simulator also connects as the unit to its TCP server
 # ($UUT_TCP, default 127.0.0.1:8005).
@@ -22,6 +22,6 @@ if [ -f src/bin/Debug/net48/ATP.exe ]; then
 	pids="$pids $!"
 	export UUT_TCP=${UUT_TCP-127.0.0.1:8005}
 else
-	echo "src/bin/Debug/net48/ATP.exe is not built yet: only the UUT simulator runs (program's end: $PORT)"
+	echo "src/bin/Debug/net48/ATP.exe did not build: only the UUT simulator runs (program's end: $PORT)"
 fi
 mono stubs/UUT_Simulator/bin/Debug/net48/UUT_Simulator.exe "$SIM_END"
