@@ -428,6 +428,8 @@ namespace SerialCommunication {
 								}
 							}
 						}
+						if (totalBytesRead >= 5)
+							expectedSize = (int)BitConverter.ToUInt32(readBuffer, 1);
 					}
 					catch (TimeoutException) {
 						// Restore timeout to infinite
