@@ -93,8 +93,9 @@ namespace SerialCommunication {
 			try {
 				m_bSerialComOpen = false;
 				m_bThreadRun = false;
-				if (m_Thread!=null)
-					m_Thread.Abort();
+				Thread thread = m_Thread;
+				if (thread!=null)
+					thread.Abort();
 				m_SerialPort.Close();
 				m_Event.Set();
 			}
