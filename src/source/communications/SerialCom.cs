@@ -347,9 +347,8 @@ namespace SerialCommunication {
 					tempTotalBufferRead += totalBytesRead;
 				}
 				if (m_SerialPort.BytesToRead > 0) {
-					int extraBytesToRead = m_SerialPort.BytesToRead;
-					m_SerialPort.Read(tempBuffer, tempTotalBufferRead, extraBytesToRead);
-					tempTotalBufferRead += extraBytesToRead;
+					int extraBytesToRead = Math.Min(m_SerialPort.BytesToRead, tempBuffer.Length - tempTotalBufferRead);
+					tempTotalBufferRead += m_SerialPort.Read(tempBuffer, tempTotalBufferRead, extraBytesToRead);
 				}
 
 				// Restore timeout to infinite
