@@ -1226,7 +1226,7 @@ namespace SerialCommunication {
 						ret = SendBcomMessage(buff, deviceID, end_flag, to, out comErr);
 					}
 					else {
-						ret = SendRegularMessage(buff, end_flag, out comErr);
+						ret = SendRegularMessage(buff, end_flag, to, out comErr);
 					}
 
 					if (!m_bThreadRun)
