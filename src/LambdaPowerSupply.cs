@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.IO.Ports;
+using System.Globalization;
 
 namespace LambdaPowerSupply
 {
@@ -373,7 +374,7 @@ namespace LambdaPowerSupply
             try
             {
                 if (voltage < 0 || voltage > 40) throw new Exception("voltage must be between 0 to 40!");
-                string command = "PV " + voltage.ToString();
+                string command = "PV " + voltage.ToString(CultureInfo.InvariantCulture);
                 string ret = SendCommand(command, wait_For_Answer);
                 return ret;
             }
@@ -403,7 +404,7 @@ namespace LambdaPowerSupply
             try
             {
                 string command = "MV?";
-                decimal ret = decimal.Parse(SendCommand(command));     
+                decimal ret = decimal.Parse(SendCommand(command), CultureInfo.InvariantCulture);     
                 ret = decimal.Round(ret,3);
                 return ret;
             }
@@ -419,7 +420,7 @@ namespace LambdaPowerSupply
             try
             {
                 if (amperes < 0 || amperes > 38) throw new Exception("Amperes must be between 0 to 38!");
-                string command = "PC " + amperes.ToString();
+                string command = "PC " + amperes.ToString(CultureInfo.InvariantCulture);
                 string ret = SendCommand(command);
                 return ret;
             }
@@ -450,7 +451,7 @@ namespace LambdaPowerSupply
             try
             {
                 string command = "MC?";
-                decimal ret = decimal.Parse(SendCommand(command));
+                decimal ret = decimal.Parse(SendCommand(command), CultureInfo.InvariantCulture);
                 ret = decimal.Round(ret, 3);
                 return ret;
             }
@@ -596,7 +597,7 @@ namespace LambdaPowerSupply
             try
             {
                 if (OVP_Level < 2 || OVP_Level > 44) throw new Exception("OVP level must be between 2 to 44!");
-                string command = "OVP " + OVP_Level.ToString();
+                string command = "OVP " + OVP_Level.ToString(CultureInfo.InvariantCulture);
                 string ret = SendCommand(command);
                 return ret;
             }
@@ -642,7 +643,7 @@ namespace LambdaPowerSupply
             try
             {
                 if (UVL_Level < 0 || UVL_Level > 38) throw new Exception("UVL level must be between 0 to 38!");
-                string command = "UVL " + UVL_Level.ToString();
+                string command = "UVL " + UVL_Level.ToString(CultureInfo.InvariantCulture);
                 string ret = SendCommand(command);
                 return ret;
             }
@@ -774,7 +775,7 @@ namespace LambdaPowerSupply
         {
             try
             {
-                if (frequency < 0 || frequency > 1) throw new Exception("Frequency must be 18, 23 or 46!");
+                if (frequency != 18 && frequency != 23 && frequency != 46) throw new Exception("Frequency must be 18, 23 or 46!");
                 string command = "FILTER " + frequency.ToString();
                 string ret = SendCommand(command);
                 return ret;
