@@ -166,9 +166,9 @@ namespace LambdaPowerSupply
                         DataReceiveCallback((byte[])m_RecieveBuffer.Clone());
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                if (m_bComOpen) throw ex;
+                // not rethrown: nothing catches it on the port's event thread
             }
         }
 
