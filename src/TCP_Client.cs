@@ -49,6 +49,7 @@ namespace TCP_CLIENT
         StateObject m_State = null;
         private bool m_bClientStarted = false;
         private bool m_bConnectTimeout = false;
+        private Exception m_ConnectError = null;
 
         public Client(string localIP, string remoteIP, int localPort, int remotePort)
         {
@@ -78,9 +79,11 @@ namespace TCP_CLIENT
         public void StartClient()
         {
             // Connect to the remote endpoint.  
+            Socket client = null;
             try
             {
                 m_bConnectTimeout = false;
+                m_ConnectError = null;
                 m_bClientStarted = false;
                 m_ConnectDone.Reset();
 
@@ -88,7 +91,7 @@ namespace TCP_CLIENT
                 IPAddress remoteIp = IPAddress.Parse(m_strRemoteIP);
                 IPEndPoint remoteEP = new IPEndPoint(remoteIp, m_nRemotePort);
                 IPEndPoint localEP = new IPEndPoint(localIp, m_nLocalPort);
-                Socket client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
                 // Bind to  local IP and Port and Connect to the remote endpoint  
                 client.Bind(localEP);
@@ -102,10 +105,14 @@ namespace TCP_CLIENT
                     client.Close();
                     throw new Exception("Connect timeout");
                 }
+                if (m_ConnectError != null)
+                    throw m_ConnectError;
 
             }
             catch (Exception ex)
             {
+                if (client != null)
+                    client.Close();
                 throw ex;
             }
         }
@@ -141,6 +148,8 @@ namespace TCP_CLIENT
                 {
                     ErrorMessageCallback?.Invoke("Connection error :" + ex.Message);
                     m_bClientStarted = false;
+                    m_ConnectError = ex;
+                    m_ConnectDone.Set();
 
                 }
                 else

@@ -33,7 +33,7 @@ public class TcpClientTests
 
         // harmless mistake: connecting to a port nobody listens on
         peer.Stop();
-        Assert.Equal("Connect timeout", Assert.ThrowsAny<System.Exception>(() => client.StartClient()).Message);
+        Assert.Equal(SocketError.ConnectionRefused, Assert.Throws<SocketException>(() => client.StartClient()).SocketErrorCode);
         Assert.True(errors.TryTake(out string refused, 2000));
         Assert.StartsWith("Connection error :", refused);
     }
