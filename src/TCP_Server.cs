@@ -50,8 +50,16 @@ namespace TCP_SERVER
         {
             IPAddress localIp = (m_strLocalIP == null) ? IPAddress.Any : IPAddress.Parse(m_strLocalIP);
             Socket listener = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            listener.Bind(new IPEndPoint(localIp, m_nLocalPort));
-            listener.Listen(1);
+            try
+            {
+                listener.Bind(new IPEndPoint(localIp, m_nLocalPort));
+                listener.Listen(1);
+            }
+            catch
+            {
+                listener.Close();
+                throw;
+            }
             m_Listener = listener;
             listener.BeginAccept(new AsyncCallback(AcceptCallback), listener);
             UpdateServerStatusCallback?.Invoke("Listening on port " + m_nLocalPort);
