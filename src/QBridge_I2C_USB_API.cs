@@ -90,6 +90,7 @@ namespace QBridge_I2C_USB
                 myOutPipe = MPUSBOpen(0, vid_pid, out_pipe, MP_WRITE, 0);
                 myInPipe = MPUSBOpen(0, vid_pid, in_pipe, MP_READ, 0);
                 if ((myOutPipe == invalid_value) || (myInPipe == invalid_value)){
+                    CloseUSB();
                     return QP_ERROR.OPEN_DATA_PIPE_ERROR;
                 }
 
@@ -105,6 +106,7 @@ namespace QBridge_I2C_USB
         {
             try
             {
+                QP_ERROR res = QP_ERROR.SUCCESS;
 
                 if (myOutPipe != new IntPtr(INVALID_HANDLE_VALUE))
                 {
@@ -113,7 +115,7 @@ namespace QBridge_I2C_USB
                 }
                 else
                 {
-                    return QP_ERROR.INVALID_USB_DATA_PIPE;
+                    res = QP_ERROR.INVALID_USB_DATA_PIPE;
                 }
 
                 if (myInPipe != new IntPtr(INVALID_HANDLE_VALUE))
@@ -126,7 +128,7 @@ namespace QBridge_I2C_USB
                     return QP_ERROR.INVALID_USB_DATA_PIPE;
                 }
 
-                return QP_ERROR.SUCCESS;
+                return res;
             }
             catch
             {
