@@ -178,7 +178,7 @@ namespace BcomProtocol
                 byte[] ret = new byte[data.Length - header_size];
                 Array.Copy(data, header_size, ret, 0, ret.Length);
                 string strRet = System.Text.Encoding.ASCII.GetString(ret);
-                if (strRet.IndexOf('\0') > 0)
+                if (strRet.IndexOf('\0') >= 0)
                     strRet = strRet.Substring(0, strRet.IndexOf('\0'));
                 return strRet;
             }
