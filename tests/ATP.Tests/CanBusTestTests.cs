@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using Xunit;
 
 namespace ATP.Tests
@@ -27,6 +29,23 @@ namespace ATP.Tests
             host.Click("Start Test");
             Assert.Equal(result, host.WaitForResult());
             Assert.True(m_Uut.WaitFor("can B rx id 0x201 " + (channelB == "on" ? "echoed" : "not echoed")));
+        }
+
+        [Fact]
+        public void AnAdapterThatDoesNotStartFailsItsOwnChannel()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Environment.SetEnvironmentVariable("UUT_CAN_PORT", ((IPEndPoint)listener.LocalEndpoint).Port.ToString());   // nothing there on CAN-A
+            listener.Stop();
+            m_Uut.Send("can b on");
+            var host = new ScreenHost(m_Window, 2);
+            Assert.True(m_Uut.WaitFor("rx COM_IMX_GRADIENT_ON"));
+            host.OnMessageBox = text => { if (text.Contains("CAN-BUS-B")) Environment.SetEnvironmentVariable("UUT_CAN_PORT", m_Uut.CanPort.ToString()); };
+            host.Click("Start Test");
+            Assert.Equal("Fail", host.WaitForResult());
+            Assert.Contains(m_Window.Messages, m => m.Contains("Error at Init CAN"));
+            Assert.Equal(new[] { "Fail", "Pass" }, ScreenHost.ParameterResults(host.Test));
         }
     }
 }

@@ -206,6 +206,9 @@ namespace ATP.Tests
 					if (iBuffer != PCAN_USB.PCAN_ERROR_OK)
 					{
 						ShowErrorMessageBox("Error at Init CAN.  Error # 0x" + iBuffer.ToString("X"));
+						m_arParameters[paramIndex].paramStatus = TestStatus.Fail;
+						UpdateValues(paramIndex);
+						paramIndex++;
 						return;
 					}	//if (iBuffer != PCAN_USB.PCAN_ERROR_OK)
 
