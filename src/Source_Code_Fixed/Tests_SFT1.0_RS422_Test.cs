@@ -103,8 +103,10 @@ namespace ATP.Tests
 		{
 			try
 			{
-				Check422_Lorrovex(0, 4, "RS-422-CH1");
-				Check422_Lorrovex(4, 1, "RS-422-CH2");
+				int cnt = Math.Min(4, m_arParameters.Count);
+				Check422_Lorrovex(0, cnt, "RS-422-CH1");
+				if (m_arParameters.Count > cnt)
+					Check422_Lorrovex(cnt, m_arParameters.Count - cnt, "RS-422-CH2");
 
 				UpdateTestStatus();
 			}

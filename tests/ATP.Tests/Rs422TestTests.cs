@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace ATP.Tests
@@ -27,6 +28,37 @@ namespace ATP.Tests
             host.Click("Start Test");
             Assert.Equal(result, host.WaitForResult());
             Assert.True(m_Uut.WaitFor("rx COM_UART_422_2__TST_407_UART5_TO_422_B"));
+        }
+
+        [Fact]
+        public void ABuiltChannelListIsTestedWhole()
+        {
+            byte[][] commands = { GeneralTestForm.COM_UART_422_1__TST_FPGA_IP1_TO_422_A, GeneralTestForm.COM_UART_422_1__TST_FPGA_IP2_TO_422_A,
+                GeneralTestForm.COM_UART_422_1__TST_FPGA_IP3_TO_422_A, GeneralTestForm.COM_UART_422_1__TST_407_UART5_TO_422_A,
+                GeneralTestForm.COM_UART_422_2__TST_407_UART5_TO_422_B };
+            m_Uut.Send("loopback on");
+            var host = new ScreenHost(m_Window, 1);
+            var test = (RS422_Test_Lorrovex)host.Test;
+            string[] names = ScreenHost.Parameters(test).Select(e => e.GetAttribute("Name")).ToArray();
+            void Channels(int count)
+            {
+                test.CreateChannelsList(count);
+                for (int i = 0; i < count; i++)
+                    test.AddChannelToList(new ParameterStruct(names[i]), commands[i]);
+            }
+            try
+            {
+                Channels(3);
+                host.OnMessageBox = text => m_Uut.Send(text.StartsWith("הרם") ? "loopback on" : "loopback off");
+                host.Click("Start Test");
+                Assert.Equal("Pass", host.WaitForResult());
+                Assert.Equal(new[] { "Pass", "Pass", "Pass" }, ScreenHost.ParameterResults(test));
+            }
+            finally
+            {
+                ScreenHost.WaitForWorker(test);
+                Channels(names.Length);
+            }
         }
     }
 }
