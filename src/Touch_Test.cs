@@ -321,6 +321,8 @@ namespace ATP.Tests
                 // Check touch pressed
                 //
                 bTouch_pressed = Check_Touch_Pressed(ref iParamIndex);
+                if (!m_bThreadRun)
+                    return;
                 if (bTouch_pressed)
                     m_arParameters[iParamIndex].paramStatus = TestStatus.Pass;
                 else

@@ -111,6 +111,21 @@ namespace ATP.Tests
         }
 
         [Fact]
+        public void TouchStoppedWhilePressedIsNotAPass()
+        {
+            var host = new ScreenHost(m_Window, 30);
+            bool moving = false;
+            host.OnMessageBox = text => m_Uut.Send((moving = text.Contains("במרכז הצד הימני")) ? "touch 1900 540" : text.Contains("העליונה") ? "touch 20 20"
+                : text.Contains("השמאלית התחתונה") ? "touch 35 1045" : text.Contains("הימנית התחתונה") ? "touch 1900 1060" : "release");
+            host.Click("Start Test");
+            Assert.True(ScreenHost.Pump(() => moving, 20000));
+            ScreenHost.Pump(() => false, 500);
+            host.Click("Stop");
+            Assert.Equal("Fail", host.WaitForResult());
+            Assert.NotEqual("Pass", ScreenHost.ParameterResult(host.Test, "Touch pressed"));
+        }
+
+        [Fact]
         public void SerialNumberIsTypedAndComparedWithTheBurnedOne()
         {
             var host = new ScreenHost(m_Window, 31);
