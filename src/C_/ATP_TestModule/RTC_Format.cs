@@ -102,7 +102,10 @@ namespace ATP.Tests
             catch (Exception exc)
             {
                 if (m_bThreadRun)
+                {
                     ShowErrorMessageBox(exc.Message);
+                    Invoke(new InvokeDelegateBool(UpdateFormatStatus), new object[] { false });
+                }
             }
             finally
             {
