@@ -80,7 +80,7 @@ namespace ATP.Tests
         {
             m_displayType = unitType;
             TreeNode arTreeNode = m_arTestsList[m_testsListIndex].Tree_Node;
-            arTreeNode.Text = GeneralTestName + " - " + m_displayType.ToString();
+            arTreeNode.Text = TESTS_CHAPTER + "." + m_arTestsList[m_testsListIndex].TestNumber + " " + GeneralTestName + " - " + m_displayType.ToString();
             displaySelectorComboBox.SelectedIndex = (int)m_displayType;
         }
 
