@@ -347,7 +347,8 @@ namespace ATP.Tests
 			try
 			{
 				m_bLog_Data = false;
-				m_arData_Log.Clear();
+				lock (m_arData_Log)
+					m_arData_Log.Clear();
 				m_bLog_Data = true;
 			}
 			catch (Exception)
@@ -362,8 +363,12 @@ namespace ATP.Tests
 			{
 				m_bLog_Data = false;
 				
-				byte[] arRes = m_arData_Log.ToArray();
-				m_arData_Log.Clear();
+				byte[] arRes;
+				lock (m_arData_Log)
+				{
+					arRes = m_arData_Log.ToArray();
+					m_arData_Log.Clear();
+				}
 				
 				byte[] arRes_Replace_EOL = Replase_End_Of_Line(arRes);
 				dataStr = Encoding.ASCII.GetString(arRes_Replace_EOL);
@@ -426,11 +431,14 @@ namespace ATP.Tests
 				
 				m_nSilence_Counter = 0;
 
-				if (m_arData_Log.Count > 1024 * 512)
-					m_arData_Log.Clear();
-				
-				if (m_bLog_Data)
-					m_arData_Log.AddRange(data);
+				lock (m_arData_Log)
+				{
+					if (m_arData_Log.Count > 1024 * 512)
+						m_arData_Log.Clear();
+					
+					if (m_bLog_Data)
+						m_arData_Log.AddRange(data);
+				}
 
 				data = Replase_End_Of_Line(data);
 				string str = Encoding.ASCII.GetString(data);
