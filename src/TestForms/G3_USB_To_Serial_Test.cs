@@ -90,7 +90,16 @@ namespace ATP.Tests
                     return;
                 }
 
-                byte bCurrentRes = Check_Uart();
+                byte bCurrentRes;
+                try
+                {
+                    bCurrentRes = Check_Uart();
+                }
+                catch
+                {
+                    SendBcomMessage(COM_G3_USB_CLOSE_COM, true, out retVal);
+                    throw;
+                }
                 if (bCurrentRes != LOOP_BACK_OK) bTestRes = false;
                 //check if error then quit
                 SendBcomMessage(COM_G3_USB_CLOSE_COM, true, out retVal);
