@@ -222,7 +222,7 @@ namespace ATP.Tests
 
                 m_bI2c_Is_Open = true;
             }
-            catch { throw; }
+            catch { m_QBridge.CloseUSB (); throw; }
         }
 
         private void Close_I2C ()
