@@ -72,11 +72,18 @@ namespace ATP.Tests
                 if (!File.Exists(app_Folder + EDID_FILE_NAME))
                     throw new Exception("Can't find the EDID file: '" + EDID_FILE_NAME + "'.");
                 FileStream file = new FileStream(app_Folder + EDID_FILE_NAME, FileMode.Open, FileAccess.Read);
-                if (file.Length != EDID_DATA_SIZE)
-                    throw new Exception("EDID file size is incorrect. Need to be " + EDID_DATA_SIZE + " bytes!");
-                byte[] file_edid = new byte[file.Length];
-                file.Read(file_edid, 0, file_edid.Length);
-                file.Close();
+                byte[] file_edid;
+                try
+                {
+                    if (file.Length != EDID_DATA_SIZE)
+                        throw new Exception("EDID file size is incorrect. Need to be " + EDID_DATA_SIZE + " bytes!");
+                    file_edid = new byte[file.Length];
+                    file.Read(file_edid, 0, file_edid.Length);
+                }
+                finally
+                {
+                    file.Close();
+                }
                 #endregion
 
                 SerialCommunication.ComError commError;
