@@ -132,12 +132,13 @@ namespace ATP.Tests
 
         private void Check_Ethernet()
         {
+            System.Net.NetworkInformation.Ping ping = null;
             try
             {
                 int i = 0;      //Parameters' index.
                 UpdateTesting(i);
 
-                System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
+                ping = new System.Net.NetworkInformation.Ping();
                 System.Net.NetworkInformation.PingOptions pingOptions = new System.Net.NetworkInformation.PingOptions();
                 pingOptions.DontFragment = false; //do not split packet
 
@@ -221,6 +222,10 @@ namespace ATP.Tests
             catch
             {
                 throw;
+            }
+            finally
+            {
+                if (ping != null) ping.Dispose();
             }
         }
 
