@@ -40,5 +40,18 @@ namespace ATP.Tests
             host.Click("Clear Results");
             Assert.Equal("Unexecuted", host.Status);
         }
+
+        // A page whose detection LEDs line up beside its pass/fail marks, with more LEDs than the twelve marks
+        [Fact]
+        public void ThirteenAlignedDetectionLedsInitialize()
+        {
+            using (var test = new ParameterizedTestForm(false, false, true) { m_bAlignDetectionLedsPosition = true })
+            {
+                for (int i = 1; i <= 13; i++)
+                    test.AddDetectionLedParameter("LED " + i);
+                test.InitializeTest();
+                Assert.Equal("Unexecuted", ScreenHost.Result(test));
+            }
+        }
     }
 }

@@ -423,6 +423,7 @@ namespace ATP
 					m_arDetectionLedControls[i].Width = m_arDetectionLedControls[maxNameIndex].Width;
 				}
 			}
+			end = Math.Min(end, m_arPassFailParameterControls.Length);	// LEDs beside the pass/fail rows only
 			minLeft = m_arPassFailParameterControls[start].Right;
 			for (i = start + 1; i < end; i++)
 			{
