@@ -256,6 +256,7 @@ namespace ATP
             this.txtParameter2Name.Size = new System.Drawing.Size(100, 20);
             this.txtParameter2Name.TabIndex = 39;
             this.txtParameter2Name.Visible = false;
+            this.txtParameter2Name.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtParameter1Name_KeyPress);
             // 
             // btnOK
             // 
