@@ -945,6 +945,7 @@ namespace ATP
 			catch (Exception ex)
 			{
 				MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				((Button)sender).Enabled = true;
 			}
 		}
 
