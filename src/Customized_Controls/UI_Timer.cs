@@ -60,7 +60,7 @@ namespace ATP.Customized_Controls
 
         private void m_Timer_Tick(object sender, EventArgs e)
         {
-            ShowTime(--m_nSecondsLeft);
+            ShowTime(m_nSecondsLeft = Math.Max(m_nSecondsLeft - 1, 0));
             if (m_nSecondsLeft <= 0)
             {
                 IsTerminatedAfterTimeElapsed = true;
@@ -71,6 +71,13 @@ namespace ATP.Customized_Controls
         private void ShowTime(int seconds)
         {
             lblTime.Text = string.Format("{0:00}:{1:00}", seconds / 60, seconds % 60);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                m_Timer.Dispose();
+            base.Dispose(disposing);
         }
     }
 }
