@@ -101,6 +101,7 @@ namespace ATP
         private List<GeneralTestForm> m_arTestsList = new List<GeneralTestForm>();
         private int m_nCurrentTest = 0;
         private TreeNode m_TreeNodeTests = null;
+        private Font m_fntMarkedTest = null;
 
         private System.Drawing.Printing.PageSettings pgSettings = new System.Drawing.Printing.PageSettings();
         private System.Drawing.Printing.PrinterSettings prtSettings = new System.Drawing.Printing.PrinterSettings();
@@ -902,6 +903,7 @@ namespace ATP
                     printDocument1_PrintPage(null, ev);
                     m_nTotalPagePrint++;
                 }
+                g.Dispose();
                 printPreviewDialog1.ShowDialog();
             }
             catch (Exception err)
@@ -952,6 +954,7 @@ namespace ATP
                         printDocument1_PrintPage(null, ev);
                         m_nTotalPagePrint++;
                     }
+                    g.Dispose();
                     printDocument1.Print();
                 }
             }
@@ -980,12 +983,12 @@ namespace ATP
         /// </summary>
         private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
-
+            Font printFont = null;
             try
             {
                 Graphics g = e.Graphics;
                 
-                Font printFont = new Font("Arial", 10);
+                printFont = new Font("Arial", 10);
                 PrintInfoStruct pis = new PrintInfoStruct();
                 pis.Page_Left = e.PageBounds.Left + 15;
                 pis.Page_Right = e.PageBounds.Right - 39;
@@ -1086,6 +1089,8 @@ namespace ATP
             }
             finally
             {
+                if (printFont != null)
+                    printFont.Dispose();
                 m_bHasMorePages = e.HasMorePages;
                 if (e.HasMorePages)
                     m_nCurPagePrint++;
@@ -1965,13 +1970,15 @@ namespace ATP
         {
             if (mark)
             {
-                treeNode.NodeFont = new System.Drawing.Font(treeNode.TreeView.Font, FontStyle.Bold);
+                if (m_fntMarkedTest == null)
+                    m_fntMarkedTest = new System.Drawing.Font(treeNode.TreeView.Font, FontStyle.Bold);
+                treeNode.NodeFont = m_fntMarkedTest;
                 treeNode.BackColor = Color.Yellow;
                 treeNode.Text += string.Empty;
             }
             else
             {
-                treeNode.NodeFont = new System.Drawing.Font(treeNode.TreeView.Font, treeNode.TreeView.Font.Style);
+                treeNode.NodeFont = treeNode.TreeView.Font;
                 treeNode.ForeColor = treeNode.TreeView.ForeColor;
                 treeNode.BackColor = treeNode.TreeView.BackColor;
                 treeNode.Text += string.Empty;

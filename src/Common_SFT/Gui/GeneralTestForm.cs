@@ -503,6 +503,7 @@ namespace ATP
 				Font boldFont = new Font(printInfo.printFont, FontStyle.Bold);
 				g.DrawString(number, boldFont, Brushes.Black, printInfo.testName_Text, printInfo.cur_y);
 				nameX = printInfo.testName_Text + g.MeasureString(number, boldFont).Width + 5;
+				boldFont.Dispose();
 			}
 			if (nameRightToLeft)
 				format.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
@@ -514,6 +515,7 @@ namespace ATP
 			g.DrawLine(Pens.Black, printInfo.Page_Left, printInfo.cur_y, printInfo.Page_Right, printInfo.cur_y);
 			foreach (float x in new float[] { printInfo.Page_Left, printInfo.Page_Right, printInfo.expectedResult_Column, printInfo.measuredResult_Column, printInfo.status_Column, printInfo.comment_Column })
 				g.DrawLine(Pens.Black, x, printInfo.cur_y, x, startPos);
+			format.Dispose();
 		}
 
 		private void toolTipExpectedResults_Popup(object sender, PopupEventArgs e)
