@@ -1,6 +1,6 @@
 #!/usr/bin/env python3
 """Stand-in for the Kramer 840Hxl DVI pattern generator on its RS-232 port (9600 8N1).
-It speaks the protocol of src/Tests/Kramer_Serial_Protocol.cs: frames [0xAA][0x55][code][length][data][CS],
+It speaks the protocol of src/Kramer_Serial_Protocol.cs: frames [0xAA][0x55][code][length][data][CS],
 all bytes summing to 0 mod 256, and answers from its state: output resolution, pattern, the load (hot plug)
 of the monitor on its output (the UUT's DVI IN) and that monitor's 512-byte EDID (a file, padded with 0xFF).
 Usage: kramer_840hxl.py DEVICE [EDID_FILE]     (DEVICE: the stand-in's end of a pty pair, see run.sh)

@@ -2,7 +2,7 @@
  * (VID 04D8 / PID 000B) attached, and on its I2C bus the DVI EDID EEPROM (2 KB, 24C16 style: 0x50-0x57).
  * Mono loads it in place of mpusbapi.dll through the dllmap in src/app.config (ATP.exe.config / ATP.dll.config).
  * The EEPROM image is the file $QBRIDGE_EEPROM (default: GHD10_DVI3.bin beside this library), padded
- * with 0xFF to 2 KB; no file = no adapter plugged in. Speaks the packet protocol of src/QBridge_I2C_USB_API.cs:
+ * with 0xFF to 2 KB; no file = no adapter plugged in. Speaks the packet protocol of src/QBridge_I2C_USB/QBridge_I2C_USB_API.cs:
  *   request [0x40][command][arguments...][XOR], reply [0x40][command][data...][XOR] or [0x40][0x65][error][XOR]. */
 #define _GNU_SOURCE
 #include <dlfcn.h>
