@@ -926,7 +926,7 @@ namespace ATP
 						SendBcomMessage(cmd.Commands[i], cmd.WaitForAnswerOnThisCommand[i], out comErr);
 						if (cmd.WaitForAnswerOnThisCommand[i])
 						{
-							if (comErr != SerialCommunication.ComError.NO_ERROR)
+							if (comErr != SerialCommunication.ComError.NoError)
 							{
 								MessageBox.Show(comErr.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 								break;

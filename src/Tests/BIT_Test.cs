@@ -83,7 +83,7 @@ namespace ATP.Tests
                 if (!m_bThreadRun)
                     return;
 
-                if (err != ComError.NO_COM_ERROR)
+                if (err != ComError.NoError)
                     throw new Exception("Communication error: " + err.ToString());
 
                 rcv = Bcom.GetMessage_Byte(rcv);

@@ -274,7 +274,7 @@ namespace ATP.Tests
                 SerialCommunication.ComError comError;
                 Byte[] BIT_message = this.SendBcomMessage(COM_GET_BIT, true, out comError);
                 if (m_bThreadRun == false) return;
-                if (comError != SerialCommunication.ComError.COM_OK)
+                if (comError != SerialCommunication.ComError.NoError)
                     throw new Exception("Communication error: " + comError.ToString());
 
                 BIT_message = Bcom.GetMessage_Byte(BIT_message);

@@ -284,7 +284,7 @@ namespace ATP.Tests
                 byte[] rar_byComPkt = null;
                 rar_byComPkt = COM_GET_DSP_TABLES;
                 byReceivedDataBuffer = SendBcomMessage(rar_byComPkt, true, out com_error);
-                if (com_error != SerialCommunication.ComError.ComErrorNone)
+                if (com_error != SerialCommunication.ComError.NoError)
                     throw new Exception("Communication error: " + com_error.ToString());
 
                 byReceivedDataBuffer = Bcom.GetMessage_Byte(byReceivedDataBuffer);
@@ -316,7 +316,7 @@ namespace ATP.Tests
                     if (countComArray == preparation_length - 1)
                         Thread.Sleep(2000);
                     SendBcomMessage(COM_PREPARE_DSPS_D_E_B_A[countComArray], true, out com_error);
-                    if(com_error != SerialCommunication.ComError.ComErrorNone)
+                    if(com_error != SerialCommunication.ComError.NoError)
                         throw new Exception("Communication error: " + com_error.ToString());
                 }
                 Invoke(new MethodInvoker(uI_Timer1.StartTimer));
@@ -420,7 +420,7 @@ namespace ATP.Tests
                     SendBcomMessage(currentStatus.Commands[index],currentStatus.WaitForAnswerOnThisCommand[index], out com_error);
                     if(currentStatus.WaitForAnswerOnThisCommand[index])
                     {
-                        if (com_error != SerialCommunication.ComError.ComErrorNone)
+                        if (com_error != SerialCommunication.ComError.NoError)
                         {
                             MessageBox.Show(com_error.ToString(), "Error", MessageBoxButtons.OK,MessageBoxIcon.Error);
                             break;

@@ -287,7 +287,7 @@ namespace ATP.Tests
 
                 if (!m_bThreadRun) return;
 
-                if (error != SerialCommunication.ComError.OK)
+                if (error != SerialCommunication.ComError.NoError)
                     throw new System.Exception("Communication error: " + error.ToString());
 
                 message = BcomProtocol.Bcom.GetMessage_Byte(message);
@@ -371,7 +371,7 @@ namespace ATP.Tests
                 message = eTN_Receive_Data_STRUCT.To_Bytes_Array();
                 SendBcomMessage(message, true, out error);
                 if (!m_bThreadRun) return;
-                if (error != SerialCommunication.ComError.OK)
+                if (error != SerialCommunication.ComError.NoError)
                     throw new System.Exception("Communication error: " + error.ToString());
 
                 int sendTestErrors = Send_Data(tcpClient.Client, (int)packetSize, numberOfPackets);
@@ -498,7 +498,7 @@ namespace ATP.Tests
                 message = eTN_Send_Data_STRUCT.To_Bytes_Array();
                 message = SendBcomMessage(message, true, out error);
                 if (!m_bThreadRun) return;
-                if (error != SerialCommunication.ComError.OK)
+                if (error != SerialCommunication.ComError.NoError)
                     throw new System.Exception("Communication error: " + error.ToString());
 
                 message = BcomProtocol.Bcom.GetMessage_Byte(message);
@@ -648,7 +648,7 @@ namespace ATP.Tests
                 message = eTN_Send_Receive_Data_STRUCT.To_Bytes_Array();
                 SendBcomMessage(message, true, out error);
                 if (!m_bThreadRun) return;
-                if (error != SerialCommunication.ComError.OK)
+                if (error != SerialCommunication.ComError.NoError)
                     throw new System.Exception("Communication error: " + error.ToString());
 
                 AddToGlobalDetails(String.Format("Send\\Receive {0} packets of {1} bytes each to\\from the UUT.", m_nNumberOfMessages, SEND_RECEIVE_BUFFER_SIZE));
@@ -731,7 +731,7 @@ namespace ATP.Tests
             SerialCommunication.ComError error;
 
             byte[] response = SendBcomMessage(COM_ETN_GET_NIC_SPEED, true, out error);
-            if (error != SerialCommunication.ComError.OK)
+            if (error != SerialCommunication.ComError.NoError)
                 throw new Exception("Communication error: " + error.ToString());
 
             response = BcomProtocol.Bcom.GetMessage_Byte(response);
@@ -751,7 +751,7 @@ namespace ATP.Tests
                 SerialCommunication.ComError error;
 
                 SendBcomMessage(COM_ETN_CLOSE_SOCKET, true, out error);
-                if (error != SerialCommunication.ComError.OK)
+                if (error != SerialCommunication.ComError.NoError)
                     throw new Exception("Communication error: " + error.ToString());
             }
             catch
@@ -833,7 +833,7 @@ namespace ATP.Tests
                 while (true)
                 {
                     byte[] response = SendBcomMessage(COM_ETN_GET_RECEIVE_STATUS, true, out error);
-                    if (error != SerialCommunication.ComError.OK)
+                    if (error != SerialCommunication.ComError.NoError)
                         throw new Exception("Communication error: " + error.ToString());
 
                     response = BcomProtocol.Bcom.GetMessage_Byte(response);
@@ -956,7 +956,7 @@ namespace ATP.Tests
                 while (true)
                 {
                     byte[] response = SendBcomMessage(COM_ETN_GET_SEND_STATUS, true, out error);
-                    if (error != SerialCommunication.ComError.OK)
+                    if (error != SerialCommunication.ComError.NoError)
                         throw new Exception("Communication error: " + error.ToString());
 
                     response = BcomProtocol.Bcom.GetMessage_Byte(response);
@@ -1239,38 +1239,38 @@ namespace ATP.Tests
                 if (m_bIMX_Test)
                 {
                     SendBcomMessage(COM_SHOW_DSP_D__IMX, true, out comError);
-                    if (comError != SerialCommunication.ComError.OK)
+                    if (comError != SerialCommunication.ComError.NoError)
                         throw new System.Exception("Communication error: " + comError.ToString());
 
                     SendBcomMessage(COM_DSP_D_BAR_CLR_SCR, true, out comError);
-                    if (comError != SerialCommunication.ComError.OK)
+                    if (comError != SerialCommunication.ComError.NoError)
                         throw new System.Exception("Communication error: " + comError.ToString());
 
                     SendBcomMessage(COM_SET_USB_TO_IMX[0], true, out comError);
-                    if (comError != SerialCommunication.ComError.OK)
+                    if (comError != SerialCommunication.ComError.NoError)
                         throw new System.Exception("Communication error: " + comError.ToString());
 
                     SendBcomMessage(COM_SET_USB_TO_IMX[1], true, out comError);
-                    if (comError != SerialCommunication.ComError.OK)
+                    if (comError != SerialCommunication.ComError.NoError)
                         throw new System.Exception("Communication error: " + comError.ToString());
 
                 }
                 else
                 {
                     SendBcomMessage(COM_SHOW_DSP_C__I7, true, out comError);
-                    if (comError != SerialCommunication.ComError.OK)
+                    if (comError != SerialCommunication.ComError.NoError)
                         throw new System.Exception("Communication error: " + comError.ToString());
 
                     SendBcomMessage(COM_DSP_C_BAR_CLR_SCR, true, out comError);
-                    if (comError != SerialCommunication.ComError.OK)
+                    if (comError != SerialCommunication.ComError.NoError)
                         throw new System.Exception("Communication error: " + comError.ToString());
 
                     SendBcomMessage(COM_SET_USB_TO_I7[0], true, out comError);
-                    if (comError != SerialCommunication.ComError.OK)
+                    if (comError != SerialCommunication.ComError.NoError)
                         throw new System.Exception("Communication error: " + comError.ToString());
 
                     SendBcomMessage(COM_SET_USB_TO_I7[1], true, out comError);
-                    if (comError != SerialCommunication.ComError.OK)
+                    if (comError != SerialCommunication.ComError.NoError)
                         throw new System.Exception("Communication error: " + comError.ToString());
 
                 }

@@ -127,7 +127,7 @@ namespace ATP.Tests
                 System.Diagnostics.Stopwatch m_sw = new System.Diagnostics.Stopwatch();
                 SendBcomMessage(COM_ETN_G3_OPEN_SOCKET, true, out eError);
                 if (!m_bThreadRun) return;
-                if (eError != SerialCommunication.ComError.Success)
+                if (eError != SerialCommunication.ComError.NoError)
                     throw new Exception("Communication error: " + eError.ToString());
                 System.Threading.Thread.Sleep(200);
 
@@ -150,7 +150,7 @@ namespace ATP.Tests
 
                 SendBcomMessage(COM_ETN_G3_RECEIVE_DATA, true, out eError);
                 if (!m_bThreadRun) return;
-                if (eError != SerialCommunication.ComError.Success)
+                if (eError != SerialCommunication.ComError.NoError)
                     throw new Exception("Communication error: " + eError.ToString());
 
                 m_sw.Start();
@@ -201,7 +201,7 @@ namespace ATP.Tests
 
                 SendBcomMessage(COM_ETN_G3_RECEIVE_TRANSMIT_DATA, true, out eError);
                 if (!m_bThreadRun) return;
-                if (eError != SerialCommunication.ComError.Success)
+                if (eError != SerialCommunication.ComError.NoError)
                     throw new Exception("Communication error: " + eError.ToString());
                 m_sw.Reset();
                 m_sw.Start();
@@ -238,7 +238,7 @@ namespace ATP.Tests
             {
                 SerialCommunication.ComError eError;
                 SendBcomMessage(COM_ETN_G3_CLOSE_SOCKET, true, out eError);
-                if (eError != SerialCommunication.ComError.Success)
+                if (eError != SerialCommunication.ComError.NoError)
                     throw new Exception("Communication error: " + eError.ToString());
             }
             catch
@@ -400,7 +400,7 @@ namespace ATP.Tests
                 {
                     SerialCommunication.ComError eError;
                     byte[] comReply = SendBcomMessage(COM_ETN_G3_GET_RECEIVE_STATUS, true, out eError);
-                    if (eError != SerialCommunication.ComError.Success)
+                    if (eError != SerialCommunication.ComError.NoError)
                         throw new Exception("Communication error: " + eError.ToString());
                     comReply = BcomProtocol.Bcom.GetMessage_Byte(comReply);
                     if (comReply.Length < 4)

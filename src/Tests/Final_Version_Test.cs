@@ -190,7 +190,7 @@ namespace ATP.Tests
                 cmdButton.Enabled = false;
                 ComError ret;
                 SendBcomMessage(GeneralTestForm.COM_SET_TO_UNBURNED_MODE, true, out ret);
-                if (ret != ComError.ERROR_OK) throw new Exception("Communication error: " + ret.ToString());
+                if (ret != ComError.NoError) throw new Exception("Communication error: " + ret.ToString());
             }
             catch (Exception ex)
             {

@@ -74,7 +74,7 @@ namespace ATP.Tests
                 UpdateTesting(testIndex);
 
                 arRes = SendBcomMessage(COM_G3_USB_OPEN_COM, true, out retVal);
-                if (retVal != ComError.ERROR_OK) throw new Exception("Communication error: " + retVal.ToString());
+                if (retVal != ComError.NoError) throw new Exception("Communication error: " + retVal.ToString());
                 arRes = BcomProtocol.Bcom.GetMessage_Byte(arRes);
                 if (arRes.Length < 1) throw new Exception("Communication error: Message corrupted");
                 if (arRes[0] == USB_TEST_PORT_ERROR)
@@ -103,7 +103,7 @@ namespace ATP.Tests
                 if (bCurrentRes != LOOP_BACK_OK) bTestRes = false;
                 //check if error then quit
                 SendBcomMessage(COM_G3_USB_CLOSE_COM, true, out retVal);
-                if (retVal != ComError.ERROR_OK) throw new Exception("Communication error: " + retVal.ToString());
+                if (retVal != ComError.NoError) throw new Exception("Communication error: " + retVal.ToString());
                 if (!m_bThreadRun) return;
                 bCurrentRes = Check_Uart();
                 if (bCurrentRes != NO_LOOP_BACK) bTestRes = false;
@@ -129,7 +129,7 @@ namespace ATP.Tests
                 m_bForceSerialConnection = true;
                 if (Is_Com_Close()) throw new Exception("Can't perform the test. " + Get_Connection_State() + "!");
                 arRes = SendBcomMessage(COM_TST_UART5_TO_I7, true, out retVal);
-                if (retVal != ComError.ERROR_OK) throw new Exception("Communication error: " + retVal.ToString());
+                if (retVal != ComError.NoError) throw new Exception("Communication error: " + retVal.ToString());
                 if (!m_bThreadRun) return byte.MaxValue;
                 arRes = BcomProtocol.Bcom.GetMessage_Byte(arRes);
                 if (arRes.Length < 2) throw new Exception("Communication error: Message corrupted");
@@ -154,13 +154,13 @@ namespace ATP.Tests
                 }
                 ComError retVal;
                 SendBcomMessage(COM_SHOW_DSP_C__I7, true, out retVal);
-                if (retVal != ComError.ERROR_OK) throw new Exception("Communication error: " + retVal.ToString());
+                if (retVal != ComError.NoError) throw new Exception("Communication error: " + retVal.ToString());
                 SendBcomMessage(COM_DSP_C_BAR_CLR_SCR, true, out retVal);
-                if (retVal != ComError.ERROR_OK) throw new Exception("Communication error: " + retVal.ToString());
+                if (retVal != ComError.NoError) throw new Exception("Communication error: " + retVal.ToString());
                 SendBcomMessage(COM_SET_USB_TO_I7[0], true, out retVal);
-                if (retVal != ComError.ERROR_OK) throw new Exception("Communication error: " + retVal.ToString());
+                if (retVal != ComError.NoError) throw new Exception("Communication error: " + retVal.ToString());
                 SendBcomMessage(COM_SET_USB_TO_I7[1], true, out retVal);
-                if (retVal != ComError.ERROR_OK) throw new Exception("Communication error: " + retVal.ToString());
+                if (retVal != ComError.NoError) throw new Exception("Communication error: " + retVal.ToString());
             }
             catch (Exception ex)
             {
@@ -186,11 +186,11 @@ namespace ATP.Tests
                 }
                 ComError retVal;
                 SendBcomMessage(COM_I7_POWER_OK, true, out retVal);
-                if (retVal != ComError.ERROR_OK) throw new Exception("Communication error: " + retVal.ToString());
+                if (retVal != ComError.NoError) throw new Exception("Communication error: " + retVal.ToString());
                 SendBcomMessage(COM_I7_PUSH_POWER_BOTTOM, true, out retVal);
-                if (retVal != ComError.ERROR_OK) throw new Exception("Communication error: " + retVal.ToString());
+                if (retVal != ComError.NoError) throw new Exception("Communication error: " + retVal.ToString());
                 SendBcomMessage(COM_I7_RELEASE_POWER_BOTTOM, true, out retVal);
-                if (retVal != ComError.ERROR_OK) throw new Exception("Communication error: " + retVal.ToString());
+                if (retVal != ComError.NoError) throw new Exception("Communication error: " + retVal.ToString());
             }
             catch (Exception ex)
             {

@@ -113,7 +113,7 @@ namespace ATP.Tests
                     bariCommand[2] = (byte)(i + 1);
                     comReply = SendBcomMessage(bariCommand, true, m_nTimeout, out eError);
                     if (!m_bThreadRun) return;
-                    if (eError != SerialCommunication.ComError.Success)
+                    if (eError != SerialCommunication.ComError.NoError)
                         throw new Exception("Communication error: " + eError.ToString());
                     comReply = BcomProtocol.Bcom.GetMessage_Byte(comReply);
                     if (comReply.Length < 1)

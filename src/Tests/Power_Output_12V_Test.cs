@@ -129,12 +129,12 @@ namespace ATP.Tests
 
                 ComError err;
                 byte[] rcv = SendBcomMessage(COM_12V_LOAD_HIGH_12V, true, out err);
-                if (err != ComError.NO_COM_ERROR) throw new Exception("Communication error: " + err.ToString());
+                if (err != ComError.NoError) throw new Exception("Communication error: " + err.ToString());
 
                 Thread.Sleep(200);
 
                 rcv = SendBcomMessage(COM_GET_DISCRETE_IN_RD_CS3, true, out err);
-                if (err != ComError.NO_COM_ERROR) throw new Exception("Communication error: " + err.ToString());
+                if (err != ComError.NoError) throw new Exception("Communication error: " + err.ToString());
 
                 rcv = Bcom.GetMessage_Byte(rcv);
                 if (rcv.Length < 2) throw new Exception("Communication error: Message corrupted");

@@ -161,7 +161,7 @@ namespace ATP.Tests
 					if (m_bThreadRun == false)
 						return;
 
-					if (err != ComError.None)
+					if (err != ComError.NoError)
 						throw new Exception("Communication error: " + err.ToString());
 
 					res = Bcom.GetMessage_Byte(res);
@@ -197,7 +197,7 @@ namespace ATP.Tests
 						if (m_bThreadRun == false)
 							return;
 
-						if (err != ComError.None)
+						if (err != ComError.NoError)
 							throw new Exception("Communication error: " + err.ToString());
 						
 						res = Bcom.GetMessage_Byte(res);

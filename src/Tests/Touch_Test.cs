@@ -126,7 +126,7 @@ namespace ATP.Tests
                 ulong lngBit = 8;
 
                 arMsg = SendBcomMessage(COM_RESET, false, out comPortErr);
-                if (comPortErr != SerialCommunication.ComError.Success)
+                if (comPortErr != SerialCommunication.ComError.NoError)
                     throw new Exception("Communication error: " + comPortErr.ToString());
 
                 Thread.Sleep(iBIT_Power_On_Delay);
@@ -136,7 +136,7 @@ namespace ATP.Tests
                 if (!m_bThreadRun)
                     return bRetVal;
 
-                if (comPortErr != SerialCommunication.ComError.Success)
+                if (comPortErr != SerialCommunication.ComError.NoError)
                     throw new Exception("Communication error: " + comPortErr.ToString());
                 arMsg = Bcom.GetMessage_Byte(arMsg);
                 if (arMsg.Length < iMsgExpectedLength)
@@ -253,7 +253,7 @@ namespace ATP.Tests
 
                         // Get touch info
                         arMsg = SendBcomMessage(COM_GET_TOUCH_DETAILS_BCOM, true, out comPortErr);
-                        if (comPortErr != SerialCommunication.ComError.Success)
+                        if (comPortErr != SerialCommunication.ComError.NoError)
                             throw new Exception("Communication error: " + comPortErr.ToString());
                         arMsg = Bcom.GetMessage_Byte(arMsg);
 
@@ -302,7 +302,7 @@ namespace ATP.Tests
 
                 // Get touch info
                 arMsg = SendBcomMessage(COM_GET_TOUCH_DETAILS_BCOM, true, out comPortErr);
-                if (comPortErr != SerialCommunication.ComError.Success)
+                if (comPortErr != SerialCommunication.ComError.NoError)
                     throw new Exception("Communication error: " + comPortErr.ToString());
                 arMsg = Bcom.GetMessage_Byte(arMsg);
 
@@ -376,7 +376,7 @@ namespace ATP.Tests
 
                 // Get touch info
                 arMsg = SendBcomMessage(COM_GET_TOUCH_DETAILS_BCOM, true, out comPortErr);
-                if (comPortErr != SerialCommunication.ComError.Success)
+                if (comPortErr != SerialCommunication.ComError.NoError)
                     throw new Exception("Communication error: " + comPortErr.ToString());
                 arMsg = Bcom.GetMessage_Byte(arMsg);
 
@@ -403,7 +403,7 @@ namespace ATP.Tests
 
 				// Get touch info
 				arMsg = SendBcomMessage(COM_GET_TOUCH_DETAILS_BCOM, true, out comPortErr);
-				if (comPortErr != SerialCommunication.ComError.Success)
+				if (comPortErr != SerialCommunication.ComError.NoError)
 					throw new Exception("Communication error: " + comPortErr.ToString());
 				arMsg = Bcom.GetMessage_Byte(arMsg);
 

@@ -108,7 +108,7 @@ namespace ATP.Tests
 
                     SendBcomMessage(COM_SET_COM_MUX_TO_CPU_D, true, out err);
                     if (!m_bThreadRun) return;
-                    if (err != ComError.NO_COM_ERROR) throw new Exception("Communication error: " + err.ToString());
+                    if (err != ComError.NoError) throw new Exception("Communication error: " + err.ToString());
                 }
                 finally
                 {
@@ -135,7 +135,7 @@ namespace ATP.Tests
                         m_bForceSerialConnection = true;
                         SendBcomMessage(comm, true, out err);     //Set Key to send in USB.
                         if (!m_bThreadRun) return;
-                        if (err != ComError.NO_COM_ERROR) throw new Exception("Communication error: " + err.ToString());
+                        if (err != ComError.NoError) throw new Exception("Communication error: " + err.ToString());
                     }
                     finally
                     {
@@ -174,7 +174,7 @@ namespace ATP.Tests
         {
             ComError err;
             byte[] rcv = SendBcomMessage(COM_GET_KEY, true, out err);    //Get command for Key.
-            if (err != ComError.NO_COM_ERROR) throw new Exception("Communication error: " + err.ToString());
+            if (err != ComError.NoError) throw new Exception("Communication error: " + err.ToString());
 
             rcv = Bcom.GetMessage_Byte(rcv);
             if (rcv.Length < 4) throw new Exception("Communication error: Message corrupted");
@@ -208,16 +208,16 @@ namespace ATP.Tests
                 }
                 ComError err;
                 SendBcomMessage(COM_SHOW_DSP_C__I7, true, out err);
-                if (err != ComError.NO_COM_ERROR) throw new Exception("Communication error: " + err.ToString());
+                if (err != ComError.NoError) throw new Exception("Communication error: " + err.ToString());
 
                 SendBcomMessage(COM_DSP_C_BAR_CLR_SCR, true, out err);
-                if (err != ComError.NO_COM_ERROR) throw new Exception("Communication error: " + err.ToString());
+                if (err != ComError.NoError) throw new Exception("Communication error: " + err.ToString());
 
                 SendBcomMessage(COM_SET_USB_TO_I7[0], true, out err);
-                if (err != ComError.NO_COM_ERROR) throw new Exception("Communication error: " + err.ToString());
+                if (err != ComError.NoError) throw new Exception("Communication error: " + err.ToString());
 
                 SendBcomMessage(COM_SET_USB_TO_I7[1], true, out err);
-                if (err != ComError.NO_COM_ERROR) throw new Exception("Communication error: " + err.ToString());
+                if (err != ComError.NoError) throw new Exception("Communication error: " + err.ToString());
 
 
             }
@@ -245,13 +245,13 @@ namespace ATP.Tests
                 }
                 ComError err;
                 SendBcomMessage(COM_I7_POWER_OK, true, out err);
-                if (err != ComError.NO_COM_ERROR) throw new Exception("Communication error: " + err.ToString());
+                if (err != ComError.NoError) throw new Exception("Communication error: " + err.ToString());
 
                 SendBcomMessage(COM_I7_PUSH_POWER_BOTTOM, true, out err);
-                if (err != ComError.NO_COM_ERROR) throw new Exception("Communication error: " + err.ToString());
+                if (err != ComError.NoError) throw new Exception("Communication error: " + err.ToString());
 
                 SendBcomMessage(COM_I7_RELEASE_POWER_BOTTOM, true, out err);
-                if (err != ComError.NO_COM_ERROR) throw new Exception("Communication error: " + err.ToString());
+                if (err != ComError.NoError) throw new Exception("Communication error: " + err.ToString());
 
 
             }

@@ -220,7 +220,7 @@ namespace ATP.Tests
 
                 // Get serial number
                 arMsg = SendBcomMessage(COM_GET_UNIT_SERIAL_NUMBER, true, out comPortErr);
-                if (comPortErr != SerialCommunication.ComError.Success)
+                if (comPortErr != SerialCommunication.ComError.NoError)
                     throw new Exception("Communication error: " + comPortErr.ToString());
                 arMsg = Bcom.GetMessage_Byte(arMsg);
                 if (arMsg.Length < SERIAL_NUMBER_RES_LEN)
