@@ -541,7 +541,6 @@ namespace SerialCommunication {
 		public byte[] SendBcomMessage(byte[] data, byte deviceID, bool waitForAnswer, int timeout, out ComError comError) {
 			try {
 				lock (m_ThreadLock) {
-					comError = ComError.NoError;
 					// Initializing the variable
 					comError = ComError.NoError;
 					// Add a header, tail and a checksum to the command sent to the system
@@ -643,7 +642,6 @@ namespace SerialCommunication {
 		public byte[] SendRegularMessage(byte[] data, bool waitForAnswer, int timeout, out ComError comError) {
 			try {
 				lock (m_ThreadLock) {
-					comError = ComError.NoError;
 					// Initializing the variable
 					comError = ComError.NoError;
 					// Saving the amount of bytes sent
@@ -705,7 +703,6 @@ namespace SerialCommunication {
 		public byte[] ReadRegularMessageWithoutSend(out ComError comError) {
 			try {
 				lock (m_ThreadLock) {
-					comError = ComError.NoError;
 					// Initializing the variable
 					comError = ComError.NoError;
 
@@ -771,7 +768,6 @@ namespace SerialCommunication {
 		public byte[] SendKcomMessage(byte[] data, byte deviceID, bool waitForAnswer, int timeout, out ComError comError) {
 			try {
 				lock (m_ThreadLock) {
-					comError = ComError.NoError;
 					// Initializing the variable
 					comError = ComError.NoError;
 					// Add a HEADER and CRC to the command sent to the system
@@ -845,7 +841,6 @@ namespace SerialCommunication {
 		public byte[] Read_Kcom_Message_Without_Send(int timeout, out ComError comError) {
 			try {
 				lock (m_ThreadLock) {
-					comError = ComError.NoError;
 					// Initializing the variable
 					comError = ComError.NoError;
 
@@ -920,7 +915,6 @@ namespace SerialCommunication {
 		public byte[] SendRcomMessage(byte[] data, byte deviceID, bool waitForAnswer, int timeout, out ComError comError) {
 			try {
 				lock (m_ThreadLock) {
-					comError = ComError.NoError;
 					// Initializing the variable
 					comError = ComError.NoError;
 					// Add a HEADER and CRC to the command sent to the system
@@ -994,7 +988,6 @@ namespace SerialCommunication {
 		public byte[] Read_Rcom_Message_Without_Send(int timeout, out ComError comError) {
 			try {
 				lock (m_ThreadLock) {
-					comError = ComError.NoError;
 					// Initializing the variable
 					comError = ComError.NoError;
 
