@@ -77,8 +77,8 @@ namespace BcomProtocol
                 {
                     return null;
                 }
-                byte _size = (byte)4;
-                byte[] bcomMessage = new byte[(int)_size];
+                byte _size = 4;
+                byte[] bcomMessage = new byte[_size];
                 bcomMessage[0] = DeviceID;
                 bcomMessage[1] = _size;
                 bcomMessage[2] = 0x00;
