@@ -27,7 +27,7 @@ namespace Ehernet_Burst_Classes
         {
             byte[] temp;
 
-            byte[] data = new byte[4];
+            byte[] data = new byte[MESSAGE_LENGTH];
             int index = 0;
             temp = BitConverter.GetBytes(NIC_Speed);
             temp.CopyTo(data, index);
