@@ -12,7 +12,7 @@ namespace DSP
 
         private FieldValue[][] m_arFields = new FieldValue[(int)Dsp_Name.NOF][];
 
-        public void GetDspTablesArray(byte[] data)
+        public void FromBytesArray(byte[] data)
         {
             for (int dsp = 0; dsp < m_arFields.Length; dsp++)
             {

@@ -293,7 +293,7 @@ namespace ATP.Tests
 
                 DSP.DSP_Tables_Response dspTablesResponse = new DSP.DSP_Tables_Response();
 
-                dspTablesResponse.GetDspTablesArray(byReceivedDataBuffer);
+                dspTablesResponse.FromBytesArray(byReceivedDataBuffer);
 
                 Invoke(new InvokeDelegateUpdate_Dsp_Data(dsp_Tables_Control1.Update_Dsp_Status), new object[] { dspTablesResponse });
 
