@@ -53,8 +53,8 @@ namespace ATP
             base.InitializeTest();
 
             int i, nY;
-            int nYStepSize = (int)(m_artxtParamsValues[1].Top - m_artxtParamsValues[0].Top);
-            int nYOriginalTopPos = (int)m_artxtParamsValues[0].Top;
+            int nYStepSize = m_artxtParamsValues[1].Top - m_artxtParamsValues[0].Top;
+            int nYOriginalTopPos = m_artxtParamsValues[0].Top;
 
             for (i = 12; i < m_artxtParamsValues.Length; i++)
             {

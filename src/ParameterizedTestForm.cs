@@ -178,7 +178,7 @@ namespace ATP
 
 			for (int i = 0; i < m_arDetectionLedParameters.Count; i++)
 			{
-				status = ((DetectionLedParameterStruct)m_arDetectionLedParameters[i]).paramStatus;
+				status = m_arDetectionLedParameters[i].paramStatus;
 				if (status != TestStatus.Pass) return false;
 			}
 			return true;
@@ -188,7 +188,7 @@ namespace ATP
 		{
 			for (int i = 0; i < m_arPassFailParameters.Count; i++)
 			{
-				((PassFailParameterStruct)m_arPassFailParameters[i]).paramStatus = passFail;
+				m_arPassFailParameters[i].paramStatus = passFail;
 				m_arPassFailParameterControls[i].ParameterStatus = passFail;
 				m_arPassFailParameterControls[i].Fire_ParameterStatusChanged_Event();
 			}
@@ -344,12 +344,12 @@ namespace ATP
 			}
 			for (i = 0; i < m_arPassFailParameters.Count; i++)
 			{
-				((PassFailParameterStruct)m_arPassFailParameters[i]).paramStatus = TestStatus.Unexecuted;
+				m_arPassFailParameters[i].paramStatus = TestStatus.Unexecuted;
 				m_arPassFailParameterControls[i].ParameterStatus = TestStatus.Unexecuted;
 			}
 			for (i = 0; i < m_arParameters.Count; i++)
 			{
-				((ParameterStruct)m_arParameters[i]).paramStatus = TestStatus.Unexecuted;
+				m_arParameters[i].paramStatus = TestStatus.Unexecuted;
 			}			
 			SetUnExecuted();
 		}
@@ -628,7 +628,7 @@ namespace ATP
 
 			for (i = 0; i < m_arParameters.Count; i++)
 			{
-				ps = (ParameterStruct)m_arParameters[i];
+				ps = m_arParameters[i];
 				ps.paramValue = 0;
 				ps.paramValueString = "";
 				ps.paramStatus = TestStatus.Unexecuted;
@@ -638,21 +638,21 @@ namespace ATP
 
 			for (i = 0; i < m_arPassFailParameters.Count; i++)
 			{
-				pfps = (PassFailParameterStruct)m_arPassFailParameters[i];
+				pfps = m_arPassFailParameters[i];
 				pfps.paramStatus = TestStatus.Unexecuted;
 				m_arPassFailParameterControls[i].ParameterStatus = TestStatus.Unexecuted;
 			}
 
 			for (i = 0; i < m_arDetectionLedParameters.Count; i++)
 			{
-				dlps = (DetectionLedParameterStruct)m_arDetectionLedParameters[i];
+				dlps = m_arDetectionLedParameters[i];
 				dlps.paramStatus = TestStatus.Unexecuted;
 				m_arDetectionLedControls[i].ParameterStatus = TestStatus.Unexecuted;
 			}
 
 			for (i = 0; i < m_arCommands.Count; i++)
 			{
-				ToggleCommand cmd = (ToggleCommand)m_arCommands[i];
+				ToggleCommand cmd = m_arCommands[i];
 				cmd.CurrentCommand = 0;
 				m_arbtnCommands[i].Text = cmd.CommandsNames[0];
 			}
@@ -691,19 +691,19 @@ namespace ATP
 				base.LoadFromXml(node);
 				for (int i = 0; i < m_arParameters.Count; i++)
 				{
-					m_artxtParamsValues[i].Text = ((ParameterStruct)m_arParameters[i]).paramValue.ToString();
-					if (((ParameterStruct)m_arParameters[i]).paramStatus == TestStatus.Fail)
+					m_artxtParamsValues[i].Text = m_arParameters[i].paramValue.ToString();
+					if (m_arParameters[i].paramStatus == TestStatus.Fail)
 						m_artxtParamsValues[i].ForeColor = System.Drawing.Color.Red;
 					else
 						m_artxtParamsValues[i].ForeColor = System.Drawing.Color.Black;
 				}
 				for (int i = 0; i < m_arPassFailParameters.Count; i++)
 				{
-					m_arPassFailParameterControls[i].ParameterStatus = ((PassFailParameterStruct)m_arPassFailParameters[i]).paramStatus;
+					m_arPassFailParameterControls[i].ParameterStatus = m_arPassFailParameters[i].paramStatus;
 				}
 				for (int i = 0; i < m_arDetectionLedParameters.Count; i++)
 				{
-					m_arDetectionLedControls[i].ParameterStatus = ((DetectionLedParameterStruct)m_arDetectionLedParameters[i]).paramStatus;
+					m_arDetectionLedControls[i].ParameterStatus = m_arDetectionLedParameters[i].paramStatus;
 				}
 			}
 			catch (Exception e) { throw e; }
@@ -726,8 +726,8 @@ namespace ATP
 				base.TestLoad();
 				for (int i = 0; i < m_arParameters.Count; i++)
 				{
-					m_artxtParamsValues[i].Text = ((ParameterStruct)m_arParameters[i]).paramValue.ToString();
-					if (((ParameterStruct)m_arParameters[i]).paramStatus == TestStatus.Fail)
+					m_artxtParamsValues[i].Text = m_arParameters[i].paramValue.ToString();
+					if (m_arParameters[i].paramStatus == TestStatus.Fail)
 						m_artxtParamsValues[i].ForeColor = System.Drawing.Color.Red;
 					else
 						m_artxtParamsValues[i].ForeColor = System.Drawing.Color.Black;
@@ -736,7 +736,7 @@ namespace ATP
 				{
 					for (int i = 0; i < m_arPassFailParameters.Count; i++)
 					{
-						m_arPassFailParameterControls[i].ParameterStatus = ((PassFailParameterStruct)m_arPassFailParameters[i]).paramStatus;
+						m_arPassFailParameterControls[i].ParameterStatus = m_arPassFailParameters[i].paramStatus;
 					}
 				}
 				for (int i = 0; i < m_arCommands.Count; i++)
@@ -828,7 +828,7 @@ namespace ATP
 				//Check parameters
 				for (int i = 0; i < m_arParameters.Count; i++)
 				{
-					ps = (ParameterStruct)m_arParameters[i];
+					ps = m_arParameters[i];
 					ps.paramValue = ParseDecimal(m_artxtParamsValues[i].Text.Trim());
 					ps.paramStatus = CheckParameterValue(ps);
 					if (ps.paramStatus == TestStatus.Pass) 
@@ -845,7 +845,7 @@ namespace ATP
 				//Check passfail parameters
 				for (int i = 0; i < m_arPassFailParameters.Count; i++)
 				{
-					pfps = (PassFailParameterStruct)m_arPassFailParameters[i];
+					pfps = m_arPassFailParameters[i];
 					pfps.paramStatus = m_arPassFailParameterControls[i].ParameterStatus;
 					if (pfps.paramStatus == TestStatus.Fail)
 						allPass = false;
@@ -854,7 +854,7 @@ namespace ATP
 				//Check detection led parameters
 				for (int i = 0; i < m_arDetectionLedParameters.Count; i++)
 				{
-					dlps = (DetectionLedParameterStruct)m_arDetectionLedParameters[i];
+					dlps = m_arDetectionLedParameters[i];
 					dlps.paramStatus = m_arDetectionLedControls[i].ParameterStatus;
 					if (dlps.paramStatus == TestStatus.Fail)
 						allPass = false;
@@ -909,7 +909,7 @@ namespace ATP
 				}
 				int ind = (int)((Button)sender).Tag;
 				SerialCommunication.ComError comErr;
-				ToggleCommand cmd = (ToggleCommand)m_arCommands[ind];
+				ToggleCommand cmd = m_arCommands[ind];
 				if (cmd.MultiCommand == false)
 				{
 					SendBcomMessage(cmd.Commands[cmd.CurrentCommand], false, out comErr);
@@ -959,12 +959,12 @@ namespace ATP
 			{
 				if (m_arParameters.Count == 0)	//Only passfail parameters
 				{
-					PassFailParameterStruct pfs = (PassFailParameterStruct)m_arPassFailParameters[(int)passFailParameter.Tag];
+					PassFailParameterStruct pfs = m_arPassFailParameters[(int)passFailParameter.Tag];
 					pfs.paramStatus = passFailParameter.ParameterStatus;
 					m_arPassFailParameters[(int)passFailParameter.Tag] = pfs;
 					for (i = 0; i < m_arPassFailParameters.Count; i++)
 					{
-						passFailStatus = ((PassFailParameterStruct)m_arPassFailParameters[i]).paramStatus;
+						passFailStatus = m_arPassFailParameters[i].paramStatus;
 						if (passFailStatus == TestStatus.Pass) isPass = true;
 						else if (passFailStatus == TestStatus.Fail) isFail = true;
 						else if (passFailStatus == TestStatus.Unexecuted) isUnexecuted = true;
@@ -979,12 +979,12 @@ namespace ATP
 			}
 			else
 			{
-				PassFailParameterStruct  pfs = (PassFailParameterStruct)m_arPassFailParameters[(int)passFailParameter.Tag];
+				PassFailParameterStruct  pfs = m_arPassFailParameters[(int)passFailParameter.Tag];
 				pfs.paramStatus = passFailParameter.ParameterStatus;
 				m_arPassFailParameters[(int)passFailParameter.Tag] = pfs;
 				for (i = 0; i < m_arPassFailParameters.Count; i++)
 				{
-					passFailStatus = ((PassFailParameterStruct)m_arPassFailParameters[i]).paramStatus;
+					passFailStatus = m_arPassFailParameters[i].paramStatus;
 					if (passFailStatus == TestStatus.Pass) isPass = true;
 					else if (passFailStatus == TestStatus.Fail) isFail = true;
 					else if (passFailStatus == TestStatus.Unexecuted) isUnexecuted = true;
@@ -993,7 +993,7 @@ namespace ATP
 				bool isPassLed = false, isFailLed = false, isUnexecutedLed = false;
 				for(i=0; i<m_arDetectionLedParameters.Count; i++)
 				{
-					passFailStatus = ((DetectionLedParameterStruct)m_arDetectionLedParameters[i]).paramStatus;
+					passFailStatus = m_arDetectionLedParameters[i].paramStatus;
 					if (passFailStatus == TestStatus.Pass) isPassLed = true;
 					else if (passFailStatus == TestStatus.Fail) isFailLed = true;
 					else if (passFailStatus == TestStatus.Unexecuted) isUnexecutedLed = true;
@@ -1002,7 +1002,7 @@ namespace ATP
 				bool isPassParameters = true, isUnexecutedParameters = false;
 				for (i = 0; i < m_arParameters.Count; i++)
 				{
-					ParameterStruct ps = (ParameterStruct)m_arParameters[i];
+					ParameterStruct ps = m_arParameters[i];
 					ps.paramValue = ParseDecimal(m_artxtParamsValues[i].Text.Trim());
 					ps.paramStatus = CheckParameterValue(ps);
 					if (ps.paramStatus == TestStatus.Pass)
@@ -1039,7 +1039,7 @@ namespace ATP
 				int		i;
 				bool    isPassLed = false, isFailLed = false, isUnexecutedLed = false;
 				TestStatus passFailStatus;
-				DetectionLedParameterStruct pfs = (DetectionLedParameterStruct)m_arDetectionLedParameters[(int)detectionLedParameter.Tag];
+				DetectionLedParameterStruct pfs = m_arDetectionLedParameters[(int)detectionLedParameter.Tag];
 				pfs.paramStatus = detectionLedParameter.ParameterStatus;
 				m_arDetectionLedParameters[(int)detectionLedParameter.Tag] = pfs;
 
@@ -1047,7 +1047,7 @@ namespace ATP
 				{
 					for (i = 0; i < m_arDetectionLedParameters.Count; i++)
 					{
-						passFailStatus = ((DetectionLedParameterStruct)m_arDetectionLedParameters[i]).paramStatus;
+						passFailStatus = m_arDetectionLedParameters[i].paramStatus;
 						if (passFailStatus == TestStatus.Pass) isPassLed = true;
 						else if (passFailStatus == TestStatus.Fail) isFailLed = true;
 						else if (passFailStatus == TestStatus.Unexecuted) isUnexecutedLed = true;
@@ -1065,7 +1065,7 @@ namespace ATP
 					isUnexecutedLed = false;
 					for (i = 0; i < m_arPassFailParameters.Count; i++)
 					{
-						passFailStatus = ((PassFailParameterStruct)m_arPassFailParameters[i]).paramStatus;
+						passFailStatus = m_arPassFailParameters[i].paramStatus;
 						if (passFailStatus == TestStatus.Pass) isPassLed = true;
 						else if (passFailStatus == TestStatus.Fail) isFailLed = true;
 						else if (passFailStatus == TestStatus.Unexecuted) isUnexecutedLed = true;
@@ -1073,7 +1073,7 @@ namespace ATP
 					bool isPassFailParams = false, isFailFailParams = false, isUnexecutedFailParams = false;
 					for (i = 0; i < m_arDetectionLedParameters.Count; i++)
 					{
-						passFailStatus = ((DetectionLedParameterStruct)m_arDetectionLedParameters[i]).paramStatus;
+						passFailStatus = m_arDetectionLedParameters[i].paramStatus;
 						if (passFailStatus == TestStatus.Pass) isPassFailParams = true;
 						else if (passFailStatus == TestStatus.Fail) isFailFailParams = true;
 						else if (passFailStatus == TestStatus.Unexecuted) isUnexecutedFailParams = true;
@@ -1081,7 +1081,7 @@ namespace ATP
 					bool isPassParameters = true, isUnexecutedParameters = false;
 					for (i = 0; i < m_arParameters.Count; i++)
 					{
-						ParameterStruct ps = (ParameterStruct)m_arParameters[i];
+						ParameterStruct ps = m_arParameters[i];
 						ps.paramValue = ParseDecimal(m_artxtParamsValues[i].Text.Trim());
 						ps.paramStatus = CheckParameterValue(ps);
 						if (ps.paramStatus == TestStatus.Pass)
