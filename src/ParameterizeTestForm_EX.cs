@@ -30,7 +30,7 @@ namespace ATP
                                                                        ,passFail7, passFail8, passFail9, passFail10, passFail11, passFail12};
 
 
-            for (int i = 6; i < m_arPassFailParameterControls.Length; i++)
+            for (int i = MAX_NOF_PASS_FAIL_PARAMETERS; i < m_arPassFailParameterControls.Length; i++)
             {
                 m_arPassFailParameterControls[i].ParameterStatusChanged += new PassFailParameter.statusChanged(passFail_ParameterStatusChanged);
 
@@ -51,7 +51,7 @@ namespace ATP
             int i;
             int nPassFailParamDist = (this.m_arPassFailParameterControls[1].Top - this.m_arPassFailParameterControls[0].Top);
 
-            for (i = 6; i < this.m_arPassFailParameterControls.Length; i++)
+            for (i = MAX_NOF_PASS_FAIL_PARAMETERS; i < this.m_arPassFailParameterControls.Length; i++)
             {
                 if (this.m_bPlace_Pass_Fail_Controls_At_Bottom)
                 {
@@ -60,7 +60,7 @@ namespace ATP
                 }
                 else
                 {
-                    this.m_arPassFailParameterControls[i].Top = this.m_arPassFailParameterControls[i - 6].Top;
+                    this.m_arPassFailParameterControls[i].Top = this.m_arPassFailParameterControls[i - MAX_NOF_PASS_FAIL_PARAMETERS].Top;
                     this.m_arPassFailParameterControls[i].Left = m_nSecond_Pass_Fail_Params_X_Pos;
                 }
             }

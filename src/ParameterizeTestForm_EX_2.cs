@@ -56,7 +56,7 @@ namespace ATP
             int nYStepSize = m_artxtParamsValues[1].Top - m_artxtParamsValues[0].Top;
             int nYOriginalTopPos = m_artxtParamsValues[0].Top;
 
-            for (i = 12; i < m_artxtParamsValues.Length; i++)
+            for (i = MAX_NOF_PARAMETERS; i < m_artxtParamsValues.Length; i++)
             {
                 if (m_bPlace_Parameters_Controls_At_Bottom == true)
                 {

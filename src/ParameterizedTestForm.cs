@@ -150,7 +150,7 @@ namespace ATP
 			m_arbtnCommands = new Button[] { btnCommand1, btnCommand2, btnCommand3, btnCommand4, btnCommand5, btnCommand6 };
 			m_arPassFailParameterControls = new PassFailParameter[] { passFail1, passFail2, passFail3, passFail4, passFail5, passFail6,
 																	  passFail7, passFail8, passFail9, passFail10, passFail11, passFail12 };
-			for (int i = 6; i < m_arPassFailParameterControls.Length; i++)
+			for (int i = MAX_NOF_PASS_FAIL_PARAMETERS; i < m_arPassFailParameterControls.Length; i++)
 			{
 				m_arPassFailParameterControls[i].ParameterStatusChanged += new PassFailParameter.statusChanged(passFail_ParameterStatusChanged);
 			}
