@@ -497,14 +497,14 @@ namespace ATP
 			ClearResults_button.Left = panelTestText.Left;
 			ClearResults_button.Top = btnStartTest.Top + 100;
 			passAll_button.Left = ClearResults_button.Left;
-			passAll_button.Top = ClearResults_button.Bottom + PARAMS_X;
+			passAll_button.Top = ClearResults_button.Bottom + 20;
 			ClearResults_button.Visible = m_bShowClearResultButton;
 			passAll_button.Visible = m_bShowAllPassButton;
 			int i;
 
-			if (panelTestText.Bottom + PARAMS_X > m_arlblParamsNames[0].Top)
+			if (panelTestText.Bottom + 20 > m_arlblParamsNames[0].Top)
 			{
-				int offset = (panelTestText.Bottom + PARAMS_X) - m_arlblParamsNames[0].Top;
+				int offset = (panelTestText.Bottom + 20) - m_arlblParamsNames[0].Top;
 				i = 0;
 				while (i < m_arlblParamsNames.Length)
 				{
