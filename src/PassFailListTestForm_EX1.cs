@@ -497,7 +497,7 @@ namespace ATP
             try
             {
                 int i;
-                bool bDetectionPass = true;
+                bool bAllPass = true;
 
                 // Check if all the parameters are there
                 for (i = 0; i < m_arParameters.Count; i++)
@@ -570,7 +570,7 @@ namespace ATP
                     }
                     else
                     {
-                        bDetectionPass = false;
+                        bAllPass = false;
                         m_artxtParamsValues[i].ForeColor = Color.Red;
                     }
                 }
@@ -581,11 +581,11 @@ namespace ATP
                     PassFailParameterStruct passFailParam = m_arPassFailParameters[i];
                     passFailParam.paramStatus = m_arPassFailParameterControls[i].ParameterStatus;
                     if (passFailParam.paramStatus == TestStatus.Fail)
-                        bDetectionPass = false;
+                        bAllPass = false;
                 }
 
                 // Update the test status.
-                if (bDetectionPass)
+                if (bAllPass)
                     SetPass();
                 else
                     SetFail();
@@ -610,7 +610,7 @@ namespace ATP
         protected override void passFail_ParameterStatusChanged(PassFailParameter passFailParameter)
         {
             int i;
-            bool testFound = false;
+            bool passFound = false;
             bool failFound = false;
             bool unExecutedFound = false;
             TestStatus tmpCompositeStatus;
@@ -626,7 +626,7 @@ namespace ATP
                 {
                     tmpCompositeStatus = m_arPassFailParameters[i].paramStatus;
                     if (tmpCompositeStatus == TestStatus.Pass)
-                        testFound = true;
+                        passFound = true;
                     else if (tmpCompositeStatus == TestStatus.Fail)
                         failFound = true;
                     else if (tmpCompositeStatus == TestStatus.Unexecuted)
@@ -637,7 +637,7 @@ namespace ATP
                 {
                     if (failFound)
                         SetFail();
-                    else if (testFound)
+                    else if (passFound)
                         SetPass();
                 }
             }
@@ -653,21 +653,21 @@ namespace ATP
                 {
                     tmpCompositeStatus = m_arPassFailParameters[i].paramStatus;
                     if (tmpCompositeStatus == TestStatus.Pass)
-                        testFound = true;
+                        passFound = true;
                     else if (tmpCompositeStatus == TestStatus.Fail)
                         failFound = true;
                     else if (tmpCompositeStatus == TestStatus.Unexecuted)
                         unExecutedFound = true;
                 }
 
-                bool detectionLedTestFound = false;
+                bool detectionLedPassFound = false;
                 bool detectionLedFailFound = false;
                 bool detectionLedUnexecutedFound = false;
                 for (i = 0; i < m_arDetectionLedParameters.Count; i++)
                 {
                     tmpCompositeStatus = m_arDetectionLedParameters[i].paramStatus;
                     if (tmpCompositeStatus == TestStatus.Pass)
-                        detectionLedTestFound = true;
+                        detectionLedPassFound = true;
                     else if (tmpCompositeStatus == TestStatus.Fail)
                         detectionLedFailFound = true;
                     else if (tmpCompositeStatus == TestStatus.Unexecuted)
@@ -701,7 +701,7 @@ namespace ATP
                 // Update the test status.
                 if ((unExecutedFound == false) && (detectionLedUnexecutedFound == false) && (unexcutedFlag == false))
                 {
-                    if ((testFound) && (detectionLedTestFound == true) && (passFlag == true))
+                    if ((passFound) && (detectionLedPassFound == true) && (passFlag == true))
                         SetPass();
 
                     if ((failFound) || (detectionLedFailFound == true) || (passFlag == false))
@@ -937,18 +937,18 @@ namespace ATP
 
                 SetFail(true);
 
-                bool showFileName;
+                bool rtl_Exception;
                 if (err.GetType() == typeof(RTL_Exception))
                 {
                     if (((RTL_Exception)err).rtl_Exception)
-                        showFileName = true;
+                        rtl_Exception = true;
                     else
-                        showFileName = false;
+                        rtl_Exception = false;
                 }
                 else
-                    showFileName = false;
+                    rtl_Exception = false;
 
-                ShowErrorMessageBox(err.Message, showFileName);
+                ShowErrorMessageBox(err.Message, rtl_Exception);
             }
         }
 
