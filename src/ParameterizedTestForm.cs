@@ -448,19 +448,19 @@ namespace ATP
 
 		private void OrganizeLargeAmountOfPassFailParams(int x)
 		{
-			int xIndtede = panelTestText.Right;
-			int yIdnted = m_arPassFailParameterControls[0].Top;
-			int yIndtedeOffset = m_arPassFailParameterControls[0].Height + 10;
+			int xIndented = panelTestText.Right;
+			int yIndented = m_arPassFailParameterControls[0].Top;
+			int yIndentedOffset = m_arPassFailParameterControls[0].Height + 10;
 			for (int i = 0; i < m_arPassFailParameters.Count; i++)
 			{
 				if (i == m_nSplitPassFailParameterIndex)
 				{
-					xIndtede = x - 30;
-					yIdnted = m_arPassFailParameterControls[0].Top;
+					xIndented = x - 30;
+					yIndented = m_arPassFailParameterControls[0].Top;
 				}
-				m_arPassFailParameterControls[i].Left = xIndtede;
-				m_arPassFailParameterControls[i].Top = yIdnted;
-				yIdnted += yIndtedeOffset;
+				m_arPassFailParameterControls[i].Left = xIndented;
+				m_arPassFailParameterControls[i].Top = yIndented;
+				yIndented += yIndentedOffset;
 			}
 		}
 
