@@ -423,11 +423,6 @@ namespace ATP
 								rightToLeft ? MessageBoxOptions.RtlReading | MessageBoxOptions.RightAlign : 0);
 		}
 
-		protected void ShowError(string message)
-		{
-			ShowErrorMessageBox(message);
-		}
-
 		protected void Activate_Tool_Tip()
 		{
 			if (m_bToolTipPopUped)

@@ -379,7 +379,7 @@ namespace ATP.Tests
             }
             catch (Exception x)
             {
-                ShowError(x.Message);
+                ShowErrorMessageBox(x.Message);
                 return;
             }
         }
@@ -492,7 +492,7 @@ namespace ATP.Tests
             }
             catch(Exception x)
             {
-                ShowError(x.Message);
+                ShowErrorMessageBox(x.Message);
                 StopDspTest();
 
                 throw;

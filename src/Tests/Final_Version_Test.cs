@@ -194,7 +194,7 @@ namespace ATP.Tests
             }
             catch (Exception ex)
             {
-                ShowError(ex.Message);
+                ShowErrorMessageBox(ex.Message);
             }
             finally
             {
