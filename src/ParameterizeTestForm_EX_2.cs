@@ -53,10 +53,10 @@ namespace ATP
             base.InitializeTest();
 
             int i, nY;
-            int nYStepSize = (int)(m_artxtParamsValues[1].Top - m_artxtParamsValues[0].Top);
-            int nYOriginalTopPos = (int)m_artxtParamsValues[0].Top;
+            int nYStepSize = m_artxtParamsValues[1].Top - m_artxtParamsValues[0].Top;
+            int nYOriginalTopPos = m_artxtParamsValues[0].Top;
 
-            for (i = 12; i < m_artxtParamsValues.Length; i++)
+            for (i = MAX_NOF_PARAMETERS; i < m_artxtParamsValues.Length; i++)
             {
                 if (m_bPlace_Parameters_Controls_At_Bottom == true)
                 {
