@@ -156,8 +156,6 @@ namespace ATP
                 splitContainerTests.Panel1.RightToLeft = RightToLeft.No;
 
       
-            bool bHebrew  = true;
-
 
             this.Width = 1280;
             this.Height = 980;
@@ -1200,7 +1198,6 @@ namespace ATP
                 printInfo.cur_y += printInfo.line_height / 2;
 
 
-                float textX1, textX2;
                 string txt;
                 String strTitle = PROJECT_NAME;
                 txt = "ATL report for " +  strTitle  + " unit. Document no. " + m_strFull_ATL_Revision;
@@ -1464,7 +1461,6 @@ namespace ATP
                         int i;
                         XmlDocument xmlDoc = new XmlDocument();
                         xmlDoc.XmlResolver = null;
-                        XmlElement elTestsList;
                         XmlNode curTest;
 
                         xmlDoc.Load(openFileDialog1.FileName);
