@@ -239,7 +239,7 @@ namespace ATP
                 }
                 else
                 { 
-                    m_agentSevenSegmentUpdater.UpdateValue(index, (int)parameters[1]);
+                    m_agentSevenSegmentUpdater.UpdateValue(index, sensorValue);
                 }
             }
 
@@ -1150,7 +1150,7 @@ namespace ATP
                     
 
                     string[] lst = node.Text.Split(new char[] { ' ' });
-                    txtPart = ((string)(lst[0])).Trim();
+                    txtPart = lst[0].Trim();
 
                     SizeF txtSize = g.MeasureString(txtPart, printInfo.printFont);
                     g.DrawString(txtPart, boldFont, Brushes.Black, printInfo.testName_Text, printInfo.cur_y);
