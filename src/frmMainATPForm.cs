@@ -505,13 +505,13 @@ namespace ATP
                     }
                     catch (Exception err)
                     {
-                        DialogResult YesNo = MessageBox.Show("An error occurred while trying to open the COM port!" + "\n\n" + "Error: " + err.Message, "Error", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error);
-                        if (YesNo == DialogResult.Ignore)
+                        DialogResult answer = MessageBox.Show("An error occurred while trying to open the COM port!" + "\n\n" + "Error: " + err.Message, "Error", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error);
+                        if (answer == DialogResult.Ignore)
                         {
                             return true;
                         }
 
-                        if (YesNo == DialogResult.Retry)
+                        if (answer == DialogResult.Retry)
                         {
                             frmChooseCOM frmCom = new frmChooseCOM();
                             if (frmCom.ShowDialog() == DialogResult.OK)
@@ -1039,8 +1039,8 @@ namespace ATP
                             m_bSkipFatherPrint = false;
                     }
 
-                    bool bTestPrinter = m_arTestsList[i].PrintTest(ref pis);
-                    if (!bTestPrinter)
+                    bool bTestPrinted = m_arTestsList[i].PrintTest(ref pis);
+                    if (!bTestPrinted)
                     {
                         e.HasMorePages = true;
                         return;
@@ -1809,10 +1809,10 @@ namespace ATP
 
                 }
 
-                String fILE_PATH = Application.StartupPath;
-                if (!fILE_PATH.EndsWith(Path.DirectorySeparatorChar.ToString()))
-                    fILE_PATH += Path.DirectorySeparatorChar.ToString();
-                if (!File.Exists(fILE_PATH + "config_control.ini"))
+                String strFolder = Application.StartupPath;
+                if (!strFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                    strFolder += Path.DirectorySeparatorChar.ToString();
+                if (!File.Exists(strFolder + "config_control.ini"))
                     throw new Exception("Can't find the file 'config_control.ini'.");
 
 
@@ -1822,33 +1822,33 @@ namespace ATP
                 if (m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ProjectName") != strTitle)
                     throw new Exception("The file '" + VersionTest_Base.VERSIONS_FILE_NAME + "' is not a '" + strTitle + $"' {Configuration_Control.Configuration_Control_Data.FILENAME} file!");
 
-                string m_strATL_Revision = m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ATL_Revision");
-                if (m_strATL_Revision.ToLower() == "Not Set Yet!".ToLower())
+                string strATL_Revision = m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ATL_Revision");
+                if (strATL_Revision.ToLower() == "Not Set Yet!".ToLower())
                 {
                     throw new Exception("ATL Revision is not set!");
                 }
 
-                    string tmpStr = m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ATL_Doc_No");
-                    if (tmpStr.ToLower() == "Not Set Yet!".ToLower())
+                    string strATL_Doc_No = m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ATL_Doc_No");
+                    if (strATL_Doc_No.ToLower() == "Not Set Yet!".ToLower())
                     {
                         throw new Exception("ATL document number is not set!");
                     }
-                    ATL_DOCUMENT_NUMBER = tmpStr;
+                    ATL_DOCUMENT_NUMBER = strATL_Doc_No;
                     m_strFull_ATL_Revision = ATL_DOCUMENT_NUMBER;
                     if (!m_strFull_ATL_Revision.EndsWith(" "))
                         m_strFull_ATL_Revision += " ";
-                   m_strFull_ATL_Revision += m_strATL_Revision;
+                   m_strFull_ATL_Revision += strATL_Revision;
 
 
 
 
-                string m_strThisATP_SubSoftware_Version = m_configuration_Control_Manager.GetParameterValue("ATP_DOC_DATA", "ATP_Software_Version");
-                if (m_strThisATP_SubSoftware_Version.ToLower() == "Not Set Yet!".ToLower())
+                string strATP_Software_Version = m_configuration_Control_Manager.GetParameterValue("ATP_DOC_DATA", "ATP_Software_Version");
+                if (strATP_Software_Version.ToLower() == "Not Set Yet!".ToLower())
                 {
                     throw new Exception("ATP software version is not set!");
 
                 }
-                ATP_VERSION = m_strThisATP_SubSoftware_Version;
+                ATP_VERSION = strATP_Software_Version;
                  m_strFull_ATP_Version = ATP_VERSION;
 
                  this.Text = strTitle + " ATP    ver. " + ATP_VERSION;
