@@ -176,8 +176,8 @@ namespace ATP
             
             m_agents = new List<Agent>
                 {
-                    new Agent("GX Sensor[°C]",-127),
-                    new Agent("PCB Sensor[°C]",-127)
+                    new Agent("GX Sensor[°C]",UUT_Monitor.NO_READING),
+                    new Agent("PCB Sensor[°C]",UUT_Monitor.NO_READING)
                 };
 
 
@@ -232,7 +232,7 @@ namespace ATP
                 int index = (int)parameters[0];
 
                 int sensorValue = (int)parameters[1];
-                if (sensorValue == -127)
+                if (sensorValue == UUT_Monitor.NO_READING)
                 {
                     m_agentSevenSegmentUpdater.ResetSensor(index);
                     
@@ -252,7 +252,7 @@ namespace ATP
         private void InitializeUutMonitor()
         {
             lblComStatus.ForeColor = Color.Black;
-            lblComStatus.Text = "idle";
+            lblComStatus.Text = IDLE_COMMUNICATION_STR;
 
             
 
@@ -1028,7 +1028,7 @@ namespace ATP
                                 return;
                             }
                             m_treeNodeCurentFatherPrinting = null;
-                            if (pis.cur_y + pis.line_height * 4 > pis.pageHeight)
+                            if (pis.cur_y + pis.line_height * MINIMUM_FREE_HEIGHT_FOR_PRINTING_NEW_TEST > pis.pageHeight)
                             {
                                 e.HasMorePages = true;
                                 m_bSkipFatherPrint = true;
