@@ -13,6 +13,7 @@ using System.Diagnostics;
 using ATP.Tests;
 using ATP.Customized_Controls;
 using Configuration_Control_NS;
+using ATP.Configuration_Control;
 using ATP.UUT_Monitoring;
 using System.Threading;
 using TCP_SERVER;
@@ -277,7 +278,7 @@ namespace ATP
         {
             try
             {
-                  m_configuration_Control_Manager = new Configuration_Control_Manager("config_control.ini");
+                  m_configuration_Control_Manager = new Configuration_Control_Manager(Configuration_Control_Data.FILENAME);
             }
             catch (Exception err)
             {
@@ -1812,23 +1813,23 @@ namespace ATP
                 String strFolder = Application.StartupPath;
                 if (!strFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
                     strFolder += Path.DirectorySeparatorChar.ToString();
-                if (!File.Exists(strFolder + "config_control.ini"))
+                if (!File.Exists(strFolder + Configuration_Control_Data.FILENAME))
                     throw new Exception("Can't find the file 'config_control.ini'.");
 
 
                 String strTitle = PROJECT_NAME;
                 if (MULTI_UNIT_ATP) 
                     strTitle = MULTI_UNIT_ATP_PROJECT_NAME;
-                if (m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ProjectName") != strTitle)
+                if (m_configuration_Control_Manager.GetParameterValue(Configuration_Control_Data.ATL_DOC_DATA, "ProjectName") != strTitle)
                     throw new Exception("The file '" + VersionTest_Base.VERSIONS_FILE_NAME + "' is not a '" + strTitle + $"' {Configuration_Control.Configuration_Control_Data.FILENAME} file!");
 
-                string strATL_Revision = m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ATL_Revision");
+                string strATL_Revision = m_configuration_Control_Manager.GetParameterValue(Configuration_Control_Data.ATL_DOC_DATA, "ATL_Revision");
                 if (strATL_Revision.ToLower() == "Not Set Yet!".ToLower())
                 {
                     throw new Exception("ATL Revision is not set!");
                 }
 
-                    string strATL_Doc_No = m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ATL_Doc_No");
+                    string strATL_Doc_No = m_configuration_Control_Manager.GetParameterValue(Configuration_Control_Data.ATL_DOC_DATA, "ATL_Doc_No");
                     if (strATL_Doc_No.ToLower() == "Not Set Yet!".ToLower())
                     {
                         throw new Exception("ATL document number is not set!");
@@ -1842,7 +1843,7 @@ namespace ATP
 
 
 
-                string strATP_Software_Version = m_configuration_Control_Manager.GetParameterValue("ATP_DOC_DATA", "ATP_Software_Version");
+                string strATP_Software_Version = m_configuration_Control_Manager.GetParameterValue(Configuration_Control_Data.ATP_DOC_DATA, "ATP_Software_Version");
                 if (strATP_Software_Version.ToLower() == "Not Set Yet!".ToLower())
                 {
                     throw new Exception("ATP software version is not set!");
@@ -1853,7 +1854,7 @@ namespace ATP
 
                  this.Text = strTitle + " ATP    ver. " + ATP_VERSION;
 
-                Atp_Document_Number = m_configuration_Control_Manager.GetParameterValue("ATP_DOC_DATA", "ATP_Doc_No");
+                Atp_Document_Number = m_configuration_Control_Manager.GetParameterValue(Configuration_Control_Data.ATP_DOC_DATA, "ATP_Doc_No");
                 errMsg = "";
                 return true;
             }
@@ -1911,11 +1912,11 @@ namespace ATP
                 if (MULTI_UNIT_ATP) 
                     strTitle = MULTI_UNIT_ATP_PROJECT_NAME;
 
-                m_configuration_Control_Manager.AddConfigControlData("ATP_DOC_DATA", "ATP_Software_Version", "Not Set Yet!");
-                m_configuration_Control_Manager.AddConfigControlData("ATP_DOC_DATA", "ATP_Doc_No", "Not Set Yet!");
-                m_configuration_Control_Manager.AddConfigControlData("ATL_DOC_DATA", "ProjectName", strTitle);
-                m_configuration_Control_Manager.AddConfigControlData("ATL_DOC_DATA", "ATL_Doc_No", "Not Set Yet!");
-                m_configuration_Control_Manager.AddConfigControlData("ATL_DOC_DATA", "ATL_Revision", "Not Set Yet!");
+                m_configuration_Control_Manager.AddConfigControlData(Configuration_Control_Data.ATP_DOC_DATA, "ATP_Software_Version", "Not Set Yet!");
+                m_configuration_Control_Manager.AddConfigControlData(Configuration_Control_Data.ATP_DOC_DATA, "ATP_Doc_No", "Not Set Yet!");
+                m_configuration_Control_Manager.AddConfigControlData(Configuration_Control_Data.ATL_DOC_DATA, "ProjectName", strTitle);
+                m_configuration_Control_Manager.AddConfigControlData(Configuration_Control_Data.ATL_DOC_DATA, "ATL_Doc_No", "Not Set Yet!");
+                m_configuration_Control_Manager.AddConfigControlData(Configuration_Control_Data.ATL_DOC_DATA, "ATL_Revision", "Not Set Yet!");
                 
 
                 if (!MULTI_UNIT_ATP)
@@ -2169,24 +2170,24 @@ namespace ATP
         {
             List<NewVersionTest_Base> versionsTests = new List<NewVersionTest_Base>();
 
-            VersionTest atpVersionsTest = new VersionTest("VERSIONS_LIST.ATP_VERSIONS");
-            atpVersionsTest.VersionDescription = "VERSIONS_LIST.ATP_VERSIONS";
+            VersionTest atpVersionsTest = new VersionTest(Configuration_Control_Data.ATP_VERSIONS);
+            atpVersionsTest.VersionDescription = Configuration_Control_Data.ATP_VERSIONS;
             atpVersionsTest.SetConfigurationControlManager(m_configuration_Control_Manager);
             atpVersionsTest.m_b_Load_Versions_At_Initialize = false;
             atpVersionsTest.m_Unit_Type = Unit_Type.Shoham_Without_I7;
             atpVersionsTest.Init_Versions_Parameters(null, null);
             versionsTests.Add(atpVersionsTest);
 
-            Final_Version_Test finalVersionTest = new Final_Version_Test("VERSIONS_LIST.NAMER");
-            finalVersionTest.VersionDescription = "VERSIONS_LIST.NAMER";
+            Final_Version_Test finalVersionTest = new Final_Version_Test(Configuration_Control_Data.OPERATIONAL_NAMER_VERSIONS);
+            finalVersionTest.VersionDescription = Configuration_Control_Data.OPERATIONAL_NAMER_VERSIONS;
             finalVersionTest.SetConfigurationControlManager(m_configuration_Control_Manager);
             finalVersionTest.m_b_Load_Versions_At_Initialize = false;
             finalVersionTest.m_Unit_Type = Unit_Type.Operational;
             finalVersionTest.Init_Versions_Parameters(null, null);
             versionsTests.Add(finalVersionTest);
 
-            finalVersionTest = new Final_Version_Test("VERSIONS_LIST.EITAN");
-            finalVersionTest.VersionDescription = "VERSIONS_LIST.EITAN";
+            finalVersionTest = new Final_Version_Test(Configuration_Control_Data.OPERATIONAL_EITAN_VERSIONS);
+            finalVersionTest.VersionDescription = Configuration_Control_Data.OPERATIONAL_EITAN_VERSIONS;
             finalVersionTest.SetConfigurationControlManager(m_configuration_Control_Manager);
             finalVersionTest.m_b_Load_Versions_At_Initialize = false;
             finalVersionTest.m_Unit_Type = Unit_Type.Operational;
@@ -2616,7 +2617,7 @@ namespace ATP
 
             // Versions
             VersionTest versionTest = new VersionTest("Versions Test");
-            versionTest.VersionDescription = "VERSIONS_LIST.ATP_VERSIONS";
+            versionTest.VersionDescription = Configuration_Control_Data.ATP_VERSIONS;
             versionTest.SetConfigurationControlManager(m_configuration_Control_Manager);
             versionTest.m_Unit_Type = Unit_Type.Shoham_Without_I7;
             versionTest.m_bForceSerialConnection = true;
