@@ -1648,7 +1648,7 @@ namespace ATP
                 m_TreeNodeTests = new TreeNode("Test list", TREE_IMAGE_LIST, TREE_IMAGE_LIST);
                 m_TreeNodeTests.Tag = new Father_Node_Struct(false);
 
-                TestsDefinition();
+                Tests_Definition();
 
                 SetTestsNumbers(m_TreeNodeTests, "");
                 treeViewTestsList.Nodes.Add(m_TreeNodeTests);
@@ -2200,11 +2200,6 @@ namespace ATP
         private void Set_Unit_Tests()
         {
             InitializeTests();
-        }
-
-        private void TestsDefinition()
-        {
-            Tests_Definition();
         }
 
         /// <summary>
