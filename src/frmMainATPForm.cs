@@ -13,6 +13,7 @@ using System.Diagnostics;
 using ATP.Tests;
 using ATP.Customized_Controls;
 using Configuration_Control_NS;
+using ATP.Configuration_Control;
 using ATP.UUT_Monitoring;
 using System.Threading;
 using TCP_SERVER;
@@ -156,8 +157,6 @@ namespace ATP
                 splitContainerTests.Panel1.RightToLeft = RightToLeft.No;
 
       
-            bool bHebrew  = true;
-
 
             this.Width = 1280;
             this.Height = 980;
@@ -178,8 +177,8 @@ namespace ATP
             
             m_agents = new List<Agent>
                 {
-                    new Agent("GX Sensor[°C]",-127),
-                    new Agent("PCB Sensor[°C]",-127)
+                    new Agent("GX Sensor[°C]",UUT_Monitor.NO_READING),
+                    new Agent("PCB Sensor[°C]",UUT_Monitor.NO_READING)
                 };
 
 
@@ -234,14 +233,14 @@ namespace ATP
                 int index = (int)parameters[0];
 
                 int sensorValue = (int)parameters[1];
-                if (sensorValue == -127)
+                if (sensorValue == UUT_Monitor.NO_READING)
                 {
                     m_agentSevenSegmentUpdater.ResetSensor(index);
                     
                 }
                 else
                 { 
-                    m_agentSevenSegmentUpdater.UpdateValue(index, (int)parameters[1]);
+                    m_agentSevenSegmentUpdater.UpdateValue(index, sensorValue);
                 }
             }
 
@@ -254,7 +253,7 @@ namespace ATP
         private void InitializeUutMonitor()
         {
             lblComStatus.ForeColor = Color.Black;
-            lblComStatus.Text = "idle";
+            lblComStatus.Text = IDLE_COMMUNICATION_STR;
 
             
 
@@ -279,7 +278,7 @@ namespace ATP
         {
             try
             {
-                  m_configuration_Control_Manager = new Configuration_Control_Manager("config_control.ini");
+                  m_configuration_Control_Manager = new Configuration_Control_Manager(Configuration_Control_Data.FILENAME);
             }
             catch (Exception err)
             {
@@ -507,13 +506,13 @@ namespace ATP
                     }
                     catch (Exception err)
                     {
-                        DialogResult YesNo = MessageBox.Show("An error occurred while trying to open the COM port!" + "\n\n" + "Error: " + err.Message, "Error", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error);
-                        if (YesNo == DialogResult.Ignore)
+                        DialogResult answer = MessageBox.Show("An error occurred while trying to open the COM port!" + "\n\n" + "Error: " + err.Message, "Error", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error);
+                        if (answer == DialogResult.Ignore)
                         {
                             return true;
                         }
 
-                        if (YesNo == DialogResult.Retry)
+                        if (answer == DialogResult.Retry)
                         {
                             frmChooseCOM frmCom = new frmChooseCOM();
                             if (frmCom.ShowDialog() == DialogResult.OK)
@@ -1030,7 +1029,7 @@ namespace ATP
                                 return;
                             }
                             m_treeNodeCurentFatherPrinting = null;
-                            if (pis.cur_y + pis.line_height * 4 > pis.pageHeight)
+                            if (pis.cur_y + pis.line_height * MINIMUM_FREE_HEIGHT_FOR_PRINTING_NEW_TEST > pis.pageHeight)
                             {
                                 e.HasMorePages = true;
                                 m_bSkipFatherPrint = true;
@@ -1041,8 +1040,8 @@ namespace ATP
                             m_bSkipFatherPrint = false;
                     }
 
-                    bool bTestPrinter = m_arTestsList[i].PrintTest(ref pis);
-                    if (!bTestPrinter)
+                    bool bTestPrinted = m_arTestsList[i].PrintTest(ref pis);
+                    if (!bTestPrinted)
                     {
                         e.HasMorePages = true;
                         return;
@@ -1152,7 +1151,7 @@ namespace ATP
                     
 
                     string[] lst = node.Text.Split(new char[] { ' ' });
-                    txtPart = ((string)(lst[0])).Trim();
+                    txtPart = lst[0].Trim();
 
                     SizeF txtSize = g.MeasureString(txtPart, printInfo.printFont);
                     g.DrawString(txtPart, boldFont, Brushes.Black, printInfo.testName_Text, printInfo.cur_y);
@@ -1200,7 +1199,6 @@ namespace ATP
                 printInfo.cur_y += printInfo.line_height / 2;
 
 
-                float textX1, textX2;
                 string txt;
                 String strTitle = PROJECT_NAME;
                 txt = "ATL report for " +  strTitle  + " unit. Document no. " + m_strFull_ATL_Revision;
@@ -1464,7 +1462,6 @@ namespace ATP
                         int i;
                         XmlDocument xmlDoc = new XmlDocument();
                         xmlDoc.XmlResolver = null;
-                        XmlElement elTestsList;
                         XmlNode curTest;
 
                         xmlDoc.Load(openFileDialog1.FileName);
@@ -1651,7 +1648,7 @@ namespace ATP
                 m_TreeNodeTests = new TreeNode("Test list", TREE_IMAGE_LIST, TREE_IMAGE_LIST);
                 m_TreeNodeTests.Tag = new Father_Node_Struct(false);
 
-                TestsDefinition();
+                Tests_Definition();
 
                 SetTestsNumbers(m_TreeNodeTests, "");
                 treeViewTestsList.Nodes.Add(m_TreeNodeTests);
@@ -1813,51 +1810,51 @@ namespace ATP
 
                 }
 
-                String fILE_PATH = Application.StartupPath;
-                if (!fILE_PATH.EndsWith(Path.DirectorySeparatorChar.ToString()))
-                    fILE_PATH += Path.DirectorySeparatorChar.ToString();
-                if (!File.Exists(fILE_PATH + "config_control.ini"))
+                String strFolder = Application.StartupPath;
+                if (!strFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                    strFolder += Path.DirectorySeparatorChar.ToString();
+                if (!File.Exists(strFolder + Configuration_Control_Data.FILENAME))
                     throw new Exception("Can't find the file 'config_control.ini'.");
 
 
                 String strTitle = PROJECT_NAME;
                 if (MULTI_UNIT_ATP) 
                     strTitle = MULTI_UNIT_ATP_PROJECT_NAME;
-                if (m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ProjectName") != strTitle)
+                if (m_configuration_Control_Manager.GetParameterValue(Configuration_Control_Data.ATL_DOC_DATA, "ProjectName") != strTitle)
                     throw new Exception("The file '" + VersionTest_Base.VERSIONS_FILE_NAME + "' is not a '" + strTitle + $"' {Configuration_Control.Configuration_Control_Data.FILENAME} file!");
 
-                string m_strATL_Revision = m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ATL_Revision");
-                if (m_strATL_Revision.ToLower() == "Not Set Yet!".ToLower())
+                string strATL_Revision = m_configuration_Control_Manager.GetParameterValue(Configuration_Control_Data.ATL_DOC_DATA, "ATL_Revision");
+                if (strATL_Revision.ToLower() == "Not Set Yet!".ToLower())
                 {
                     throw new Exception("ATL Revision is not set!");
                 }
 
-                    string tmpStr = m_configuration_Control_Manager.GetParameterValue("ATL_DOC_DATA", "ATL_Doc_No");
-                    if (tmpStr.ToLower() == "Not Set Yet!".ToLower())
+                    string strATL_Doc_No = m_configuration_Control_Manager.GetParameterValue(Configuration_Control_Data.ATL_DOC_DATA, "ATL_Doc_No");
+                    if (strATL_Doc_No.ToLower() == "Not Set Yet!".ToLower())
                     {
                         throw new Exception("ATL document number is not set!");
                     }
-                    ATL_DOCUMENT_NUMBER = tmpStr;
+                    ATL_DOCUMENT_NUMBER = strATL_Doc_No;
                     m_strFull_ATL_Revision = ATL_DOCUMENT_NUMBER;
                     if (!m_strFull_ATL_Revision.EndsWith(" "))
                         m_strFull_ATL_Revision += " ";
-                   m_strFull_ATL_Revision += m_strATL_Revision;
+                   m_strFull_ATL_Revision += strATL_Revision;
 
 
 
 
-                string m_strThisATP_SubSoftware_Version = m_configuration_Control_Manager.GetParameterValue("ATP_DOC_DATA", "ATP_Software_Version");
-                if (m_strThisATP_SubSoftware_Version.ToLower() == "Not Set Yet!".ToLower())
+                string strATP_Software_Version = m_configuration_Control_Manager.GetParameterValue(Configuration_Control_Data.ATP_DOC_DATA, "ATP_Software_Version");
+                if (strATP_Software_Version.ToLower() == "Not Set Yet!".ToLower())
                 {
                     throw new Exception("ATP software version is not set!");
 
                 }
-                ATP_VERSION = m_strThisATP_SubSoftware_Version;
+                ATP_VERSION = strATP_Software_Version;
                  m_strFull_ATP_Version = ATP_VERSION;
 
                  this.Text = strTitle + " ATP    ver. " + ATP_VERSION;
 
-                Atp_Document_Number = m_configuration_Control_Manager.GetParameterValue("ATP_DOC_DATA", "ATP_Doc_No");
+                Atp_Document_Number = m_configuration_Control_Manager.GetParameterValue(Configuration_Control_Data.ATP_DOC_DATA, "ATP_Doc_No");
                 errMsg = "";
                 return true;
             }
@@ -1915,11 +1912,11 @@ namespace ATP
                 if (MULTI_UNIT_ATP) 
                     strTitle = MULTI_UNIT_ATP_PROJECT_NAME;
 
-                m_configuration_Control_Manager.AddConfigControlData("ATP_DOC_DATA", "ATP_Software_Version", "Not Set Yet!");
-                m_configuration_Control_Manager.AddConfigControlData("ATP_DOC_DATA", "ATP_Doc_No", "Not Set Yet!");
-                m_configuration_Control_Manager.AddConfigControlData("ATL_DOC_DATA", "ProjectName", strTitle);
-                m_configuration_Control_Manager.AddConfigControlData("ATL_DOC_DATA", "ATL_Doc_No", "Not Set Yet!");
-                m_configuration_Control_Manager.AddConfigControlData("ATL_DOC_DATA", "ATL_Revision", "Not Set Yet!");
+                m_configuration_Control_Manager.AddConfigControlData(Configuration_Control_Data.ATP_DOC_DATA, "ATP_Software_Version", "Not Set Yet!");
+                m_configuration_Control_Manager.AddConfigControlData(Configuration_Control_Data.ATP_DOC_DATA, "ATP_Doc_No", "Not Set Yet!");
+                m_configuration_Control_Manager.AddConfigControlData(Configuration_Control_Data.ATL_DOC_DATA, "ProjectName", strTitle);
+                m_configuration_Control_Manager.AddConfigControlData(Configuration_Control_Data.ATL_DOC_DATA, "ATL_Doc_No", "Not Set Yet!");
+                m_configuration_Control_Manager.AddConfigControlData(Configuration_Control_Data.ATL_DOC_DATA, "ATL_Revision", "Not Set Yet!");
                 
 
                 if (!MULTI_UNIT_ATP)
@@ -2173,24 +2170,24 @@ namespace ATP
         {
             List<NewVersionTest_Base> versionsTests = new List<NewVersionTest_Base>();
 
-            VersionTest atpVersionsTest = new VersionTest("VERSIONS_LIST.ATP_VERSIONS");
-            atpVersionsTest.VersionDescription = "VERSIONS_LIST.ATP_VERSIONS";
+            VersionTest atpVersionsTest = new VersionTest(Configuration_Control_Data.ATP_VERSIONS);
+            atpVersionsTest.VersionDescription = Configuration_Control_Data.ATP_VERSIONS;
             atpVersionsTest.SetConfigurationControlManager(m_configuration_Control_Manager);
             atpVersionsTest.m_b_Load_Versions_At_Initialize = false;
             atpVersionsTest.m_Unit_Type = Unit_Type.Shoham_Without_I7;
             atpVersionsTest.Init_Versions_Parameters(null, null);
             versionsTests.Add(atpVersionsTest);
 
-            Final_Version_Test finalVersionTest = new Final_Version_Test("VERSIONS_LIST.NAMER");
-            finalVersionTest.VersionDescription = "VERSIONS_LIST.NAMER";
+            Final_Version_Test finalVersionTest = new Final_Version_Test(Configuration_Control_Data.OPERATIONAL_NAMER_VERSIONS);
+            finalVersionTest.VersionDescription = Configuration_Control_Data.OPERATIONAL_NAMER_VERSIONS;
             finalVersionTest.SetConfigurationControlManager(m_configuration_Control_Manager);
             finalVersionTest.m_b_Load_Versions_At_Initialize = false;
             finalVersionTest.m_Unit_Type = Unit_Type.Operational;
             finalVersionTest.Init_Versions_Parameters(null, null);
             versionsTests.Add(finalVersionTest);
 
-            finalVersionTest = new Final_Version_Test("VERSIONS_LIST.EITAN");
-            finalVersionTest.VersionDescription = "VERSIONS_LIST.EITAN";
+            finalVersionTest = new Final_Version_Test(Configuration_Control_Data.OPERATIONAL_EITAN_VERSIONS);
+            finalVersionTest.VersionDescription = Configuration_Control_Data.OPERATIONAL_EITAN_VERSIONS;
             finalVersionTest.SetConfigurationControlManager(m_configuration_Control_Manager);
             finalVersionTest.m_b_Load_Versions_At_Initialize = false;
             finalVersionTest.m_Unit_Type = Unit_Type.Operational;
@@ -2203,11 +2200,6 @@ namespace ATP
         private void Set_Unit_Tests()
         {
             InitializeTests();
-        }
-
-        private void TestsDefinition()
-        {
-            Tests_Definition();
         }
 
         /// <summary>
@@ -2620,7 +2612,7 @@ namespace ATP
 
             // Versions
             VersionTest versionTest = new VersionTest("Versions Test");
-            versionTest.VersionDescription = "VERSIONS_LIST.ATP_VERSIONS";
+            versionTest.VersionDescription = Configuration_Control_Data.ATP_VERSIONS;
             versionTest.SetConfigurationControlManager(m_configuration_Control_Manager);
             versionTest.m_Unit_Type = Unit_Type.Shoham_Without_I7;
             versionTest.m_bForceSerialConnection = true;
