@@ -133,7 +133,7 @@ namespace ATP.Tests
                 if (!m_bThreadRun) return byte.MaxValue;
                 arRes = BcomProtocol.Bcom.GetMessage_Byte(arRes);
                 if (arRes.Length < 2) throw new Exception("Communication error: Message corrupted");
-                return arRes[1];
+                return arRes[RESPONSE_INDEX];
             }
             finally
             {

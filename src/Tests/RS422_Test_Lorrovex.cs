@@ -168,7 +168,7 @@ namespace ATP.Tests
 					if (res.Length < 2)
 						throw new Exception("Communication error: Message corrupted");
 
-					if (res[1] == LOOP_BACK_OK)
+					if (res[RESPONSE_INDEX] == LOOP_BACK_OK)
 						bRes[i][0] = true;
 					else
 						bRes[i][0] = false;
@@ -204,7 +204,7 @@ namespace ATP.Tests
 						if (res.Length < 2)
 							throw new Exception("Communication error: Message corrupted");
 						
-						if (res[1] == NO_LOOP_BACK)
+						if (res[RESPONSE_INDEX] == NO_LOOP_BACK)
 							bRes[i][1] = true;
 						else
 							bRes[i][1] = false;
