@@ -343,7 +343,7 @@ namespace ATP.Tests
                 UpdateValues(parameterIndex, eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed);
                 parameterIndex++;
 
-                if ((int)eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed != REQUIRED_NIC_SPEED)
+                if (eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed != REQUIRED_NIC_SPEED)
                 {
                     ShowErrorMessageBox("The UUT NIC speed (" +
                         eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed.ToString() + " Mbps) is different than " +
@@ -478,7 +478,7 @@ namespace ATP.Tests
                 UpdateValues(parameterIndex, eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed);
                 parameterIndex++;
 
-                if ((int)eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed != REQUIRED_NIC_SPEED)
+                if (eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed != REQUIRED_NIC_SPEED)
                 {
                     ShowErrorMessageBox("The UUT NIC speed (" +
                         eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed.ToString() + " Mbps) is different than " +
@@ -628,7 +628,7 @@ namespace ATP.Tests
                 UpdateValues(parameterIndex, eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed);
                 parameterIndex++;
 
-                if ((int)eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed != REQUIRED_NIC_SPEED)
+                if (eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed != REQUIRED_NIC_SPEED)
                 {
                     ShowErrorMessageBox("The UUT NIC speed (" +
                         eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed.ToString() + " Mbps) is different than " +
@@ -676,7 +676,7 @@ namespace ATP.Tests
                 UpdateValues(parameterIndex, eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed);
                 parameterIndex++;
 
-                if ((int)eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed != REQUIRED_NIC_SPEED)
+                if (eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed != REQUIRED_NIC_SPEED)
                 {
                     ShowErrorMessageBox("The UUT NIC speed (" +
                         eTN_Get_NIC_Speed_Response_STRUCT.NIC_Speed.ToString() + " Mbps) is different than " +
@@ -874,7 +874,7 @@ namespace ATP.Tests
 
                 Reset_ETN_Receive_Data_Variables();
 
-                m_nStart_NIC_Bytes = (long)m_ETN_Test_NetworkInterface.GetIPv4Statistics().BytesReceived;
+                m_nStart_NIC_Bytes = m_ETN_Test_NetworkInterface.GetIPv4Statistics().BytesReceived;
                 m_ETN_Receive_Status = ETN_Receive_Status_Response_STRUCT.Receive_Data_Status.Started;
                 m_swETN_Receive_Time_Elapsed = new Stopwatch();
                 m_swETN_Receive_Time_Elapsed.Start();
@@ -915,7 +915,7 @@ namespace ATP.Tests
 
                 m_swETN_Receive_Time_Elapsed.Stop();
 
-                m_nEnd_NIC_Bytes = (long)m_ETN_Test_NetworkInterface.GetIPv4Statistics().BytesReceived;
+                m_nEnd_NIC_Bytes = m_ETN_Test_NetworkInterface.GetIPv4Statistics().BytesReceived;
                 if (m_nEnd_NIC_Bytes < m_nStart_NIC_Bytes)
                     m_nEnd_NIC_Bytes += 0xFFFFFFFF; // Because the statistics are 4-byte unsigned.
 
@@ -1017,7 +1017,7 @@ namespace ATP.Tests
                 bool errorOccure = false;
 
                 //=====   Send
-                bytesSent = sock.Send(sendBytes, 0, (int)buffer_Size, SocketFlags.None, out errorCode);
+                bytesSent = sock.Send(sendBytes, 0, buffer_Size, SocketFlags.None, out errorCode);
                 if (errorCode != SocketError.Success)
                 {
                     AddToGlobalDetails("Error at send #" + totalSendAttemptCount.ToString() + " - " + errorCode.ToString());
