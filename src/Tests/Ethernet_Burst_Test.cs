@@ -653,15 +653,15 @@ namespace ATP.Tests
 
                 AddToGlobalDetails(String.Format("Send\\Receive {0} packets of {1} bytes each to\\from the UUT.", m_nNumberOfMessages, SEND_RECEIVE_BUFFER_SIZE));
 
-                int totalSuccessBytes = 0;
+                int totalSuccessMessages = 0;
 
-                totalSuccessBytes = Send_Receive_Data(tcpClient.Client, m_nNumberOfMessages, SEND_RECEIVE_BUFFER_SIZE);
+                totalSuccessMessages = Send_Receive_Data(tcpClient.Client, m_nNumberOfMessages, SEND_RECEIVE_BUFFER_SIZE);
 
                 if (!m_bThreadRun) return;
 
-                AddToGlobalDetails(String.Format("Send\\Receive Done! Successfully Send\\Receive {0} packets to\\from the UUT.", totalSuccessBytes));
+                AddToGlobalDetails(String.Format("Send\\Receive Done! Successfully Send\\Receive {0} packets to\\from the UUT.", totalSuccessMessages));
 
-                UpdateValues(parameterIndex, totalSuccessBytes);
+                UpdateValues(parameterIndex, totalSuccessMessages);
                 parameterIndex++;
 
 
@@ -995,7 +995,7 @@ namespace ATP.Tests
         {
             // Send and receive data
             int totalSendAttemptCount;
-            int totalSuccessBytes = 0;
+            int totalSuccessMessages = 0;
             int bytesSent;
             int totalReadBytes, bytesRead;
             SocketError errorCode;
@@ -1031,7 +1031,7 @@ namespace ATP.Tests
                     errorOccure = true;
                 }
 
-                if (!m_bThreadRun) return totalSuccessBytes;
+                if (!m_bThreadRun) return totalSuccessMessages;
 
                 if (!errorOccure)
                 {
@@ -1063,7 +1063,7 @@ namespace ATP.Tests
                             break;
                         }
 
-                        if (!m_bThreadRun) return totalSuccessBytes;
+                        if (!m_bThreadRun) return totalSuccessMessages;
                     }
 
                     if (!errorOccure)
@@ -1085,7 +1085,7 @@ namespace ATP.Tests
                             }
 
                             if (!errorOccure)
-                                totalSuccessBytes++;
+                                totalSuccessMessages++;
                         }
                     }
                 }
@@ -1093,13 +1093,13 @@ namespace ATP.Tests
                 if (errorCount > 0)
                 {
                     AddToGlobalDetails("Errors at Send\\Receive data. Stoping test!");
-                    return totalSuccessBytes;
+                    return totalSuccessMessages;
                 }
 
-                if (!m_bThreadRun) return totalSuccessBytes;
+                if (!m_bThreadRun) return totalSuccessMessages;
             }
 
-            return totalSuccessBytes;
+            return totalSuccessMessages;
         }
 
         void WaitForAdapterToConnect()
