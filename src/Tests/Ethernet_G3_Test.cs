@@ -124,7 +124,7 @@ namespace ATP.Tests
 
                 SerialCommunication.ComError eError;
                 int nIndex = 0;
-                System.Diagnostics.Stopwatch m_sw = new System.Diagnostics.Stopwatch();
+                System.Diagnostics.Stopwatch stopWatch = new System.Diagnostics.Stopwatch();
                 SendBcomMessage(COM_ETN_G3_OPEN_SOCKET, true, out eError);
                 if (!m_bThreadRun) return;
                 if (eError != SerialCommunication.ComError.Success)
@@ -153,9 +153,9 @@ namespace ATP.Tests
                 if (eError != SerialCommunication.ComError.Success)
                     throw new Exception("Communication error: " + eError.ToString());
 
-                m_sw.Start();
+                stopWatch.Start();
                 int nErrors = Send_Data(client_Socket, (int)n_Buffer_Size, n_Number_Of_Packets);
-                m_sw.Stop();
+                stopWatch.Stop();
 
                 if (nErrors > 0)
                 {           //Stop test...
@@ -185,7 +185,7 @@ namespace ATP.Tests
                 UpdateValues(nIndex);
                 nIndex++;
 
-                TimeSpan elapsedTime = m_sw.Elapsed;
+                TimeSpan elapsedTime = stopWatch.Elapsed;
                 decimal dSpeed = ((decimal)n_Total_Bytes_Required * 8) / (decimal)elapsedTime.TotalSeconds / (1024 * 1024);
                 dSpeed = decimal.Round(dSpeed, 3);
 
@@ -203,16 +203,16 @@ namespace ATP.Tests
                 if (!m_bThreadRun) return;
                 if (eError != SerialCommunication.ComError.Success)
                     throw new Exception("Communication error: " + eError.ToString());
-                m_sw.Reset();
-                m_sw.Start();
-                int n_Send_Receive_Errors = Send_Receive_Data(client_Socket, m_nNumberOfMessages, SEND_RECEIVE_BUFFER_SIZE);
-                m_sw.Stop();
+                stopWatch.Reset();
+                stopWatch.Start();
+                int n_Successful_Messages = Send_Receive_Data(client_Socket, m_nNumberOfMessages, SEND_RECEIVE_BUFFER_SIZE);
+                stopWatch.Stop();
                 if (!m_bThreadRun) return;
                 AddToGlobalDetails(string.Format("Send\\Receive Done! Successfully Send\\Receive {0} packets of {1} bytes to\\from the UUT.",
-                             n_Send_Receive_Errors, SEND_RECEIVE_BUFFER_SIZE));
-                AddToGlobalDetails(string.Format("Send\\Receive time = {0}", m_sw.Elapsed.ToString()));
+                             n_Successful_Messages, SEND_RECEIVE_BUFFER_SIZE));
+                AddToGlobalDetails(string.Format("Send\\Receive time = {0}", stopWatch.Elapsed.ToString()));
 
-                UpdateValues(nIndex, n_Send_Receive_Errors);
+                UpdateValues(nIndex, n_Successful_Messages);
                 nIndex++;
 
                 Close_Remote_Socket();
