@@ -92,26 +92,26 @@ namespace ATP.Tests
                 for (i = 0; i < m_arPorts.Length; i++)
                     m_arPorts[i] = "";
 
-                byte[] bariCommand = (byte[])COM_RS422_TEST.Clone();
+                byte[] arCommand = (byte[])COM_RS422_TEST.Clone();
                 for (i = 0; i < m_arParameters.Count; i++)
                 {
                     if (!m_bThreadRun) return;
-                    ParameterStruct arP = m_arParameters[i];
+                    ParameterStruct param = m_arParameters[i];
                     UpdateTesting(i);
                     if (i == 0)
-                        ShowMessageBox("On the T.E., switch the \"" + arP.paramName + "\" knob to \"UP\" position (LOOPBACK WITH LOAD)." +
+                        ShowMessageBox("On the T.E., switch the \"" + param.paramName + "\" knob to \"UP\" position (LOOPBACK WITH LOAD)." +
                                        Environment.NewLine + "Press OK to continue.",
-                                      arP.paramName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                      param.paramName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     else
                         ShowMessageBox("On the T.E., switch the \"" + m_arParameters[i - 1].paramName + "\" knob to \"DOWN\" position (NO LOOPBACK)." + Environment.NewLine +
-                                        "On the T.E., switch the \"" + arP.paramName + "\" knob to \"UP\" position (LOOPBACK WITH LOAD)." +
+                                        "On the T.E., switch the \"" + param.paramName + "\" knob to \"UP\" position (LOOPBACK WITH LOAD)." +
                                         Environment.NewLine + "Press OK to continue.",
-                                        arP.paramName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                        param.paramName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
 
 
-                    bariCommand[2] = (byte)(i + 1);
-                    comReply = SendBcomMessage(bariCommand, true, m_nTimeout, out eError);
+                    arCommand[2] = (byte)(i + 1);
+                    comReply = SendBcomMessage(arCommand, true, m_nTimeout, out eError);
                     if (!m_bThreadRun) return;
                     if (eError != SerialCommunication.ComError.Success)
                         throw new Exception("Communication error: " + eError.ToString());
@@ -128,13 +128,13 @@ namespace ATP.Tests
                     {
                         m_arPorts[i] = System.Text.Encoding.ASCII.GetString(comReply, 2, comReply[1]);
                         AddToGlobalDetails(m_arParameters[i].paramName + " found at " + m_arPorts[i] + Environment.NewLine);
-                        arP.paramStatus= TestStatus.Pass;
+                        param.paramStatus= TestStatus.Pass;
                         UpdateValues(i);
                         continue;
                     }
 
                     AddToGlobalDetails(m_arParameters[i].paramName + " Failed" + Environment.NewLine);
-                    arP.paramStatus = TestStatus.Fail;
+                    param.paramStatus = TestStatus.Fail;
                     UpdateValues(i);
                 }
                 UpdateTestStatus();
