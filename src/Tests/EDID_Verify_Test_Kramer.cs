@@ -96,8 +96,8 @@ namespace ATP.Tests
 
                 #region Get EDID from unit
 
-                byte[] toSerial = new byte[2 * EEPROM_SIZE];
-                int BytesToRead = 0;
+                byte[] fromSerial = new byte[2 * EEPROM_SIZE];
+                int nBytesRead = 0;
 
                 if (!m_bThreadRun)
                     return;
@@ -122,13 +122,13 @@ namespace ATP.Tests
                 int TotalBytesToRead = GET_EDID_RET_MESSAGE_LEN * GET_EDID_RET_NUMBER_OF_MESSAGES;
                 try
                 {
-                    while (BytesToRead < TotalBytesToRead)
+                    while (nBytesRead < TotalBytesToRead)
                     {
                         //Read from the serial port
-                        BytesToRead += DVI_In_Test.m_Kramer_SerialCom.m_SerialPort.Read(
-                            toSerial,
-                            BytesToRead,
-                            toSerial.Length - BytesToRead);
+                        nBytesRead += DVI_In_Test.m_Kramer_SerialCom.m_SerialPort.Read(
+                            fromSerial,
+                            nBytesRead,
+                            fromSerial.Length - nBytesRead);
                     }
                 }
                 catch
@@ -137,14 +137,14 @@ namespace ATP.Tests
                 DVI_In_Test.m_Kramer_SerialCom.m_SerialPort.ReadTimeout = DVI_In_Test.m_Kramer_SerialCom.MESSAGE_TIMEOUT;
                 DVI_In_Test.m_Kramer_SerialCom.m_bReceiveProtocol = SerialCommunication.Communication_Protocol.Regular;
 
-                if (BytesToRead < TotalBytesToRead) // Not enough data
+                if (nBytesRead < TotalBytesToRead) // Not enough data
                     throw new Exception("Communication error: Not enough data read from unit.");
 
                 EDID_Init_Position = 0;
                 for (int i = 0; i < GET_EDID_RET_NUMBER_OF_MESSAGES; i++)
                 {
                     bytesReadTemp = new byte[GET_EDID_RET_MESSAGE_LEN];
-                    Array.Copy(toSerial, EDID_Init_Position, bytesReadTemp, 0, GET_EDID_RET_MESSAGE_LEN);
+                    Array.Copy(fromSerial, EDID_Init_Position, bytesReadTemp, 0, GET_EDID_RET_MESSAGE_LEN);
                     EDID_Init_Position += GET_EDID_RET_MESSAGE_LEN;
                     commError = Kramer_Serial_Protocol.Check_Response(bytesReadTemp, 253, false);
                     if (commError != 0)
