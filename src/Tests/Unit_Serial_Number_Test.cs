@@ -115,9 +115,7 @@ namespace ATP.Tests
             try
             {
                 m_arParameters.Insert(0, m_psUnit_Seial_Number);
-                XmlElement testElem = base.SaveToXml(doc);
-
-                return testElem;
+                return base.SaveToXml(doc);
             }
             catch (Exception exc)
             {
@@ -134,9 +132,7 @@ namespace ATP.Tests
             try
             {
                 m_arParameters.Insert(0, m_psUnit_Seial_Number);
-                bool iRetVal = base.PrintTest(ref printInfo);
-
-                return iRetVal;
+                return base.PrintTest(ref printInfo);
             }
             catch (Exception exc)
             {
