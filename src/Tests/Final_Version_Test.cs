@@ -71,16 +71,14 @@ namespace ATP.Tests
                 Invoke(new InvokeDelegateVoid(UpdateTestNodeText));
             else
             {
-                TreeNode arTreeNode = m_arTestsList[m_testsListIndex].Tree_Node;
-                arTreeNode.Text = TESTS_CHAPTER + "." + m_arTestsList[m_testsListIndex].TestNumber + " " + m_strTestName;
+                m_arTestsList[m_testsListIndex].Tree_Node.Text = TESTS_CHAPTER + "." + m_arTestsList[m_testsListIndex].TestNumber + " " + m_strTestName;
             }
         }
 
         public void UpdateTestControlByDisplayType(Display_Type unitType)
         {
             m_displayType = unitType;
-            TreeNode arTreeNode = m_arTestsList[m_testsListIndex].Tree_Node;
-            arTreeNode.Text = TESTS_CHAPTER + "." + m_arTestsList[m_testsListIndex].TestNumber + " " + GeneralTestName + " - " + m_displayType.ToString();
+            m_arTestsList[m_testsListIndex].Tree_Node.Text = TESTS_CHAPTER + "." + m_arTestsList[m_testsListIndex].TestNumber + " " + GeneralTestName + " - " + m_displayType.ToString();
             displaySelectorComboBox.SelectedIndex = (int)m_displayType;
         }
 
