@@ -457,8 +457,7 @@ namespace ATP.Tests
                 Kramer_Controler.Kramer_Serial_Protocol.Monitor_Status_1 monitorStatus1 = new Kramer_Controler.Kramer_Serial_Protocol.Monitor_Status_1 ();
                 monitorStatus1.FromBytesArray (return_Data);
                 
-                string mon = monitorStatus1.MessageToString () ;
-                AddToGlobalDetails (mon) ;
+                AddToGlobalDetails (monitorStatus1.MessageToString ()) ;
 
                 return monitorStatus1 ;
             }
