@@ -51,7 +51,7 @@ namespace ATP.Tests
             AddToggleCommand(resetCommand);
             STOP_BUTTON_INDEX  = m_arCommands.Count();
             ToggleCommand stopCommand = new ToggleCommand(1, false);
-            stopCommand.AddCommand("Stop", (byte[])null);
+            stopCommand.AddCommand("Stop", null);
             AddToggleCommand(stopCommand);
 
             m_dspToParameterIndexDict.Add(Dsp_Name.Dsp_A, m_arParameters.Count);
@@ -281,9 +281,7 @@ namespace ATP.Tests
                 string csMessageError = "Error at  Get_DSP_Status()";
                 byte[] byReceivedDataBuffer;
                 SerialCommunication.ComError com_error;
-                byte[] rar_byComPkt = null;
-                rar_byComPkt = COM_GET_DSP_TABLES;
-                byReceivedDataBuffer = SendBcomMessage(rar_byComPkt, true, out com_error);
+                byReceivedDataBuffer = SendBcomMessage(COM_GET_DSP_TABLES, true, out com_error);
                 if (com_error != SerialCommunication.ComError.ComErrorNone)
                     throw new Exception("Communication error: " + com_error.ToString());
 
