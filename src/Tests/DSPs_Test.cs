@@ -400,23 +400,23 @@ namespace ATP.Tests
                 }
 
                 SerialCommunication.ComError com_error;
-                ToggleCommand currentStatus = m_arCommands[btnIndex];
-                if (!currentStatus.MultiCommand)
+                ToggleCommand cmd = m_arCommands[btnIndex];
+                if (!cmd.MultiCommand)
                 {
-                    SendBcomMessage(currentStatus.Commands[currentStatus.CurrentCommand], false, out com_error);
-                    currentStatus.CurrentCommand++;
-                    if (currentStatus.CurrentCommand == currentStatus.NumberOfCommands)
-                        currentStatus.CurrentCommand = 0;
-                    this.m_arbtnCommands[btnIndex].Text = currentStatus.CommandsNames[currentStatus.CurrentCommand];
+                    SendBcomMessage(cmd.Commands[cmd.CurrentCommand], false, out com_error);
+                    cmd.CurrentCommand++;
+                    if (cmd.CurrentCommand == cmd.NumberOfCommands)
+                        cmd.CurrentCommand = 0;
+                    this.m_arbtnCommands[btnIndex].Text = cmd.CommandsNames[cmd.CurrentCommand];
                     return;
                 }
 
                 // handling of toggle command with more than one command
                 ((Button)sender).Enabled = false;
-                for(int index = 0; index < currentStatus.NumberOfCommands; index++)
+                for(int index = 0; index < cmd.NumberOfCommands; index++)
                 {
-                    SendBcomMessage(currentStatus.Commands[index],currentStatus.WaitForAnswerOnThisCommand[index], out com_error);
-                    if(currentStatus.WaitForAnswerOnThisCommand[index])
+                    SendBcomMessage(cmd.Commands[index],cmd.WaitForAnswerOnThisCommand[index], out com_error);
+                    if(cmd.WaitForAnswerOnThisCommand[index])
                     {
                         if (com_error != SerialCommunication.ComError.ComErrorNone)
                         {
@@ -426,8 +426,8 @@ namespace ATP.Tests
                     }
                     else
                     {
-                        if(index != currentStatus.NumberOfCommands-1)
-                            Thread.Sleep(currentStatus.CommandDelay);
+                        if(index != cmd.NumberOfCommands-1)
+                            Thread.Sleep(cmd.CommandDelay);
                     }
                 }
                 ((Button)sender).Enabled = true;
