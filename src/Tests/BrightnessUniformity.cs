@@ -197,7 +197,7 @@ namespace  ATP.Tests
 
 					this.SendBcomMessage(m_arBrightness_Uniformity_Commands[i], true, out commError);
 
-					if (commError != 0)
+					if (commError != SerialCommunication.ComError.NoError)
 					{
 						MessageBox.Show(commError.ToString(),"Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 						break;

@@ -96,7 +96,7 @@ namespace ATP.Tests
             for (int i = 0; i < m_arbDiscrete_Status.Length; i++)
             {
                 m_arbDiscrete_Status[i] = new bool[2];
-                m_arDiscreteActiveMode[i] = 1;
+                m_arDiscreteActiveMode[i] = ACTIVE_MODE;
             }//for (int i = 0; i < m_arbDiscrete_Status.Length; i++)
 
             m_strStartButtonText = "התחל בדיקה";

@@ -62,7 +62,7 @@ namespace ATP.Tests
                     {
                         if (nCommandIndex == FIRST_DETECTION_LED_INDEX)
                         {
-                            UpdateDetectionLed(0, TestStatus.Unexecuted);
+                            UpdateDetectionLed(FIRST_DETECTION_LED_INDEX, TestStatus.Unexecuted);
                         }
                     }
                     else
@@ -119,9 +119,9 @@ namespace ATP.Tests
                         EnableTestControls(false);
                         Delay();
                         FenroRex_Response response = Get_Bit();
-                        if ((nBtnCommandTag == 0) && (m_videoType == Video_Type.SDI))
+                        if ((nBtnCommandTag == FIRST_DETECTION_LED_INDEX) && (m_videoType == Video_Type.SDI))
                         {
-                            if (CheckVideoInputExistance(response)) UpdateDetectionLed(0, TestStatus.Pass); else UpdateDetectionLed(0, TestStatus.Fail);
+                            if (CheckVideoInputExistance(response)) UpdateDetectionLed(FIRST_DETECTION_LED_INDEX, TestStatus.Pass); else UpdateDetectionLed(FIRST_DETECTION_LED_INDEX, TestStatus.Fail);
                         }
                         if (m_videoType == Video_Type.PAL)
                         {
