@@ -163,7 +163,7 @@ namespace ATP.Tests
 
 
 
-                ushort temp;
+                ushort discreteStatus;
                 while (!m_bAllDiscretePass && m_bThreadRun)
                 {
                     for (int i = 0; i < m_arMessages.Length; i++)
@@ -180,15 +180,15 @@ namespace ATP.Tests
                         {
                             throw new Exception("Communication error: Message corrupted");
                         }
-                        temp = SerialCom.SwapUshort(BitConverter.ToUInt16(atpReturnMessage, 0));
+                        discreteStatus = SerialCom.SwapUshort(BitConverter.ToUInt16(atpReturnMessage, 0));
 
                         if (m_bUse_Split_Discrete)
-                            Split_Discrete(temp, i);
+                            Split_Discrete(discreteStatus, i);
                         else
                         {
-                            if (temp != 0)
-                                temp = 1;
-                            m_arDiscreteState[i] = temp;
+                            if (discreteStatus != 0)
+                                discreteStatus = 1;
+                            m_arDiscreteState[i] = discreteStatus;
                         }	//else
 
                         if (!m_bThreadRun)
