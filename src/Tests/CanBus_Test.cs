@@ -162,13 +162,13 @@ namespace ATP.Tests
 				}	//if (ATPComError != SerialCommunication.ComError.NoError)
 
 				// Wait for response
-				Thread.Sleep(ATP_RXTX_FIFO_MEMBERS);
+				Thread.Sleep(100);
 
 				// Stop echo test
 				SendBcomMessage(COM_STOP_CAN_ECHO, true, out ATPComError);
 
 				// Wait for response
-				Thread.Sleep(ATP_RXTX_FIFO_MEMBERS);
+				Thread.Sleep(100);
 
 				// Start canbus echo
 				SendBcomMessage(COM_START_CAN_ECHO, true, out ATPComError);
@@ -178,7 +178,7 @@ namespace ATP.Tests
 				}	//if (ATPComError != SerialCommunication.ComError.NoError)
 
 				// Wait for response
-				Thread.Sleep(ATP_RXTX_FIFO_MEMBERS);
+				Thread.Sleep(100);
 
 				// Send measure command
 
@@ -192,7 +192,7 @@ namespace ATP.Tests
 				}	//if (ATPComError != SerialCommunication.ComError.NoError)
 
 				// Wait for response
-				Thread.Sleep(ATP_RXTX_FIFO_MEMBERS);
+				Thread.Sleep(100);
 
 				if (!m_bThreadRun)
 					return;
