@@ -51,7 +51,7 @@ namespace ATP.Tests
             AddToggleCommand(resetCommand);
             STOP_BUTTON_INDEX  = m_arCommands.Count();
             ToggleCommand stopCommand = new ToggleCommand(1, false);
-            stopCommand.AddCommand("Stop", (byte[])null);
+            stopCommand.AddCommand("Stop", null);
             AddToggleCommand(stopCommand);
 
             m_dspToParameterIndexDict.Add(Dsp_Name.Dsp_A, m_arParameters.Count);
@@ -281,9 +281,7 @@ namespace ATP.Tests
                 string csMessageError = "Error at  Get_DSP_Status()";
                 byte[] byReceivedDataBuffer;
                 SerialCommunication.ComError com_error;
-                byte[] rar_byComPkt = null;
-                rar_byComPkt = COM_GET_DSP_TABLES;
-                byReceivedDataBuffer = SendBcomMessage(rar_byComPkt, true, out com_error);
+                byReceivedDataBuffer = SendBcomMessage(COM_GET_DSP_TABLES, true, out com_error);
                 if (com_error != SerialCommunication.ComError.NoError)
                     throw new Exception("Communication error: " + com_error.ToString());
 
@@ -402,23 +400,23 @@ namespace ATP.Tests
                 }
 
                 SerialCommunication.ComError com_error;
-                ToggleCommand currentStatus = m_arCommands[btnIndex];
-                if (!currentStatus.MultiCommand)
+                ToggleCommand cmd = m_arCommands[btnIndex];
+                if (!cmd.MultiCommand)
                 {
-                    SendBcomMessage(currentStatus.Commands[currentStatus.CurrentCommand], false, out com_error);
-                    currentStatus.CurrentCommand++;
-                    if (currentStatus.CurrentCommand == currentStatus.NumberOfCommands)
-                        currentStatus.CurrentCommand = 0;
-                    this.m_arbtnCommands[btnIndex].Text = currentStatus.CommandsNames[currentStatus.CurrentCommand];
+                    SendBcomMessage(cmd.Commands[cmd.CurrentCommand], false, out com_error);
+                    cmd.CurrentCommand++;
+                    if (cmd.CurrentCommand == cmd.NumberOfCommands)
+                        cmd.CurrentCommand = 0;
+                    this.m_arbtnCommands[btnIndex].Text = cmd.CommandsNames[cmd.CurrentCommand];
                     return;
                 }
 
                 // handling of toggle command with more than one command
                 ((Button)sender).Enabled = false;
-                for(int index = 0; index < currentStatus.NumberOfCommands; index++)
+                for(int index = 0; index < cmd.NumberOfCommands; index++)
                 {
-                    SendBcomMessage(currentStatus.Commands[index],currentStatus.WaitForAnswerOnThisCommand[index], out com_error);
-                    if(currentStatus.WaitForAnswerOnThisCommand[index])
+                    SendBcomMessage(cmd.Commands[index],cmd.WaitForAnswerOnThisCommand[index], out com_error);
+                    if(cmd.WaitForAnswerOnThisCommand[index])
                     {
                         if (com_error != SerialCommunication.ComError.NoError)
                         {
@@ -428,8 +426,8 @@ namespace ATP.Tests
                     }
                     else
                     {
-                        if(index != currentStatus.NumberOfCommands-1)
-                            Thread.Sleep(currentStatus.CommandDelay);
+                        if(index != cmd.NumberOfCommands-1)
+                            Thread.Sleep(cmd.CommandDelay);
                     }
                 }
                 ((Button)sender).Enabled = true;
